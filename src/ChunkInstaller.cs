@@ -1,0 +1,11 @@
+using Game.Scripts.FarmiRun.Edit.UI;
+using Zenject;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Bindings registered here exist only within this installer's context.
+/// </summary>
+public class ChunkInstaller : MonoInstaller
+{
+	public override void InstallBindings() { }
+}

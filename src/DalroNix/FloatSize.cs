@@ -1,0 +1,13 @@
+using System;
+using Il2CppDummyDll;
+
+namespace DalroNix;
+
+[Token(Token = "0x20000F5")]
+public enum FloatSize
+{
+	[Token(Token = "0x4000438")]
+	Double,
+	[Token(Token = "0x4000439")]
+	Single
+}

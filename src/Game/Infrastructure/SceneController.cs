@@ -1,0 +1,103 @@
+using Game.Configs;
+using Game.Scripts;
+using UniRx;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using WordsCompilerGame.Infrastructure;
+using Zenject;
+
+namespace Game.Infrastructure
+{
+    public class SceneController : ISceneController, IInitializable
+    {
+        [Inject] private LevelEvents _levelEvents;
+        [Inject] private SceneConfig _config;
+        [Inject] private IPlayerDataController _dataController;
+        [Inject] private IAnalyticks _analyticks;
+
+        private string _currentSceneName;
+
+        private void LoadLevel(int level)
+        {
+            var operation = SceneManager.LoadSceneAsync(level, LoadSceneMode.Single);
+            // Activation is held back, so completed only fires once something sets
+            // allowSceneActivation on this operation.
+            operation.allowSceneActivation = false;
+            operation.completed += (_) =>
+            {
+                _dataController.IncrementRealLevelNumber();
+                _currentSceneName = SceneManager.GetActiveScene().name;
+                _config.CoreMechanicsScene.allowSceneActivation = true;
+                _analyticks.LevelStart();
+            };
+        }
+
+        public void Initialize()
+        {
+            // The core scene loads additively and stays resident while level scenes replace each
+            // other.
+            SceneManager.LoadSceneAsync(_config.CoreMechanicsScene.SceneName, LoadSceneMode.Additive);
+            int level = _dataController.Level;
+            LoadLevel(level);
+            // The subscription is delayed one frame, so scenes that finish loading during the
+            // first frame are not reported.
+            Observable.NextFrame().Subscribe(_ => { SceneManager.sceneLoaded += OnSceneLoaded;});
+        }
+
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            Debug.Log("Scene loaded");
+            // Only scenes whose names start with "Level" raise SceneReady.
+            if (scene.isLoaded && scene.name.StartsWith("Level"))
+            {
+                Debug.Log($"New scene {_currentSceneName}");
+
+                // UnloadingScene is null when the previous level is no longer loaded, for example
+                // on the first load.
+                if (SceneManager.GetSceneByName(_currentSceneName).IsValid())
+                {
+                    _levelEvents.SceneReady.Execute(new SceneDto
+                        {LoadingScene = scene, UnloadingScene = SceneManager.GetSceneByName(_currentSceneName)});
+                }
+                else
+                {
+                    _levelEvents.SceneReady.Execute(new SceneDto
+                        {LoadingScene = scene, UnloadingScene = null});
+                }
+            }
+        }
+
+        private int RealLevelToSceneIndex(int realLevel)
+        {
+            return realLevel;
+        }
+
+        public void Restart()
+        {
+            // Unload and reload happen on separate later frames, so the old level is gone before
+            // the new load starts.
+            Observable.NextFrame().Subscribe(_ =>
+            {
+                SceneManager.UnloadSceneAsync(_currentSceneName, UnloadSceneOptions.UnloadAllEmbeddedSceneObjects);
+                Observable.NextFrame().Subscribe(__ => LoadLevel(RealLevelToSceneIndex(_dataController.RealLevelNumber)));
+            });
+        }
+
+
+        private void UnloadScene()
+        {
+        }
+
+        public void NextLevel()
+        {
+            UnloadScene();
+            Observable.NextFrame().Subscribe(_ =>
+            {
+                // The real level number is incremented and saved before NextLevel loads the next
+                // build index.
+                _dataController.IncrementRealLevelNumber();
+                _dataController.NextLevel();         
+            });
+        }
+    }
+}

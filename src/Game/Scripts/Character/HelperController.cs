@@ -1,0 +1,142 @@
+using System.Collections.Generic;
+using System.Linq;
+using Game.Configs;
+using Game.Scripts.Character.States.HelperStates;
+using Game.Scripts.Craft;
+using Game.Scripts.InteractiveObjects;
+using GoodCat.Fsm;
+using UniRx;
+using UnityEngine;
+using UnityEngine.AI;
+using Zenject;
+
+namespace Game.Scripts.Character
+{
+    public class HelperController : MonoBehaviour
+    {
+        [Inject] private IInventoryController _inventoryController;
+        [Inject] private InventoryConfig _config;
+        [SerializeField] private ToolController _toolController;
+
+        public ReactiveCommand OnComingHome => _onComingHome;
+        private readonly ReactiveCommand _onComingHome = new();
+        
+        /// <summary>
+        /// The list can be filled by Zenject or set in the inspector.
+        /// </summary>
+        [Inject]
+        [SerializeField] private List<ResourcePropsElement> craftProps = new();
+        
+        [SerializeField] private CharacterAnimationController _animationController;
+        [SerializeField] private NavMeshAgent _navMeshAgent;
+
+        /// <summary>
+        /// Each resource prop is added numOfResources times, 10 units each, so each gives 100 raw
+        /// units.
+        /// </summary>
+        private const int numOfResources = 10;
+        private const int timeOfMining = 30;
+        
+        private CraftResource targetResource;
+        private FSM stateMachine;
+        
+        private SearchingState _searchingState;
+        private MiningState _miningState;
+        private HomeComingState _comingState;
+
+        private Vector3 home;
+
+        private void Start()
+        { 
+            AddResource();
+            
+            stateMachine = new FSM();
+
+            _searchingState = new SearchingState(this, _animationController);
+            _miningState = new MiningState(this, _toolController, _animationController);
+            _comingState = new HomeComingState(this, _animationController);
+
+            // Searching moves to mining once the agent's remaining path is within 0.5. The
+            // remaining distance can read 0 while a path is still being computed.
+            stateMachine.AddTransition(_searchingState, _miningState, () => DistanceToTarget() <= 0.5f);
+            // Mining ends once any configured tool has no hit points left.
+            stateMachine.AddTransition(_miningState, _comingState, () => _config._tools.Any(x => x.AllHp <= 0));
+
+            stateMachine.SetState(_searchingState);
+
+            // The start position is saved as home, and its height is held in every update.
+            home = transform.position;
+
+            SetupMovement();
+        }
+
+        private void AddResource()
+        {
+            // Only props whose exact type is ResourceProp count; subclasses do not match.
+            var currentRes = craftProps.Where(x => x.craftProp.GetType() == typeof(ResourceProp));
+            foreach (var res in currentRes)
+            {
+                for (int i = 0; i < numOfResources; i++)
+                {
+                    _inventoryController.Inventory.Add(res.craftResource, 10, ItemSubType.Raw);
+                }
+            }
+        }
+
+        public void SetupTarget(CraftResource res)
+        {
+            targetResource = res;
+            
+            // First throws if no configured tool matches the type for this resource.
+            var tool = _config._tools.First(x => x.ToolType == TypeByRes(res));
+            _toolController.Setup(tool, targetResource);
+        }
+
+        /// <summary>
+        /// Resource tags are ordered ranges: one span maps to Axe, the next to Pickaxe, and any
+        /// other tag to Sword.
+        /// </summary>
+        private ToolType TypeByRes(CraftResource res)
+        {
+            if (res.Tag >= CraftResource.ResourceTag.BoxWood && res.Tag <= CraftResource.ResourceTag.Log)
+            {
+                return ToolType.Axe;
+            }
+            
+            if (res.Tag >= CraftResource.ResourceTag.Sondstone && res.Tag <= CraftResource.ResourceTag.IronOre)
+            {
+                return ToolType.Pickaxe;
+            }
+
+            return ToolType.Sword;
+        }
+
+        private void SetupMovement()
+        {
+            _navMeshAgent.speed = GetComponent<MovingCharacter>().Speed;
+        }
+
+
+        /// <summary>
+        /// Outside mining the helper faces its target and is pinned to the home height. Both need a
+        /// target to be set first.
+        /// </summary>
+        private void Update()
+        {
+           stateMachine.OnUpdate();
+           if (stateMachine.CurrentState.GetType() == typeof(MiningState))
+           {
+               return;
+           }
+           transform.LookAt(targetResource.transform.position);
+
+           transform.position = new Vector3(transform.position.x, home.y, transform.position.z);
+        }
+
+
+        private float DistanceToTarget()
+        {
+            return _navMeshAgent.remainingDistance;
+        }
+    }
+}

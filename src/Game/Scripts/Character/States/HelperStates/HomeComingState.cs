@@ -1,0 +1,48 @@
+using GoodCat.Fsm;
+using UnityEngine;
+using UnityEngine.AI;
+using UniRx;
+
+namespace Game.Scripts.Character.States.HelperStates
+{
+    public class HomeComingState : State
+    {
+        private readonly ReactiveCommand mp = new ReactiveCommand();
+
+        private Vector3 home;
+        private NavMeshAgent _navMeshAgent;
+        private CharacterAnimationController animationController;
+
+        /// <summary>
+        /// Null until assigned, unlike RunState's, so it must be created before anything is added.
+        /// </summary>
+        private CompositeDisposable _disposable;
+
+        private ReactiveCommand OnEndPath => mp;
+
+        protected override void OnEnable()
+        {
+        }
+
+        protected override bool OnUpdate()
+        {
+            return true;
+        }
+
+        protected override void OnDisable()
+        {
+        }
+
+        private sealed class WayEndHandler
+        {
+            public ReactiveCommand wayEnd;
+
+            /// <summary>
+            /// Takes Unit, which a non-generic ReactiveCommand emits, so it can subscribe to one.
+            /// </summary>
+            internal void OnWayEnd(Unit unit)
+            {
+            }
+        }
+    }
+}

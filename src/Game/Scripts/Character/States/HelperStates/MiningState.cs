@@ -1,0 +1,38 @@
+using GoodCat.Fsm;
+using UnityEngine;
+using UnityEngine.AI;
+using UniRx;
+
+namespace Game.Scripts.Character.States.HelperStates
+{
+    public class MiningState : State
+    {
+        private CharacterAnimationController _animationController;
+        private const float dt = 1f;
+        
+        /// <summary>
+        /// Public, so other code can set it. It starts at 0f, like timer.
+        /// </summary>
+        public float outTimer;
+
+        private float timer;
+
+        /// <summary>
+        /// Null until assigned, so it has to be created before subscriptions are added.
+        /// </summary>
+        private CompositeDisposable _disposable;
+
+        protected override void OnEnable()
+        {
+        }
+
+        protected override bool OnUpdate()
+        {
+            return true;
+        }
+
+        protected override void OnDisable()
+        {
+        }
+    }
+}

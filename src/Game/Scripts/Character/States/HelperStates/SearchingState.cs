@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using GoodCat.Fsm;
+using Game.Scripts.InteractiveObjects;
+using UnityEngine;
+using UnityEngine.AI;
+
+namespace Game.Scripts.Character.States.HelperStates
+{
+    public class SearchingState : State
+    {
+        private NavMeshAgent _navMeshAgent;
+        /// <summary>
+        /// Starts null rather than empty, so it must be assigned before it is iterated.
+        /// </summary>
+        private List<ResourcePropsElement> _propsElements;
+        private CraftResource targetRes;
+
+        private CharacterAnimationController animationController;
+        private Transform targetPos;
+
+        protected override void OnEnable()
+        {
+        }
+
+        protected override bool OnUpdate()
+        {
+            return true;
+        }
+
+        protected override void OnDisable()
+        {
+        }
+
+        /// <summary>
+        /// Always returns false, so no element counts as a candidate.
+        /// </summary>
+        private bool IsTargetCandidate(ResourcePropsElement element)
+        {
+            return false;
+        }
+    }
+}

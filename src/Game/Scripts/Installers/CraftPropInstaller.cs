@@ -1,0 +1,18 @@
+using Game.Infrastructure;
+using Game.Scripts.Controllers;
+using Game.Scripts.GlobalControllers;
+using UnityEngine;
+using Zenject;
+
+namespace Game.Scripts.Installers
+{
+    /// <summary>
+    /// Installer with no bindings.
+    /// </summary>
+    public class CraftPropInstaller : MonoInstaller
+    {
+        public override void InstallBindings()
+        {
+        }
+    }
+}

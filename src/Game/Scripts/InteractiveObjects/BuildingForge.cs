@@ -1,0 +1,34 @@
+using Game.Scripts.Craft;
+using Game.Scripts.Infrastructure;
+using Game.Scripts.UI;
+using Game.UI;
+using UnityEngine;
+using Zenject;
+
+namespace Game.Scripts.InteractiveObjects
+{
+    /// <summary>
+    /// Shows the armour craft screen while the player stands in the trigger.
+    /// </summary>
+    public class BuildingForge : ClassBuilding
+    {
+        [Inject] private UIArmorCraftScreen _armorCraftScreen;
+        private void OnTriggerEnter(Collider other)
+        {
+            // Only objects with a CharacterController, meaning the player, open or close the
+            // screen.
+            if (other.TryGetComponent(out CharacterController _))
+            {
+                _armorCraftScreen.Show().Forget();
+            }
+        }
+
+        private void OnTriggerExit(Collider other)
+        {
+            if (other.TryGetComponent(out CharacterController _))
+            {
+                _armorCraftScreen.Hide();
+            }
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System.Linq;
+using Game.Configs;
+using Game.Infrastructure;
+using Game.Scripts.Controllers;
+using Game.Scripts.Infrastructure;
+using Game.UI;
+using UnityEngine;
+using Zenject;
+
+namespace Game.Scripts.InteractiveObjects
+{
+    /// <summary>
+    /// Opens the helpers shop and respawns saved helpers at spawnPoint when the scene starts.
+    /// </summary>
+    public class BuildingHelpersController : ClassBuilding
+    {
+        [Inject] private UIHelpersShopScreen _screen;
+        [Inject] private IHelpersSpawner _spawner;
+        [Inject] private InventoryConfig _config;
+        [Inject] private IPlayerDataController _dataController;
+        [SerializeField] private Transform spawnPoint;
+
+        const string HelpersDataKey = "HelpersData";
+        
+        HelpersData _data;
+
+        string SaveDataKey()
+        {
+            
+                return HelpersDataKey;
+         
+        }
+
+        /// <summary>
+        /// Loaded lazily: taken from the save if the key exists, otherwise a new empty HelpersData.
+        /// </summary>
+        HelpersData Data
+        {
+            get
+            {
+                if (_data == null)
+                {
+                    if (HasDataKey(SaveDataKey()))
+                    {
+                        _data = GetFromSave<HelpersData>(SaveDataKey());
+                    }
+                    else
+                    {
+                        _data = new();
+                    }
+                }
+
+                return _data;
+            }
+        }
+
+        private void OnTriggerEnter(Collider other)
+        {
+            if (other.TryGetComponent(out CharacterController _))
+            {
+                _screen.Show().Forget();
+            }
+        }
+
+        private void OnTriggerExit(Collider other)
+        {
+            if (other.TryGetComponent(out CharacterController _))
+            {
+                _screen.Hide();
+            }
+        }
+
+        private void Start()
+        {
+            Load();
+        }
+
+        void Load()
+        {
+            foreach (var helper in Data.helpers)
+            {
+                if (helper != null)
+                {
+                    // Helpers are saved by icon name; a name that matches no craft is skipped.
+                    CraftResource res = _config.crafts.FirstOrDefault(x => x.icon.name == helper);
+                    if (res != null)
+                        AddHelper(res);
+                }
+            }
+        }
+
+        void AddHelper(CraftResource res)
+        {
+            _spawner.SpawnHelper(res.type, spawnPoint.position);
+            // Each helper raises that resource's limit by 300, so two saved helpers of one type
+            // add 600.
+            _dataController.AddResourceLimit(res.type, 300);
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using DG.Tweening;
+using Game.Configs;
+using Game.Infrastructure;
+using Game.Scripts.Craft;
+using TMPro;
+using UniRx;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Game.Scripts.InteractiveObjects
+{
+	/// <summary>
+	/// Start looks up this component three times via GetComponent, so the building cannot exist
+	/// without it.
+	/// </summary>
+	[RequireComponent(typeof(BuildingStateDataController))]
+	public class BuildingView : MonoBehaviour
+	{
+		public UnityEvent onComplete;
+		
+		[SerializeField] protected CameraController _cameraController;
+		[Inject] private IInventoryController _inventoryController;
+		[Inject] private IPlayerDataController data;
+		[Inject] private IEnemySpawner _enemySpawner;
+		[Inject] private InventoryConfig _inventoryConfig;
+		[SerializeField] public ToolTuple price;
+		
+		[SerializeField] public int goldPrice;
+		[SerializeField] private TextMeshProUGUI priceText;
+		[SerializeField] private TextMeshProUGUI foldPriceText;
+		[SerializeField] private Image icon;
+		
+		[SerializeField] private GameObject building;
+		bool isDone = false;
+
+		[SerializeField] protected bool isCameraTarget;
+		
+		[SerializeField] private Transform observeTarget;
+		[SerializeField] private ParticleSystem onBuildParticleSystem;
+		
+		/// <summary>
+		/// Registers the building before the footprint is created, then refreshes the view so a
+		/// saved state can finish it at load.
+		/// </summary>
+		public virtual void Start()
+		{
+			  data.SetBuilding(GetComponent<BuildingStateDataController>()); // регистрация в менеджере зданий
+			  GetComponent<BuildingStateDataController>().CreateFootPrint(building, data); // создание футпринта
+		     
+			  UpdateView(); // обновление партиклов и коллизии
+		}
+		/// <summary>
+		/// Pays in premium currency when enough is held, which finishes the building at once;
+		/// otherwise it falls back to removing the resource price from the inventory.
+		/// </summary>
+		public void TryAddResource()
+		{
+			if (data.CrystalCount >= goldPrice) 
+			{ 
+				// Passing the negated price to AddGold deducts it, e.g. 120 crystals with a price
+				// of 50 leaves 70.
+				data.AddGold(-goldPrice); 
+				CompleteBuilding(true); // достроить здание
+			}
+			else
+			{ 
+				_inventoryController.TryRemove(price); 
+			}
+		} 
+		/// <summary>
+		/// Обновление вьюхи
+		/// </summary>
+		public void UpdateView()
+		{
+			if (isCameraTarget)
+				_cameraController.SetTargetFromCamera(observeTarget.transform);
+			
+			// Shows the price next to the amount held, e.g. "10/4" means 10 needed and 4 in the
+			// inventory.
+			priceText.text =  price.CraftResource.Count + "/" + _inventoryController.GetData().Resources[price.CraftResource.CraftType].Count; // установка цены
+			var a = GetComponent<BuildingStateDataController>().State;
+			// A state of 90 or more counts as built and finishes without the immediate flag; from
+			// 41 to 89 the particle is hidden, and at 40 or below nothing changes.
+			if (a >= 90)
+			{
+				Debug.Log("STATE     " + a);
+				onBuildParticleSystem.gameObject.SetActive(true); // подготовка партикла
+				var collider = GetComponent<BoxCollider>();
+				if (collider != null)
+				{
+					collider.enabled = true; // активация коллизии
+				} 
+				CompleteBuilding(false); // достроить
+			}
+			else if (a > 40)
+			{
+				onBuildParticleSystem.gameObject.SetActive(false); // подготовка партикля
+			}	
+		}
+		/// <summary>
+		/// Достроить
+		/// </summary>
+		/// <param name="isImidiatly"></param>
+		public virtual void CompleteBuilding(bool isImidiatly)
+		{
+			// The flag keeps onComplete and the completion report to one call, since both the
+			// purchase and every view refresh can reach here.
+			if (isDone) return; // достроить однократно
+				isDone = true;
+			
+			onComplete.Invoke(); // активация объекта
+			data.BuildingComplete();
+		
+		}
+		
+	}
+}

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using Cinemachine;
+using DG.Tweening;
+using Game.Scripts.Character;
+using Game.Scripts.Craft;
+using Game.Scripts.Infrastructure;
+using Game.Scripts.Infrastructure.GameModes;
+using Game.UI;
+using UniRx;
+using UnityEngine;
+using WordsCompilerGame.Configs;
+using WordsCompilerGame.Infrastructure;
+using Zenject;
+using Object = UnityEngine.Object;
+
+namespace Game.Scripts.InteractiveObjects
+{
+    /// <summary>
+    /// Creates enemies at random points inside a collider's bounds and wires damage flash, death
+    /// camera framing and delayed destruction.
+    /// </summary>
+    public class EnemySpawner : IEnemySpawner
+    {
+        private readonly ReactiveCommand _onEnemyDead = new ReactiveCommand();
+
+        [Inject] private LevelEvents _levelEvents;
+        [Inject] private UIGamePlayScreen _gamePlayScreen;
+        
+        public ReactiveCommand OnEnemyDead => _onEnemyDead;
+
+        [SerializeField] private int numberOfEnemies;
+
+        private int currentNumber;
+        public readonly ReactiveCommand OnEnemiesDestroy;
+
+        private readonly List<Character.CharacterController> _enemyControllers;
+        private readonly CompositeDisposable disposable;
+        private readonly Character.CharacterController.Factory _enemyFactory;
+
+        Vector3 RandomPointInBox(Collider bounds)
+        {
+            // Only x and z are random; height is fixed at 1.46 regardless of the box.
+            return new Vector3(
+                UnityEngine.Random.Range(bounds.bounds.min.x, bounds.bounds.max.x),
+                1.46f,
+                UnityEngine.Random.Range(bounds.bounds.min.z, bounds.bounds.max.z)
+            );
+        }
+
+        public void Spawn(Collider bounds, int number, CharacterData data)
+        {
+            for (int i = 0; i < number; i++)
+            {
+                Character.CharacterController unit = _enemyFactory.Create(data);
+                unit.DetectionTarget = Singletons.PlayerController;
+                unit.transform.position = RandomPointInBox(bounds);
+                
+                unit.RestoreCommand.AsObservable().Subscribe(RemoveUnit);
+                unit.OnDamage.AsObservable().Subscribe(_ =>
+                {
+                    // _Time1 is set straight to 0, then tweened from 50 up to three times the
+                    // unit's x scale in 0.1s and from 50 to 0 after 0.2s.
+                    Shader.SetGlobalFloat("_Time1", 0);
+                    Shader.SetGlobalVector("_Position", unit.transform.position);
+                    DOTween.To(() => 50.0f, delegate (float x) { Shader.SetGlobalFloat("_Time1", x); }, unit.transform.localScale.x * 3, 0.1f);
+                    DOTween.To(() => 50.0f, delegate (float x) { Shader.SetGlobalFloat("_Time1", x); }, 0, 0.1f).SetDelay(0.2f);
+                });
+                unit.DeathAnimation.AsObservable().Subscribe(x =>
+                {
+                    if (!data.isBoss)
+                    {
+                        _levelEvents.OnNPCDestroy.Execute();
+                    }
+
+                    // For a boss death the camera group frames both the boss and the player at
+                    // equal weight and radius.
+                    if (data.isBoss)
+                    {
+                        SetGlobalScale(GameObject.Find("MainCamera").transform, Vector3.one);
+                        GameObject.Find("CameraTarget").GetComponent<CinemachineTargetGroup>().m_Targets = new CinemachineTargetGroup.Target[] { new CinemachineTargetGroup.Target() { radius = 1f, target = unit.transform, weight = 1f }, new CinemachineTargetGroup.Target() { radius = 1f, target = Singletons.PlayerController.transform, weight = 1f } };
+                        unit.healthBar.transform.localScale = Vector3.one;
+                    }
+
+                    if (Mode.current.levelTask == LevelTask.DestroyHalfNpc)
+                    {
+                        _gamePlayScreen.UpdateDestroyUnitsProgress();
+                    }
+                    
+                    // Listeners are cleared before the timer so a unit reports death only once.
+                    unit.RestoreCommand.RemoveAllListeners();
+                    unit.DeathAnimation.RemoveAllListeners();
+                    unit.OnDamage.RemoveAllListeners();
+                    
+                    // The body stays 10 seconds before being destroyed.
+                    Observable.Timer(TimeSpan.FromMilliseconds(10000))
+                        .Subscribe(_ => { Object.Destroy(unit.gameObject); });
+                });
+            }
+        }
+        
+        /// <summary>
+        /// Resetting to one first makes lossyScale reflect only the parents, so dividing by it
+        /// yields the wanted world scale.
+        /// </summary>
+        private static void SetGlobalScale(Transform transform, Vector3 globalScale)
+        {
+            transform.localScale = Vector3.one;
+            transform.localScale = new Vector3(globalScale.x / transform.lossyScale.x, globalScale.y / transform.lossyScale.y, globalScale.z / transform.lossyScale.z);
+        }
+
+        private void RemoveUnit(Character.CharacterController unit)
+        {
+            unit.StopAttack();
+            unit.controllerAI.OnDeadAction();
+
+            OnEnemiesDestroy.Execute();
+        }
+    }
+}

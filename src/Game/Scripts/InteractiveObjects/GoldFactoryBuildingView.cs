@@ -1,0 +1,31 @@
+using Game.UI;
+using UnityEngine;
+using Zenject;
+
+namespace Game.Scripts.InteractiveObjects
+{
+	public class GoldFactoryBuildingView : ClassBuilding
+	{
+		[Inject] private UIGoldFactoryScreen _uiMarketScreen;
+
+		private void OnTriggerEnter(Collider other)
+		{
+			if (IsPlayer(other))
+			{
+				// Entering and leaving call different toggle methods and set isPlayerHere to
+				// match.
+				_uiMarketScreen.ToggleFView(); // запуск экрана
+				_uiMarketScreen.isPlayerHere = true;
+			}
+		}
+
+		private void OnTriggerExit(Collider other)
+		{
+			if (IsPlayer(other))
+			{
+				_uiMarketScreen.ToggleFViewW(); // запуск экрана
+				_uiMarketScreen.isPlayerHere = false;
+			}
+		}
+	}
+}

@@ -1,0 +1,259 @@
+namespace Game.Scripts
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using Infrastructure;
+    using InteractiveObjects;
+    using Craft;
+    using Utils;
+    using UniRx;
+    using Zenject;
+
+    /// <summary>
+    /// Crafting inventory: resources are held as a list of stacks matched by Name, and every change
+    /// is written back to player data at once.
+    /// </summary>
+    public class InventoryController : IInitializable, IInventoryController
+    {
+        public ReactiveCommand<Tool> OnWeaponChange => _onWeaponChange;
+
+        public ReactiveCommand OnArmorEquip => _onArmorEquip;
+
+        public ReactiveCommand<Dictionary<CraftResource, int>> OnItemsChange => _onItemsChange;
+
+        public Tool CurrentTool
+        {
+            get { return _currentTool; }
+            set { _currentTool = value; }
+        }
+
+        [Inject] private IPlayerDataController _data;
+
+        public List<Tool> AvailableTools
+        {
+            get { return _availableTools; }
+            set { _availableTools = value; }
+        }
+        
+        public List<Armor> Armor
+        {
+            get { return _armor; }
+            set { _armor = value; }
+        }
+        
+        /// <summary>
+        /// Every read builds a new dictionary whose keys are the live stack objects, so changing a
+        /// key's Amount changes the inventory.
+        /// </summary>
+        public Dictionary<CraftResource, int> Items => ListToDict();
+
+        private readonly ReactiveCommand<Tool> _onWeaponChange = new ReactiveCommand<Tool>();
+        private readonly ReactiveCommand _onArmorEquip = new ReactiveCommand();
+        private readonly ReactiveCommand<Dictionary<CraftResource, int>> _onItemsChange = new ReactiveCommand<Dictionary<CraftResource, int>>();
+
+        private List<CraftResource> _items = new List<CraftResource>();
+
+        private Tool _currentTool;
+        private List<Tool> _availableTools;
+        private List<Armor> _armor;
+
+        private void Load()
+        {
+            _items = DictToList(_data.PlayerData.Get<Dictionary<CraftResource, int>>(Constants.Inventory));;
+            AvailableTools = _data.PlayerData.Get<List<Tool>>(Constants.Weapons);
+            CurrentTool = _data.PlayerData.Get<Tool>(Constants.CurrentWeapon);
+            Armor = _data.PlayerData.Get<List<Armor>>(Constants.Armor);
+        }
+
+        private void Save()
+        {
+            _data.PlayerData.Set(Constants.Inventory, ListToDict());
+            _data.PlayerData.Set(Constants.CurrentWeapon, CurrentTool);
+            _data.PlayerData.Set(Constants.Weapons, AvailableTools);
+            _data.PlayerData.Set(Constants.Armor, Armor);
+        }
+
+        public void AddItem(CraftResource item)
+        {
+            var findItem = _items.FirstOrDefault(it => it.Name == item.Name);
+
+            if (findItem != null)
+            { 
+                // A pickup adds exactly one to the existing stack whatever Amount the incoming
+                // item carries; a new stack keeps its own Amount.
+                findItem.Amount += 1;
+                OnItemsChange.Execute(ListToDict());
+            }
+            else 
+            {
+                _items.Add(item);
+                OnItemsChange.Execute(ListToDict());
+            }
+            Save();
+        }
+
+        public void ClearInventory()
+        {
+            AvailableTools.Clear();
+            _items.Clear();
+            Armor.Clear();
+            // Reloading after clearing restores the tools, current tool, armor and items from
+            // player data, and the following save writes them back.
+            Load();
+            Save();
+        }
+
+        public void ClearItems()
+        {
+            // Only resources are emptied; tools and armor stay as they are.
+            _items.Clear();
+            Save();
+        }
+
+        public bool IsToolAvailable(Tool tool)
+        {
+            // Ownership is by Name, so a different instance with the same Name counts as owned.
+            return AvailableTools.FirstOrDefault(item => item.Name == tool.Name) != null;
+        }
+        
+        public bool IsToolAvailable(Armor tool)
+        {
+            return Armor.FirstOrDefault(item => item.Name == tool.Name) != null;
+        }
+
+        public void RemoveItem(CraftResource item)
+        {
+            var findItem = _items.FirstOrDefault(it => it.Name == item.Name);
+            if (findItem != null)
+            {
+                // This sets the stack to the given Amount rather than subtracting it, so callers
+                // pass the count that should remain.
+                findItem.Amount = item.Amount;
+                OnItemsChange.Execute(ListToDict());
+                Save();
+                return;
+            }
+        }
+
+        private Dictionary<CraftResource, int> ListToDict()
+        {
+            var returnedDict = new Dictionary<CraftResource, int>();
+            foreach (var item in _items)
+            {
+                // Dictionary.Add throws on a duplicate key, so the list must never hold two equal
+                // resource instances; AddItem keeps one stack per Name.
+                returnedDict.Add(item, item.Amount);
+            }
+
+            return returnedDict;
+        }
+
+        private List<CraftResource> DictToList(Dictionary<CraftResource, int> dataset)
+        {
+            var returnedList = new List<CraftResource>();
+            foreach (var item in dataset.Keys)
+            {
+                // The count from storage is written onto the key object itself, so the stored
+                // dictionary's keys become the live stacks.
+                item.Amount = dataset[item];
+                returnedList.Add(item);
+            }
+
+            return returnedList;
+        }
+
+        public bool TryToBuy(Tool tool)
+        {
+            // All costs are checked before any are paid, so a failed purchase leaves the inventory
+            // untouched. With 5 wood and a cost of 3 wood and 2 stone but no stone, nothing is
+            // deducted.
+            foreach (var item in tool.Craft)
+            {
+                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
+                if (itemInInventory == null || itemInInventory.Amount < item.Amount)
+                    return false;
+            }
+
+            foreach (var item in tool.Craft)
+            {
+                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
+                if (itemInInventory != null)
+                    itemInInventory.Amount -= item.Amount;
+            }
+
+            _availableTools.Add(tool);
+            OnWeaponChange.Execute(tool);
+
+            Save();
+            return true;
+        }
+        
+        public bool CanBuy(Tool tool)
+        {
+            foreach (var item in tool.Craft)
+            {
+                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
+                if (itemInInventory == null || itemInInventory.Amount < item.Amount)
+                    return false;
+            }
+
+            // Craft[0] throws when the cost list is empty, so CanBuy expects at least one cost
+            // entry.
+            var itemInInventory1 = _items.FirstOrDefault(x => x.Name == tool.Craft[0].Name);
+
+            if (itemInInventory1.Amount - tool.Craft[0].Amount < 0)
+            {
+                return false;
+            }
+            return true;
+        }
+        
+        
+        public bool TryToBuy(Armor tool)
+        {
+            foreach (var item in tool.Craft)
+            {
+                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
+                if (itemInInventory == null || itemInInventory.Amount < item.Amount)
+                    return false;
+            }
+
+            foreach (var item in tool.Craft)
+            {
+                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
+                if (itemInInventory != null)
+                    itemInInventory.Amount -= item.Amount;
+            }
+
+            _armor.Add(tool);
+            OnArmorEquip.Execute();
+
+            Save();
+            return true;
+        }
+
+        public bool TryToRemoveItem(CraftResource priceResource)
+        {
+            // A cost is taken only if the stack would stay at zero or more; 4 stone with a price
+            // of 5 returns false and changes nothing.
+            var itemInInventory1 = _items.FirstOrDefault(x => x.Name == priceResource.Name);
+
+            if (itemInInventory1 == null || itemInInventory1.Amount - priceResource.Amount < 0)
+            {
+                return false;
+            }
+
+            itemInInventory1.Amount -= priceResource.Amount;
+            
+            Save();
+            return true;
+        }
+
+        public void Initialize()
+        {
+            // Load runs when Zenject initializes this class, and the lists are null until then, so
+            // no other member is used before that.
+            Load();
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using System.Linq;
+using Game.Configs;
+using Game.Infrastructure;
+using Game.Scripts;
+using Game.Scripts.InteractiveObjects;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Game.UI
+{
+    /// <summary>
+    /// Shop for hiring helpers: each button shows how many helpers of its resource type the player
+    /// has hired and stays buyable until the configured maximum is reached.
+    /// </summary>
+    public class UIHelpersShopScreen : UIScreen
+    {
+        public ReactiveCommand<List<string>> OnHelpersInformationUpdate = new ReactiveCommand<List<string>>();
+        public ReactiveCommand<CraftResource> OnHelperBuy => _onHelperBuy;
+
+        private readonly ReactiveCommand<CraftResource> _onHelperBuy = new ReactiveCommand<CraftResource>();
+        [Inject] private IPlayerDataController _dataController;
+        [Inject] private BalanceConfig balanceConfig;
+        [Inject] private WordsCompilerGame.Infrastructure.LevelEvents _levelEvents;
+        [SerializeField] private HelperSellButton[] btns;
+        [SerializeField] private Button closeBtn;
+        private List<string> data;
+
+        private void Start()
+        {
+            // This subscription runs first because it fills data, which FillButton reads for each
+            // button below.
+            _dataController.Observe(data => data.Helpers).Subscribe(x => OnHelpersUpdate(x)).AddTo(this);
+            foreach (var btn in btns)
+                FillButton(btn);
+
+            closeBtn.OnClickAsObservable().Subscribe(OnCloseBtnOnClick).AddTo(this);
+        }
+
+        private void ClearBtns()
+        {
+            foreach (var btn in btns)
+                btn.ChangeState(SellButtonState.None);
+        }
+
+        private void FillButton(HelperSellButton btn)
+        {
+            // Matches by resource type; FirstOrDefault gives the type's default when no entry
+            // matches, so every button type needs a HelpersPrice entry.
+            var target = balanceConfig.HelpersPrice.FirstOrDefault(x => x.ResourceType == btn.ResourceType);
+
+            var index = 0;
+            // Counts hired helpers of this button's type, e.g. data ["Wood","Wood","Stone"] gives
+            // 2 for a Wood button.
+            foreach (var item in data.Where(item => item == btn.ResourceType.ToString()))
+                index++;
+
+            // At or above MaxHelpers the button is marked full and returns before the click
+            // handler is subscribed.
+            if (index >= target.MaxHelpers)
+            {
+                btn.ChangeState(SellButtonState.Full);
+                btn.SetValueText(_dataController.GetCurrentData().Helpers
+                    .Where(item => item == btn.ResourceType.ToString()).Count().ToString(),
+                    _dataController.GetCurrentData().Helpers
+                        .Where(item => item == btn.ResourceType.ToString()).Count().ToString());
+                return;
+            }
+
+            btn.ChangeState(SellButtonState.Available);
+            btn.SetValueText(_dataController.GetCurrentData().Helpers
+                .Where(item => item == btn.ResourceType.ToString()).Count().ToString(),
+                _dataController.GetCurrentData().Helpers
+                    .Where(item => item == btn.ResourceType.ToString()).Count().ToString());
+            // The subscription is tied to the button's lifetime, so each call to FillButton adds
+            // one more handler to the same button.
+            btn.OnBtnClick.Subscribe(_ => TryToBuy(btn, target.Price)).AddTo(btn);
+        }
+
+        private void TryToBuy(HelperSellButton resource, int cost)
+        {
+            // The purchase happens only when the player has enough money; with too little, nothing
+            // changes.
+            if (_dataController.GetCurrentData().Money >= cost)
+            {
+                var stringResource = resource.ResourceType.ToString();
+                // Money is taken in one update and the helper is added in a second, so Helpers
+                // observers run once, after the money has dropped.
+                _dataController.UpdateData(x => x.Money -= cost);
+                _dataController.UpdateData(x => x.Helpers.Add(stringResource));
+            }
+        }
+
+        private void OnHelpersUpdate(List<string> b)
+        {
+            // The cached list is replaced before the buttons are reset and listeners are notified,
+            // so listeners see the new list.
+            data = b;
+            ClearBtns();
+            OnHelpersInformationUpdate.Execute(b);
+        }
+
+        private void OnCloseBtnOnClick(Unit b)
+        {
+            Close();
+        }
+
+        private void OnBuildingSelected(Game.Scripts.InteractiveObjects.Building buildingType)
+        {
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Linq;
+using Game.Configs;
+using Game.Infrastructure;
+using Game.Scripts;
+using Game.Scripts.InteractiveObjects;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+
+namespace Game.UI
+{
+    /// <summary>
+    /// Potion shop: each button shows the owned count of its potion, and buying one applies its
+    /// effect right away.
+    /// </summary>
+    public class UISpecialShopScreen : UIScreen
+    {
+        public ReactiveCommand<PotionType> OnPotionBuy => _onPotionBuy;
+        
+        private readonly ReactiveCommand<PotionType> _onPotionBuy = new ReactiveCommand<PotionType>();
+        [Inject] private IPlayerDataController _dataController;
+        [Inject] private UIGamePlayScreen _gamePlayScreen;
+        [Inject] private BalanceConfig balanceConfig;
+        [SerializeField] private SellButton[] btns;
+        [SerializeField] private Button closeBtn;
+        public PotionType potionType;
+        public float scale;
+
+        private void Start()
+        {
+            foreach (var btn in btns)
+                FillButton(btn);
+
+            closeBtn.OnClickAsObservable().Subscribe(OnCloseBtnOnClick).AddTo(this);
+        }
+        
+        private void FillButton(SellButton btn)
+        {
+            // Without a matching PotionsPrice entry, the type's default is used as the price.
+            var target = balanceConfig.PotionsPrice.FirstOrDefault(x => x.ResourceType == btn.ResourceType);
+
+            // A potion type not in the player's list gets no click handler, because the purchase
+            // below must find an existing entry to increment.
+            if (_dataController.GetCurrentData().Potions.Find(x => x.potionType == btn.ResourceType) == null)
+            {
+                btn.ChangeState(SellButtonState.None);
+                btn.SetValueText("0");
+                return;
+            }
+            else
+                btn.ChangeState(SellButtonState.Available);
+            btn.SetValueText(_dataController.GetCurrentData().Potions.Find(x => x.potionType == btn.ResourceType).number.ToString());
+            
+            btn.OnBtnClick.Subscribe(_ => TryToBuy(btn, target.Price)).AddTo(btn);
+            
+        }
+
+        private void TryToBuy(SellButton resource, int cost)
+        {
+            if (_dataController.GetCurrentData().Money >= cost)
+            {
+                // Money is taken first, then the potion count is incremented, each in its own
+                // update.
+                _dataController.UpdateData(x => x.Money -= cost);
+                _dataController.UpdateData(x => 
+                    x.Potions[x.Potions.FindIndex(p => p.potionType == resource.ResourceType)].number += 1);
+                
+                // The potion's effect is applied at purchase time, right after the count is
+                // increased.
+                PotionEffect(resource.ResourceType);
+            }
+        }
+        private void PotionEffect(PotionType potion)
+        {
+            _gamePlayScreen.PotionUsed(potion);
+        }
+
+        private void OnCloseBtnOnClick(Unit b)
+        {
+            Close();
+        }
+    }
+}

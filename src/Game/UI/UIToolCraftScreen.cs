@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+using Game.Configs;
+using Game.Scripts;
+using Game.Scripts.Craft;
+using Game.Scripts.InteractiveObjects;
+using Game.Scripts.UI;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Game.UI
+{
+    /// <summary>
+    /// Workbench screen where a tool and a resource are dropped into two slots; every drop or tool
+    /// count change recomputes which tool cells are locked and which resource cells are greyed out.
+    /// </summary>
+    public class UIToolCraftScreen : UIScreen
+    {
+        [Inject] private InventoryConfig _config;
+        [Inject] private IInventoryController _inventoryController;
+        [SerializeField] public DraggableCell[] resourceCells;
+        [SerializeField] public ToolCell[] toolCells;
+        [SerializeField] public WorkbenchCell toolCell;
+        [SerializeField] public WorkbenchCell resourceCell;
+        [SerializeField] private Image toolIcon;
+        [SerializeField] public Button craftBtn;
+        [SerializeField] private ToolController _toolController;
+        public Button closeBtn;
+        [SerializeField] private Animator _animator;
+        private static readonly int Change = Animator.StringToHash("change");
+        private ToolType targetTool;
+        private string resName;
+
+        private void Start()
+        {
+            // The index loop comes after subscribing, so each resource cell's Index matches its
+            // position in resourceCells.
+            _toolController.Subscribe(this);
+            for (int i = 0; i < resourceCells.Length; i++)
+            {
+                resourceCells[i].Index = i;
+            }
+
+
+            resourceCell.OnResourcesAdded.Subscribe(OnResourceAdded);
+            toolCell.OnToolAdded.Subscribe(OnToolAdded);
+            // Plain assignment, not a subscription, so any handler assigned to OnChangeToolCount
+            // earlier is replaced by this one.
+            _config.OnChangeToolCount = OnToolCountChanged;
+            craftBtn.OnClickAsObservable().Subscribe(OnCraftClick);
+        }
+
+        private void OnResourceAdded(string res)
+        {
+            resName = res;
+            UpdateInventory();
+        }
+
+        private void OnToolAdded(ToolType tool)
+        {
+            targetTool = tool;
+            UpdateInventory();
+        }
+
+        private void OnToolCountChanged(Dictionary<CraftResource, int> counts)
+        {
+            UpdateInventory();
+        }
+
+        private void OnCraftClick(Unit unit)
+        {
+            ClearFields();
+        }
+
+        private Tool GetNeededTool(string b)
+        {
+            return _config.tools.Find(x => x.resName == b);
+        }
+
+        private void ClearFields()
+        {
+            resourceCell.ClearCell();
+            ClearCells();
+        }
+
+        /// <summary>
+        /// Each tool is looked up by taking it out of the inventory with Sell and then putting it
+        /// back with Add, so the counts stay the same after the pass.
+        /// </summary>
+        private void UpdateToolCells()
+        {
+            // The slot shows a name like "...Cell" while it still holds its placeholder, so a name
+            // with "Cell" in it means no tool is chosen yet.
+            string s = toolCell.item?.name ?? toolCell?.item?.sprite?.name;
+            bool isToolSelected = toolCell?.item != null || (s != null && !s.Contains("Cell"));
+            if (isToolSelected)
+            {
+                string r = resourceCell.item?.name ?? resourceCell?.item?.sprite?.name;
+                // A name containing "Tool" counts as no resource being set, and then every filled
+                // tool cell is unlocked.
+                bool isResourceNull = s == null || s.Contains("Tool");
+                foreach (var t in toolCells)
+                {
+                    if (t.empty)
+                    {
+                        t.lockObj.SetActive(false);
+                        continue;
+                    }
+
+                    t.lockObj.SetActive(true);
+                    var tool = _inventoryController.Sell(t.tool);
+                    // When Sell returns null the cell stays locked and t.tool is added back to the
+                    // inventory.
+                    if (tool == null)
+                    {
+                        _inventoryController.Add(t.tool);
+                        continue;
+                    }
+
+
+                    // A tool is unlocked only when one of its resources matches the resource in
+                    // the resource slot.
+                    if (isResourceNull || tool.res.Exists(res => res.resName == r))
+                    {
+                        t.lockObj.SetActive(false);
+                    }
+
+                    _inventoryController.Add(tool);
+                }
+            }
+            else
+            {
+                foreach (var t in toolCells)
+                {
+                    if (t.empty)
+                    {
+                        continue;
+                    }
+
+                    var tool = _inventoryController.Sell(t.tool);
+                    t.lockObj.SetActive(false);
+                    if (tool != null)
+                    {
+                        _inventoryController.Add(tool);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Tool locks are updated before resource backgrounds, and the counter of the first
+        /// resource cell is refreshed last.
+        /// </summary>
+        private void UpdateInventory()
+        {
+            UpdateToolCells();
+            DisableNotUsableCells();
+            resourceCells[0]?.UpdateCounter();
+        }
+
+        private void DisableNotUsableCells()
+        {
+            string s = toolCell?.item?.name ?? toolCell?.item?.sprite?.name;
+            if (s != null && !s.Contains("Cell"))
+            {
+                string r = resourceCell?.item?.name ?? resourceCell?.item?.sprite?.name;
+                bool isResourceNull = s == null || s.Contains("Tool");
+                foreach (var t in resourceCells)
+                {
+                    // Cells that are empty or already hold a resource name only get their
+                    // background set from whether they are empty.
+                    if (t.empty || (t.item.resName != null))
+                    {
+                        t.DisableBackground(t.empty);
+                        continue;
+                    }
+
+                    // GetNeededTool finds a tool by resName using the tool slot's name, so if
+                    // nothing matches it returns null and this line throws.
+                    t.DisableBackground(isResourceNull || GetNeededTool(s).res.Exists(x => x.resName == t.resName));
+                }
+            }
+            else
+            {
+                foreach (var t in resourceCells)
+                {
+                    if (t.empty || t.item.resName != null)
+                    {
+                        continue;
+                    }
+
+                    t.DisableBackground(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// After a craft, all tool cells are enabled again and every resource cell background is
+        /// disabled.
+        /// </summary>
+        private void ClearCells()
+        {
+            foreach (var t in toolCells)
+            {
+                t.Enable();
+            }
+
+            foreach (var r in resourceCells)
+            {
+                r.DisableBackground(true);
+            }
+        }
+    }
+}

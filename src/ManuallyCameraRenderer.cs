@@ -1,0 +1,15 @@
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public class ManuallyCameraRenderer : MonoBehaviour
+{
+	/// <summary>
+	/// Assigned in the Inspector; null if left empty.
+	/// </summary>
+	[SerializeField]
+	private Camera _camera;
+
+	private void OnEnable() { }
+
+	private void Update() { }
+}
