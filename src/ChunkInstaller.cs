@@ -1,4 +1,3 @@
-using Game.Scripts.FarmiRun.Edit.UI;
 using Zenject;
 using Object = UnityEngine.Object;
 

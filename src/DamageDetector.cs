@@ -37,6 +37,10 @@ public class DamageDetector : MonoBehaviour
 
 	public IDamageable currentCharacter;
 
+	public bool IsPlayer;
+
+	public IDamageable CurrentDmgObj => dmgObjcts.Count > 0 ? dmgObjcts[0] : null;
+
 	public void Attack() { }
 
 	private void DamageForAllInArea() { }

@@ -42,10 +42,10 @@ public class ToolPanel : MonoBehaviour
     /// </summary>
     private Tool BestTool(ToolType toolType)
     {
-        return _inventoryController.storage
-            .Where(x => x.ToolType == toolType)
-            .OrderBy(tool => tool.ToolPower)
-            .First(tool => _inventoryController.exchangeConstruction.isToolReady(tool));
+        return _inventoryController.AvailableTools
+            .Where(x => x.toolType == toolType)
+            .OrderBy(tool => tool.damage)
+            .First(tool => _inventoryController.IsToolAvailable(tool));
     }
 
     private void ClearPanel()
@@ -62,7 +62,7 @@ public class ToolPanel : MonoBehaviour
     private void CreateToolButton(ToolType tool)
     {
         // Types the player does not own get no button.
-        if (!_inventoryController.HaveTool(tool))
+        if (!_inventoryController.AvailableTools.Any(x => x.toolType == tool))
             return;
 
         var go = Instantiate(btnPrefab, transform);
@@ -70,13 +70,12 @@ public class ToolPanel : MonoBehaviour
         btns[tool] = btn;
 
         var img = btn.GetComponent<Image>();
-        var sprite = Resources.Load<Sprite>($"Items/{BestTool(tool).IconName}");
-        img.sprite = sprite;
+        img.sprite = BestTool(tool).icon;
         img.preserveAspect = true;
-        btn.onClick.AddListener(() => _inventoryController.SetCurrentTool(tool));
+        btn.onClick.AddListener(() => _inventoryController.CurrentTool = BestTool(tool));
 
         var bestTool = BestTool(tool);
-        bool isCurrentTool = _inventoryController.IsCurrent(bestTool);
+        bool isCurrentTool = _inventoryController.CurrentTool == bestTool;
         var colors = btn.colors;
 
         // The current tool's button is disabled and white, while the others stay clickable with an

@@ -99,5 +99,7 @@ namespace Game.Configs
         [Il2CppDummyDll.TokenAttribute(Token = "0x40001AB")]
         [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0x28")]
         public PotionPrice[] PotionPrices;
+
+        public UniRx.ReactiveCommand OnCoinDropSilver = new UniRx.ReactiveCommand();
     }
 }

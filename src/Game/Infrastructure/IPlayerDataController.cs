@@ -79,5 +79,13 @@ namespace Game.Infrastructure
         
         [Il2CppDummyDll.TokenAttribute(Token = "0x6000237")]
         List<CraftResource> DefaultItems();
+
+        PlayerDataController.Data GetCurrentData();
+
+        void AddResourceLimit(CraftResource resource, int amount);
+
+        void UpdateData(System.Action<PlayerDataController.Data> change);
+
+        System.IObservable<T> Observe<T>(System.Func<PlayerDataController.Data, T> select);
     }
 }

@@ -92,45 +92,24 @@ namespace Game.Infrastructure
         {
             Data data = Read();
             data.level = SceneManager.GetActiveScene().buildIndex + 1;
-            SceneManager.LoadScene(data.level);
+            Save(data);
 
             // Only the lists are rebuilt here. When no resources are saved, the default set is
             // written back.
-            data.inventoryData.items = GetInventoryItems();
-            data.inventoryData.tools = GetInventoryTools();
-            data.inventoryData.armors = GetInventoryArmors();
-            Save(data);
+            SaveInventoryData(GetInventoryItems(), GetInventoryTools(), GetCurrentTool(), GetInventoryArmors());
+            SceneManager.LoadScene(data.level);
         }
         /// <summary>
-        /// Writes by index into the saved arrays. Each incoming list must not be longer than its
-        /// array, and slots past the list keep their old values.
+        /// Saves each entry as its index in the config; an item list holds one entry per unit.
         /// </summary>
         public void SaveInventoryData(List<CraftResource> items, List<Tool> tools, Tool currentTool, List<Armor> armors)
         {
             Data data = Read();
-            for (int i = 0; i < tools.Count; i++)
-            {
-                SerializedItem serializedItem = new SerializedItem {ToolId = tools[i].ItemId};
-                // HINT tools are skipped and keep whatever value the slot already held.
-                if (serializedItem.ToolId != FullToolId.HINT)
-                {
-                    data.inventoryData.tools[i] = serializedItem;
-                }              
-            }
-            for (int i = 0; i < armors.Count; i++)
-            {
-                SerializedItem serializedItem = new SerializedItem { ArmorId = armors[i].ItemId };
-                data.inventoryData.armors[i] = serializedItem;
-            }
-
-            // Stored as the enum name; "None" matches no FullToolId, so GetCurrentTool returns
-            // null.
-            data.inventoryData.currentTool = currentTool != null? currentTool.ItemId.ToString() : "None";
-
-            for (int i = 0; i < items.Count; i++)
-            {
-                data.inventoryData.items[i] = items[i].ItemIndex;
-            }
+            data.inventoryData.tools = tools.ConvertAll(x => Array.IndexOf(_config.tools, x));
+            data.inventoryData.armor = armors.ConvertAll(x => Array.IndexOf(_config.armors, x));
+            // -1 matches no tool, so GetCurrentTool returns null.
+            data.inventoryData.currentTool = Array.IndexOf(_config.tools, currentTool);
+            data.inventoryData.items = items.ConvertAll(x => Array.IndexOf(_config.craftResources, x));
             Save(data);
         }
 
@@ -141,9 +120,9 @@ namespace Game.Infrastructure
             foreach (var item in data.inventoryData.items)
             {
                 // EMPTY entries are holes in the saved array and are not turned into resources.
-                if (item != ResourceItemId.EMPTY)
+                if (item >= 0)
                 {
-                    result.Add(_config.Resources[item]);
+                    result.Add(_config.craftResources[item]);
                 }
             }
             // An inventory with no saved resources falls back to the default starting set.
@@ -163,9 +142,9 @@ namespace Game.Infrastructure
             List<Tool> resultTools = new List<Tool>();
             foreach (var tool in data.inventoryData.tools)
             {
-                if (tool.ToolId != FullToolId.EMPTY)
+                if (tool >= 0)
                 {
-                    resultTools.Add(_config.Weapons[tool.ToolId]);
+                    resultTools.Add(GetTool(tool));
                 }
             }
             return resultTools;
@@ -175,11 +154,11 @@ namespace Game.Infrastructure
         {
             Data data = Read();
             List<Armor> resultArmors = new List<Armor>();
-            foreach (var armor in data.inventoryData.armors)
+            foreach (var armor in data.inventoryData.armor)
             {
-                if (armor.ArmorId != ArmorId.UNKNOWN)
+                if (armor >= 0)
                 {
-                    resultArmors.Add(_config.Armors[armor.ArmorId]);
+                    resultArmors.Add(GetArmor(armor));
                 }
             }
             return resultArmors;
@@ -188,18 +167,8 @@ namespace Game.Infrastructure
         public Tool GetCurrentTool()
         {
             Data data = Read();
-            string tool = data.inventoryData.currentTool;
-            // Matches the saved string against each enum name, so renaming an enum member drops
-            // saved tools.
-            foreach (FullToolId toolId in Enum.GetValues(typeof(FullToolId)))
-            {
-                if (tool == toolId.ToString())
-                {
-                    return _config.Weapons[toolId];
-                }
-            }
-
-            return null;
+            int tool = data.inventoryData.currentTool;
+            return tool >= 0 ? GetTool(tool) : null;
         }
 
         public bool TryIncrementMoney(int i)
@@ -218,25 +187,15 @@ namespace Game.Infrastructure
 
         public List<CraftResource> DefaultItems()
         {
-            List<CraftResource> items = new List<CraftResource>
-            {
-                _config.Resources[ResourceItemId.WOOD],
-                _config.Resources[ResourceItemId.STONE],
-                _config.Resources[ResourceItemId.BRIDGE_CONSTRUCTION],
-                _config.Resources[ResourceItemId.WATER],
-                _config.Resources[ResourceItemId.PORTAL_FENCE],
-                _config.Resources[ResourceItemId.GOLDEN_CHEST_1],
-                _config.Resources[ResourceItemId.GOLDEN_CHEST_2],
-                _config.Resources[ResourceItemId.QUEST_BOX]
-            };
+            List<CraftResource> items = new List<CraftResource>(_config.craftResources);
 
             return items;
         }
         
         private Tool GetTool(int tool) 
-            => _config.Weapons[(FullToolId)tool];
+            => _config.tools[tool];
 
         private Armor GetArmor(int tool) 
-            => _config.Armors[(ArmorId)tool];
+            => _config.armors[tool];
     }
 }

@@ -16,6 +16,7 @@ namespace Game.Infrastructure
         [Inject] private IAnalyticks _analyticks;
 
         private string _currentSceneName;
+        private AsyncOperation _coreScene;
 
         private void LoadLevel(int level)
         {
@@ -27,7 +28,7 @@ namespace Game.Infrastructure
             {
                 _dataController.IncrementRealLevelNumber();
                 _currentSceneName = SceneManager.GetActiveScene().name;
-                _config.CoreMechanicsScene.allowSceneActivation = true;
+                _coreScene.allowSceneActivation = true;
                 _analyticks.LevelStart();
             };
         }
@@ -36,7 +37,7 @@ namespace Game.Infrastructure
         {
             // The core scene loads additively and stays resident while level scenes replace each
             // other.
-            SceneManager.LoadSceneAsync(_config.CoreMechanicsScene.SceneName, LoadSceneMode.Additive);
+            _coreScene = SceneManager.LoadSceneAsync(_config.SceneNames[0], LoadSceneMode.Additive);
             int level = _dataController.Level;
             LoadLevel(level);
             // The subscription is delayed one frame, so scenes that finish loading during the

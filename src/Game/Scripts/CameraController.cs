@@ -1,4 +1,5 @@
 using Cinemachine;
+using DG.Tweening;
 using System;
 using UniRx;
 using UnityEngine;
@@ -62,6 +63,20 @@ namespace Game.Scripts
             cam.LookAt = target;
             _stateDrivenCamera.m_LookAt = target;
             EndObserve();
+        }
+
+        /// <summary>
+        /// Shakes the virtual camera by up to strength, vibrato times, fading out over duration after delay,
+        /// then puts it back; a shake nearer than one unit to the camera is felt at full strength.
+        /// </summary>
+        public void ShakeCamera(Vector3 position, Vector3 strength, int vibrato, float duration, float delay)
+        {
+            var start = cam.transform.localPosition;
+            var power = Mathf.Clamp(1f / Vector3.Distance(cam.transform.position, position), 0f, 1f);
+            DOTween.To(() => 0f, t =>
+            {
+                cam.transform.localPosition = start + strength * (Mathf.Sin(t * vibrato * Mathf.PI * 2f) * (1f - t) * power);
+            }, 1f, duration).SetDelay(delay).OnComplete(() => cam.transform.localPosition = start);
         }
     }
 }

@@ -2,10 +2,9 @@ namespace Game.Scripts
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Infrastructure;
+    using Game.Infrastructure;
     using InteractiveObjects;
     using Craft;
-    using Utils;
     using UniRx;
     using Zenject;
 
@@ -59,23 +58,21 @@ namespace Game.Scripts
 
         private void Load()
         {
-            _items = DictToList(_data.PlayerData.Get<Dictionary<CraftResource, int>>(Constants.Inventory));;
-            AvailableTools = _data.PlayerData.Get<List<Tool>>(Constants.Weapons);
-            CurrentTool = _data.PlayerData.Get<Tool>(Constants.CurrentWeapon);
-            Armor = _data.PlayerData.Get<List<Armor>>(Constants.Armor);
+            _items = DictToList(_data.GetInventoryItems().GroupBy(x => x).ToDictionary(x => x.Key, x => x.Count()));
+            AvailableTools = _data.GetInventoryTools();
+            CurrentTool = _data.GetCurrentTool();
+            Armor = _data.GetInventoryArmors();
         }
 
         private void Save()
         {
-            _data.PlayerData.Set(Constants.Inventory, ListToDict());
-            _data.PlayerData.Set(Constants.CurrentWeapon, CurrentTool);
-            _data.PlayerData.Set(Constants.Weapons, AvailableTools);
-            _data.PlayerData.Set(Constants.Armor, Armor);
+            // Resources are saved one entry per unit.
+            _data.SaveInventoryData(_items.SelectMany(x => Enumerable.Repeat(x, x.Amount)).ToList(), AvailableTools, CurrentTool, Armor);
         }
 
         public void AddItem(CraftResource item)
         {
-            var findItem = _items.FirstOrDefault(it => it.Name == item.Name);
+            var findItem = _items.FirstOrDefault(it => it.name == item.name);
 
             if (findItem != null)
             { 
@@ -113,17 +110,17 @@ namespace Game.Scripts
         public bool IsToolAvailable(Tool tool)
         {
             // Ownership is by Name, so a different instance with the same Name counts as owned.
-            return AvailableTools.FirstOrDefault(item => item.Name == tool.Name) != null;
+            return AvailableTools.FirstOrDefault(item => item.name == tool.name) != null;
         }
         
         public bool IsToolAvailable(Armor tool)
         {
-            return Armor.FirstOrDefault(item => item.Name == tool.Name) != null;
+            return Armor.FirstOrDefault(item => item.name == tool.name) != null;
         }
 
         public void RemoveItem(CraftResource item)
         {
-            var findItem = _items.FirstOrDefault(it => it.Name == item.Name);
+            var findItem = _items.FirstOrDefault(it => it.name == item.name);
             if (findItem != null)
             {
                 // This sets the stack to the given Amount rather than subtracting it, so callers
@@ -167,18 +164,18 @@ namespace Game.Scripts
             // All costs are checked before any are paid, so a failed purchase leaves the inventory
             // untouched. With 5 wood and a cost of 3 wood and 2 stone but no stone, nothing is
             // deducted.
-            foreach (var item in tool.Craft)
+            foreach (var item in new[] { tool.price })
             {
-                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
-                if (itemInInventory == null || itemInInventory.Amount < item.Amount)
+                var itemInInventory = _items.FirstOrDefault(it => it.name == item.resource.name);
+                if (itemInInventory == null || itemInInventory.Amount < item.number)
                     return false;
             }
 
-            foreach (var item in tool.Craft)
+            foreach (var item in new[] { tool.price })
             {
-                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
+                var itemInInventory = _items.FirstOrDefault(it => it.name == item.resource.name);
                 if (itemInInventory != null)
-                    itemInInventory.Amount -= item.Amount;
+                    itemInInventory.Amount -= item.number;
             }
 
             _availableTools.Add(tool);
@@ -190,18 +187,17 @@ namespace Game.Scripts
         
         public bool CanBuy(Tool tool)
         {
-            foreach (var item in tool.Craft)
+            foreach (var item in new[] { tool.price })
             {
-                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
-                if (itemInInventory == null || itemInInventory.Amount < item.Amount)
+                var itemInInventory = _items.FirstOrDefault(it => it.name == item.resource.name);
+                if (itemInInventory == null || itemInInventory.Amount < item.number)
                     return false;
             }
 
-            // Craft[0] throws when the cost list is empty, so CanBuy expects at least one cost
-            // entry.
-            var itemInInventory1 = _items.FirstOrDefault(x => x.Name == tool.Craft[0].Name);
+            // The price resource must be held, as checked above.
+            var itemInInventory1 = _items.FirstOrDefault(x => x.name == tool.price.resource.name);
 
-            if (itemInInventory1.Amount - tool.Craft[0].Amount < 0)
+            if (itemInInventory1.Amount - tool.price.number < 0)
             {
                 return false;
             }
@@ -211,18 +207,18 @@ namespace Game.Scripts
         
         public bool TryToBuy(Armor tool)
         {
-            foreach (var item in tool.Craft)
+            foreach (var item in new[] { tool.price })
             {
-                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
-                if (itemInInventory == null || itemInInventory.Amount < item.Amount)
+                var itemInInventory = _items.FirstOrDefault(it => it.name == item.resource.name);
+                if (itemInInventory == null || itemInInventory.Amount < item.number)
                     return false;
             }
 
-            foreach (var item in tool.Craft)
+            foreach (var item in new[] { tool.price })
             {
-                var itemInInventory = _items.FirstOrDefault(it => it.Name == item.Name);
+                var itemInInventory = _items.FirstOrDefault(it => it.name == item.resource.name);
                 if (itemInInventory != null)
-                    itemInInventory.Amount -= item.Amount;
+                    itemInInventory.Amount -= item.number;
             }
 
             _armor.Add(tool);
@@ -236,7 +232,7 @@ namespace Game.Scripts
         {
             // A cost is taken only if the stack would stay at zero or more; 4 stone with a price
             // of 5 returns false and changes nothing.
-            var itemInInventory1 = _items.FirstOrDefault(x => x.Name == priceResource.Name);
+            var itemInInventory1 = _items.FirstOrDefault(x => x.name == priceResource.name);
 
             if (itemInInventory1 == null || itemInInventory1.Amount - priceResource.Amount < 0)
             {

@@ -2,20 +2,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using DG.Tweening;
 using Game.Configs;
 using Game.Infrastructure;
 using Game.Scripts.Craft;
-using Game.Scripts.Infrastructure.LocationManager;
 using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
 using Game.UI;
 using TMPro;
-using Tools;
 using UniRx;
 using UnityEngine;
-using UnityEngine.UI;
 using Zenject;
 using Task = System.Threading.Tasks.Task;
 
@@ -58,7 +54,7 @@ namespace Game.Scripts
         private TutorialState tutorialState
         {
             get => PlayerPrefs.GetEnum(PlayerDataKeys.TutorialState, TutorialState.FirstJoin);
-            set => PlayerPrefs.SetEnum(PlayerDataKeys.TutorialState, value);
+            set => SaveState(value);
         }
 
         /// <summary>
@@ -90,68 +86,63 @@ namespace Game.Scripts
         }
 
         /// <summary>
-        /// Runs the handler for the saved step. FirstJoin, Part2, Part7 and Part4 (while the Stone
-        /// level is below 10) only call Execute on OnNextTutorialPart, which resubscribes to
-        /// NextPart and reads the same saved state again. That re-entry repeats synchronously until
-        /// some other code changes the saved step.
+        /// Runs the handler for the saved step. FirstJoin and Part7 end at once, Part2 waits for
+        /// an enemy death, and CraftSword waits for inventory changes while fewer than 10 Stone
+        /// are held. A step that ends saves the next one and runs it.
         /// </summary>
         private void NextPart()
         {
             switch (tutorialState)
             {
                 case TutorialState.FirstJoin:
-                    // FindObjectOfType skips inactive objects by default, so this line assumes a
-                    // TutorialZone is active in the scene. With none found, it throws a null
-                    // reference.
-                    FindObjectOfType<TutorialZone>().gameObject.SetActive(true);
-                    OnNextTutorialPart.Execute();
+                    OnTutorialPartEnd.Execute();
                     break;
-                case TutorialState.Part1:
+                case TutorialState.MineCobblestone:
                     Text(TutorialTexts.Part1);
                     MineCobblestoneTutorial();
                     break;
                 case TutorialState.Part2:
-                    OnNextTutorialPart.Execute();
+                    Text(TutorialTexts.Part2);
                     break;
-                case TutorialState.Part3:
+                case TutorialState.CraftPick:
                     Text(TutorialTexts.Part3);
                     CraftPickTutorial();
                     break;
-                case TutorialState.Part4:
+                case TutorialState.CraftSword:
                     // The sword step is gated on the Stone level reaching 10. Below that, control
                     // goes back through OnNextTutorialPart and does not advance.
-                    if (data.data.Level<Stone>()<10)
+                    if (_inventory.Items.GetValueOrDefault(_config.Stone) < 10)
                     {
-                        OnNextTutorialPart.Execute();
+                        NextPartOnItemsChange();
                         break;
                     }
                     Text(TutorialTexts.Part4);
                     CraftSwordTutorial();
                     break;
-                case TutorialState.Part5:
+                case TutorialState.KillZombie:
                     Text(TutorialTexts.Part5);
                     KillZombieTutorial();
                     break;
-                case TutorialState.Part6:
+                case TutorialState.CraftAxe:
                     Text(TutorialTexts.Part6);
                     CraftAxeTutorial();
                     break;
                 case TutorialState.Part7:
-                    OnNextTutorialPart.Execute();
+                    OnTutorialPartEnd.Execute();
                     break;
-                case TutorialState.Part8:
+                case TutorialState.BuildShop:
                     Text(TutorialTexts.Part8);
                     BuildShopTutorial();
                     break;
-                case TutorialState.Part9:
+                case TutorialState.UpgradeHouse:
                     Text(TutorialTexts.Part9);
                     UpgradeHouseTutorial();
                     break;
-                case TutorialState.Part10:
+                case TutorialState.BuildHouse:
                     Text(TutorialTexts.Part10);
                     BuildHouseTutorial();
                     break;
-                case TutorialState.Part11:
+                case TutorialState.OpenNewLocation:
                     Text(TutorialTexts.Part11);
                     OpenNewLocationTutorial();
                     break;
@@ -165,12 +156,12 @@ namespace Game.Scripts
         }
 
         /// <summary>
-        /// data.TutorialPart is called before NextPart, so whatever it changes is already in place
+        /// The next step is saved before NextPart, so it is already in place
         /// when the next step reads tutorialState.
         /// </summary>
         private void ChooseTutorPart()
         {
-            data.TutorialPart();
+            PlayerPrefs.SetEnum(PlayerDataKeys.TutorialState, NextStep(tutorialState));
             NextPart();
         }
 
@@ -186,10 +177,10 @@ namespace Game.Scripts
                 buildingView.Idle();
             }
             firstBuilding.Selected();
-            PointHand(firstBuilding.transform);
+            PointHandAtBuilding(firstBuilding);
             // The step is saved after the hand is placed, so a restart at this point shows the
             // same step again.
-            tutorialState = TutorialState.Part9;
+            tutorialState = TutorialState.UpgradeHouse;
         }
 
         private void BuildShopTutorial()
@@ -198,8 +189,8 @@ namespace Game.Scripts
             {
                 buildingView.Idle();
             }
-            PointHand(shopBuilding.transform);
-            tutorialState = TutorialState.Part8;
+            PointHandAtBuilding(shopBuilding);
+            tutorialState = TutorialState.BuildShop;
         }
 
         /// <summary>
@@ -208,7 +199,7 @@ namespace Game.Scripts
         /// </summary>
         private void KillZombieTutorial()
         {
-            PointHand(FindObjectOfType<Enemy>().transform);
+            PointHand(FindObjectOfType<Character.EnemyController>().transform);
         }
 
         private void CraftSwordTutorial()
@@ -216,50 +207,50 @@ namespace Game.Scripts
             // Recipe index 0 is treated as the sword and index 2 as the pickaxe. CraftAxeTutorial
             // uses index 1.
             CraftTool(TutorialTexts.PartTitle4, 0);
-            tutorialState = TutorialState.Part4;
+            tutorialState = TutorialState.CraftSword;
         }
 
         private void MineCobblestoneTutorial()
         {
-            PointHand(FindObjectOfType<CraftResource>().transform);
+            PointHand(FindObjectOfType<ResourcePropsElement>().transform);
         }
 
         private void CraftPickTutorial()
         {
             CraftTool(TutorialTexts.PartTitle3, 2);
-            tutorialState = TutorialState.Part3;
+            tutorialState = TutorialState.CraftPick;
         }
 
         /// <summary>
         /// The wood parameter is shadowed by the local inside the callback. After each step on the
         /// first wood, the hand retargets to the Wood resource closest to the Player.
         /// </summary>
-        private void SearchWood(CraftResource wood)
+        private void SearchWood(ResourcePropsElement wood)
         {
-            wood.OnAnyStepDone.Subscribe(_ =>
+            wood.OnCharacterDestroy.Subscribe(_ =>
             {
                 // The callback calls FirstOrDefault, so it yields null when no Wood resource
                 // remains in the list, and wood.transform then throws.
-                var wood = resources.Where(x => x.itemKey == _config.Wood)
+                var wood = resources.Where(x => x._resource == _config.Wood && !x.isPartsHide)
                     .OrderBy(x =>
                     {
                         return Vector3.Distance(x.transform.position,
-                            FindObjectOfType<Player>().transform.position);
+                            FindObjectOfType<Character.PlayerController>().transform.position);
                     })
                     .FirstOrDefault();
                 PointHand(wood.transform);
-            });
+            }).AddTo(this);
             PointHand(wood.transform);
         }
 
         /// <summary>
         /// Sets up the craft button for one tool recipe. Act runs after the craft completes and is
-        /// marshalled back through the captured SynchronizationContext, which lets it touch Unity
+        /// run on the main thread by the button's click, which lets it touch Unity
         /// objects and the resources list.
         /// </summary>
         private void CraftTool(string text, int toolIndex)
         {
-            CraftResource wood = null;
+            ResourcePropsElement wood = null;
             var resourcename = _config.Wood;
             void Act(Dictionary<CraftResource, int> items)
             {
@@ -267,17 +258,16 @@ namespace Game.Scripts
                 _hud.interfaceAni.Play(_hud.craftsIdle);
                 // ToList takes a copy first because items are removed from resources inside the
                 // loop, and changing the list while enumerating it directly would throw.
-                foreach (var item in resources.Where(x => x.itemKey == _config.Stone).ToList())
+                foreach (var item in resources.Where(x => x._resource == _config.Stone).ToList())
                 {
-                    _.DestroyGO(item.transform.GetChild(0).gameObject);
-                    Resources.UnloadAsset(item.transform.GetChild(0));
-                    _.DestroyGO(item.gameObject);
+                    Destroy(item.transform.GetChild(0).gameObject);
+                    Destroy(item.gameObject);
                     resources.Remove(item);
                 }
                 Text(text);
                 // Each call adds a new OnItemsChanged handler and never removes it, so repeated
                 // crafts stack handlers.
-                _inventory.OnItemsChanged += items =>
+                _inventory.OnItemsChange.Subscribe(items =>
                 {
                     if (!items.ContainsKey(resourcename)) return;
                     if (items[resourcename] <= 0) return;
@@ -287,24 +277,21 @@ namespace Game.Scripts
                     var type = (ToolType) (int) (items[resourcename] - 1);
                     tutorialState = type switch
                     {
-                        ToolType.Pick when resources.Any(x => x.action is HarvestAction) => TutorialState.Part3,
-                        ToolType.Sword when resources.Any(x => x.itemKey == _config.Wood) => TutorialState.Part4,
-                        ToolType.Axe when resources.Any(x => x.itemKey == _config.Stone) => TutorialState.Part6,
+                        ToolType.Pick when resources.Any(x => !x.isPartsHide) => TutorialState.CraftPick,
+                        ToolType.Sword when resources.Any(x => x._resource == _config.Wood) => TutorialState.CraftSword,
+                        ToolType.Axe when resources.Any(x => x._resource == _config.Stone) => TutorialState.CraftAxe,
                         _ => tutorialState
                     };
-                };
+                }).AddTo(this);
                 // For the pickaxe (index 2), the hand moves on to the wood. For the other tools,
-                // the button is rearmed with the recipe's Start task and clicked by code.
+                // the workbench closes.
                 if (toolIndex == 2)
                 {
                     SearchWood(wood);
                 }
                 else
                 {
-                    _hud.craftButton.Clear().AddAction(_craftScreen.GetRecipe(toolIndex).Start(_craftScreen.Complete<ToolPropsElement>));
-                    _hud.craftButton.gameObject.GetComponent<Button>()
-                        .onClick
-                        .Invoke();
+                    _craftScreen.CloseScreen();
                 }
             }
 
@@ -312,59 +299,50 @@ namespace Game.Scripts
             // GetComponent call throws when no Wood is left in resources.
             if (toolIndex == 2)
             {
-                wood = resources.Where(x => x.itemKey == _config.Wood)
+                wood = resources.Where(x => x._resource == _config.Wood)
                     .OrderBy(x =>
                     {
                         return Vector3.Distance(x.transform.position,
-                            FindObjectOfType<Player>().transform.position);
+                            FindObjectOfType<Character.PlayerController>().transform.position);
                     })
                     .FirstOrDefault()
-                    .GetComponent<CraftResource>();
+                    .GetComponent<ResourcePropsElement>();
 
-                _inventory.OnItemsChanged += items =>
+                _inventory.OnItemsChange.Subscribe(items =>
                 {
                     // The HUD animation plays only when wood is present with a positive count and
                     // interfaceAni exists.
-                    if (!items.ContainsKey(wood.ItemKey) || items[wood.ItemKey] <= 0 || _hud.interfaceAni is null) return;
+                    if (!items.ContainsKey(wood._resource) || items[wood._resource] <= 0 || _hud.interfaceAni is null) return;
                     _hud.interfaceAni.Play(_hud.craftsIdle);
-                };
+                }).AddTo(this);
             }
 
-            // The craft button starts inactive. It is cleared and given the new action, and the
+            // The craft button is cleared and given the new action, and the
             // hand points at it.
-            _hud.craftButton.SetActive(false);
-            _craftScreen.SelectedRecipe.OnNext(_craftScreen.GetRecipe(toolIndex));
-            PointHand(_hud.craftButton.transform);
-            _hud.craftButton.Clear().AddAction(async () =>
+            PointHand(_hud.inventoryBtn.transform);
+            SetCraftAction(() =>
             {
-                // The context is captured before the await so the continuation runs on the Unity
-                // main thread. If Current is null here, c.Post throws after the craft.
-                var c = SynchronizationContext.Current;
-                await _craftScreen.GetRecipe(toolIndex).Start(_craftScreen.Complete<ToolPropsElement>);
-                c.Post(_ =>
-                {
-                    // The first resource with a HarvestAction gets its action key reset to 0, and
-                    // then StoneActionKey is pushed to it. With no match, the ?. skips the call.
-                    resources.Find(x => x.action is HarvestAction)?.SetActionKey(0).OnNext(_config.StoneActionKey);
-                    Act(_inventory.Items);
-                }, null);
+                if (!_inventory.TryToBuy(_config.tools[toolIndex])) return;
+                Act(_inventory.Items);
+                OnTutorialPartEnd.Execute();
             });
         }
 
         private void OpenNewLocationTutorial()
         {
-            PointHand(FindObjectOfType<LocationGate>().transform);
+            PointHand(FindObjectOfType<BuildingPortal>().transform);
+            EndOnNextLevel();
         }
 
         private void BuildHouseTutorial()
         {
-            PointHand(FindObjectOfType<BuildingManager>().transform);
+            PointHandAtBuilding(secondBuilding);
         }
 
         private void CraftAxeTutorial()
         {
             CraftTool(TutorialTexts.PartTitle6, 1);
-            tutorialState = TutorialState.Part6;
+            tutorialState = TutorialState.CraftAxe;
         }
 
         /// <summary>
@@ -383,13 +361,8 @@ namespace Game.Scripts
             if (handMovement != null)
                 StopCoroutine(handMovement);
 
-            // The Summoner is disabled and hidden whenever the hand points somewhere. This throws
-            // if no active Summoner exists.
-            var s =  FindObjectOfType<Summoner>();
-            s.enabled = false;
-            s.gameObject.SetActive(false);
-            SetHandActive(pulseHand.transform);
-            arrow.SetDirection(target);
+            SetHandActive(target);
+            arrow.SetTarget(target);
             // The yoyo loop of -1 pulses the scale between its current value and 1.2 every 0.2 s
             // until the next Kill.
             handMoveTween = pulseHand.transform.DOScale(new Vector3(1.2f, 1.2f, 1), 0.2f)
@@ -412,7 +385,7 @@ namespace Game.Scripts
                 .OnComplete(() => pulseHand.transform.DOMove(new Vector3(to.position.x, to.position.y, to.position.z),
                     0.6f));
 
-            arrow.SetDirection(to.position);
+            arrow.SetTarget(to);
             // A zero-length scale tween is used so OnComplete starts the pulse and the periodic
             // coroutine on the next tween update.
             handMoveTween = pulseHand.transform.DOScale(new Vector3(1, 1, 1), 0).OnComplete(() =>
@@ -610,24 +583,18 @@ namespace Game.Scripts
 
                 text.gameObject.SetActive(true);
 
-                 var d = FindObjectOfType<Demand>();
-
-                 // During the sword and zombie hints, the Demand component is paused until the
-                 // fade-out ends.
-                 if ((txt == TutorialTexts.Part4 || txt == TutorialTexts.Part5) && !(d is null)) d.enabled = false;
 
                 text.DOFade(1, 0.6f).OnComplete(() => text.DOFade(0, 0.8f).SetDelay(PartPointDelay)
                     .OnComplete(() =>
                     {
                         text.gameObject.SetActive(false);
 
-                        if ((txt == TutorialTexts.Part4 || txt == TutorialTexts.Part5) && !(d is null)) d.enabled = true;
                     }));
                 if (txt == TutorialTexts.Part1)
                 {
                     // Stone missing from the inventory advances to Part2 straight away. Otherwise
                     // the step waits until at least 10 Stone is held.
-                    _inventory.OnItemsChanged += items =>
+                    _inventory.OnItemsChange.Subscribe(items =>
                     {
                         if (!items.ContainsKey(_config.Stone))
                         {
@@ -636,17 +603,15 @@ namespace Game.Scripts
                         }
                         if (items[_config.Stone] < 10) return;
                         tutorialState = TutorialState.Part2;
-                    };
+                    }).AddTo(_disposable);
                 }
 
                 if (txt == TutorialTexts.Part5)
                 {
-                    EnemyManager.OnAnyEnemyDie += () =>
+                    _levelEvents.OnNPCDestroy.Subscribe(_ =>
                     {
-                        // Only enemy deaths in the location with Id "0" complete the zombie step.
-                        if (!LocationGet.Current.Id.Equals("0")) return;
-                        tutorialState = TutorialState.Part6;
-                    };
+                        tutorialState = TutorialState.CraftAxe;
+                    }).AddTo(_disposable);
                 }
             }
 
@@ -679,10 +644,10 @@ namespace Game.Scripts
                         .OnComplete(() => text.gameObject.SetActive(false)));
                     // This handler saves Part3 on any enemy death, in any location, and it is
                     // never removed.
-                    EnemyManager.OnAnyEnemyDie += () =>
+                    _levelEvents.OnNPCDestroy.Subscribe(_ =>
                     {
-                        tutorialState = TutorialState.Part3;
-                    };
+                        tutorialState = TutorialState.CraftPick;
+                    }).AddTo(this);
 
                     _disposable2.Add(OnTutorialPartEnd.Subscribe(_ =>
                     {

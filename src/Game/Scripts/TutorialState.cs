@@ -33,5 +33,9 @@ namespace Game.Scripts
         
         [Il2CppDummyDll.TokenAttribute(Token = "0x40001E3")]
         UpgradeHouse = 9,
+        FirstJoin = 10,
+        Part2 = 11,
+        Part7 = 12,
+        End = 13,
     }
 }

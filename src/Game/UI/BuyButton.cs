@@ -44,4 +44,15 @@ public struct BuyButton
 	[Token(Token = "0x4000141")]
 	[FieldOffset(Offset = "0x18")]
 	public TextMeshProUGUI numberOfResources;
+
+	public void ChangeState(BuyButtonState state)
+	{
+		btn.interactable = state == BuyButtonState.Available;
+	}
+
+	public void SetValueText(string number, string price)
+	{
+		numberOfResources.text = number;
+		resourcePrice.text = price;
+	}
 }

@@ -37,4 +37,14 @@ public struct HelperSellButton
 	[Token(Token = "0x400011B")]
 	[FieldOffset(Offset = "0x14")]
 	public TextMeshProUGUI sellItemPrice;
+
+	public void ChangeState(SellButtonState state)
+	{
+		btn.interactable = state == SellButtonState.Available;
+	}
+
+	public void SetValueText(string number, string maxNumber)
+	{
+		sellItemName.text = number + "/" + maxNumber;
+	}
 }

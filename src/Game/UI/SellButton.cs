@@ -43,4 +43,14 @@ public struct SellButton
 	[Token(Token = "0x4000162")]
 	[FieldOffset(Offset = "0x18")]
 	public TextMeshProUGUI sellItemPrice;
+
+	public void ChangeState(SellButtonState state)
+	{
+		btn.interactable = state == SellButtonState.Available;
+	}
+
+	public void SetValueText(string number)
+	{
+		sellItemName.text = potionName + " " + number;
+	}
 }

@@ -17,4 +17,13 @@ public struct ToolCell
 	[Token(Token = "0x4000164")]
 	[FieldOffset(Offset = "0x4")]
 	public Tool tool;
+
+	public GameObject lockObj;
+
+	public bool empty => tool == null;
+
+	public void Enable()
+	{
+		lockObj.SetActive(false);
+	}
 }

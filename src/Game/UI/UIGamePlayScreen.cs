@@ -1,3 +1,4 @@
+using System.Collections;
 using Cinemachine;
 using Game.Scripts;
 using Game.Scripts.Character;
@@ -46,6 +47,15 @@ namespace Game.UI
         /// </summary>
         public ReactiveCommand OnTimerEnd => _onTimerEnd;
 
+        public ReactiveCommand UseDefaultStaminaPotion { get; } = new ReactiveCommand();
+        public ReactiveCommand UseThirdSelectPotion { get; } = new ReactiveCommand();
+        public ReactiveCommand UseDamageMiningPotion { get; } = new ReactiveCommand();
+
+        /// <summary>
+        /// Indexed by PotionType.
+        /// </summary>
+        public PotionCount[] puotionsCount;
+
         private void Start()
         {
         }
@@ -72,6 +82,28 @@ namespace Game.UI
 
         private void Update()
         {
+        }
+
+        public void PotionUsed(PotionType potion)
+        {
+            if (potion == PotionType.Speed)
+                UseDefaultStaminaPotion.Execute();
+            else if (potion == PotionType.Mining)
+                UseDamageMiningPotion.Execute();
+            else if (potion == PotionType.Attack)
+                UseThirdSelectPotion.Execute();
+        }
+
+        /// <summary>
+        /// Takes one potion of the type from its count, if any, and shows the new count.
+        /// </summary>
+        public IEnumerator potions(PotionType potion)
+        {
+            var pot = puotionsCount[(int)potion];
+            if (pot.count > 0)
+                pot.count--;
+            pot.text.text = pot.count > 99 ? "99+" : pot.count.ToString();
+            yield break;
         }
     }
 }

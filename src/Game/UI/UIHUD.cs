@@ -30,6 +30,8 @@ namespace Game.UI
         [SerializeField] private GameObject indicator;
         [SerializeField] private TextMeshProUGUI indicatorValue;
         [SerializeField] private InventoryCell[] cells;
+        [SerializeField] public Animator interfaceAni;
+        public string craftsIdle = "CraftsIdle";
         
         private int _moneyValue = 0;
         private Tween coinViewTween;
@@ -40,7 +42,7 @@ namespace Game.UI
             // Runs before the subscriptions, so the button state is correct even before any
             // inventory update arrives.
             InventorySizeHandler();
-            _data.Observe(d => d.Money).Subscribe(money =>
+            _data.Observe(d => d.money).Subscribe(money =>
             {
                 IncrementMoneyView();
                 UpdateIndicator();
@@ -48,8 +50,8 @@ namespace Game.UI
 
             // Unlike the other subscriptions, this one has no AddTo and is not disposed along with
             // this object.
-            _data.Observe(d => d.Inventory).Subscribe(FillInventoryCells);
-            _toolCraftScreen.OnInventoryUpdated.Subscribe(OnInventoryUpdate).AddTo(this);
+            _inventoryController.OnItemsChange.Subscribe(FillInventoryCells);
+            _inventoryController.OnWeaponChange.Subscribe(OnToolCraft).AddTo(this);
 
             inventoryBtn.OnPointerDownAsObservable().Subscribe(_ =>
             {
@@ -78,7 +80,7 @@ namespace Game.UI
         
         private void UpdateIndicator()
         {
-            indicatorValue.text = _data.GetCurrentData().Money.ToString();
+            indicatorValue.text = _data.Money.ToString();
         }
 
         private void IncrementMoneyView()
@@ -86,7 +88,7 @@ namespace Game.UI
             // This kills tweens on the indicator's RectTransform, but the money tween is not bound
             // to that target, so an earlier coin tween can still be running.
             indicatorValue.rectTransform.DOKill();
-            var endValue = _data.GetCurrentData().Money;
+            var endValue = _data.Money;
 
             // The coin text counts from the last shown value up to the current money over 0.1 s,
             // e.g. 40 to 55.
@@ -121,9 +123,9 @@ namespace Game.UI
         {
             // The first configured inventory tool that the player owns enables the button and ends
             // the search; if none is owned, the button is disabled.
-            foreach (var t in _config.Inventory)
+            foreach (var t in _config.tools)
             {
-                if (_data.GetCurrentData().Tools.Contains(t.Tool))
+                if (_inventoryController.IsToolAvailable(t))
                 {
                     inventoryBtn.interactable = true;
                     return;
@@ -138,11 +140,6 @@ namespace Game.UI
         {
         }
         
-        private bool IsTradeAgreement(Tool tool)
-        {
-            return tool == Tool.ATradeAgreement;
-        }
-
         private void SetLevelBar(float _v)
         {
         }

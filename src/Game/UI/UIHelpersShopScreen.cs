@@ -32,7 +32,7 @@ namespace Game.UI
         {
             // This subscription runs first because it fills data, which FillButton reads for each
             // button below.
-            _dataController.Observe(data => data.Helpers).Subscribe(x => OnHelpersUpdate(x)).AddTo(this);
+            _dataController.Observe(data => data.helpers).Subscribe(x => OnHelpersUpdate(x)).AddTo(this);
             foreach (var btn in btns)
                 FillButton(btn);
 
@@ -49,47 +49,44 @@ namespace Game.UI
         {
             // Matches by resource type; FirstOrDefault gives the type's default when no entry
             // matches, so every button type needs a HelpersPrice entry.
-            var target = balanceConfig.HelpersPrice.FirstOrDefault(x => x.ResourceType == btn.ResourceType);
+            var target = balanceConfig.helpersPrices.FirstOrDefault(x => x.resource == btn.resource);
 
             var index = 0;
             // Counts hired helpers of this button's type, e.g. data ["Wood","Wood","Stone"] gives
             // 2 for a Wood button.
-            foreach (var item in data.Where(item => item == btn.ResourceType.ToString()))
+            foreach (var item in data.Where(item => item == btn.resource.name))
                 index++;
 
             // At or above MaxHelpers the button is marked full and returns before the click
             // handler is subscribed.
-            if (index >= target.MaxHelpers)
+            if (index >= target.coins.Length)
             {
                 btn.ChangeState(SellButtonState.Full);
-                btn.SetValueText(_dataController.GetCurrentData().Helpers
-                    .Where(item => item == btn.ResourceType.ToString()).Count().ToString(),
-                    _dataController.GetCurrentData().Helpers
-                        .Where(item => item == btn.ResourceType.ToString()).Count().ToString());
+                btn.SetValueText(_dataController.GetCurrentData().helpers
+                    .Where(item => item == btn.resource.name).Count().ToString(),
+                    target.coins.Length.ToString());
                 return;
             }
 
             btn.ChangeState(SellButtonState.Available);
-            btn.SetValueText(_dataController.GetCurrentData().Helpers
-                .Where(item => item == btn.ResourceType.ToString()).Count().ToString(),
-                _dataController.GetCurrentData().Helpers
-                    .Where(item => item == btn.ResourceType.ToString()).Count().ToString());
+            btn.SetValueText(_dataController.GetCurrentData().helpers
+                .Where(item => item == btn.resource.name).Count().ToString(),
+                target.coins.Length.ToString());
             // The subscription is tied to the button's lifetime, so each call to FillButton adds
             // one more handler to the same button.
-            btn.OnBtnClick.Subscribe(_ => TryToBuy(btn, target.Price)).AddTo(btn);
+            btn.btn.OnClickAsObservable().Subscribe(_ => TryToBuy(btn, target.coins[index])).AddTo(this);
         }
 
         private void TryToBuy(HelperSellButton resource, int cost)
         {
             // The purchase happens only when the player has enough money; with too little, nothing
             // changes.
-            if (_dataController.GetCurrentData().Money >= cost)
+            if (_dataController.TryIncrementMoney(cost))
             {
-                var stringResource = resource.ResourceType.ToString();
+                var stringResource = resource.resource.name;
                 // Money is taken in one update and the helper is added in a second, so Helpers
                 // observers run once, after the money has dropped.
-                _dataController.UpdateData(x => x.Money -= cost);
-                _dataController.UpdateData(x => x.Helpers.Add(stringResource));
+                _dataController.UpdateData(x => x.helpers.Add(stringResource));
             }
         }
 
@@ -104,7 +101,7 @@ namespace Game.UI
 
         private void OnCloseBtnOnClick(Unit b)
         {
-            Close();
+            CloseScreen();
         }
 
         private void OnBuildingSelected(Game.Scripts.InteractiveObjects.Building buildingType)

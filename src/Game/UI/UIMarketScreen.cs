@@ -27,19 +27,19 @@ namespace Game.UI
             foreach (var btn in btns)
                 FillButton(btn);
 
-            closeBtn.onClick.AddListener(Close);
+            closeBtn.onClick.AddListener(CloseScreen);
         }
 
         private void FillButton(BuyButton btn)
         {
             // FirstOrDefault gives the type's default when no price entry matches the button's
             // resource type.
-            var target = _config.ShopResourcePrices.FirstOrDefault(x => x.ResourceType == btn.ResourceType);
+            var target = _config.shopPrices.FirstOrDefault(x => x.resourceType == btn.Resource);
 
 
             // A resource that is missing or has a count of zero shows as empty with "0", and no
             // click handler is subscribed.
-            if (!_inventory.Inventory.ContainsKey(btn.ResourceType) || _inventory.Inventory[btn.ResourceType] == 0)
+            if (!_inventory.Items.ContainsKey(btn.Resource) || _inventory.Items[btn.Resource] == 0)
             {
                 btn.ChangeState(BuyButtonState.Empty);
                 btn.SetValueText("0", "0");
@@ -47,10 +47,10 @@ namespace Game.UI
             }
             else
                 btn.ChangeState(BuyButtonState.Available);
-            btn.SetValueText(_inventory.Inventory[btn.ResourceType].ToString(), "0");
+            btn.SetValueText(_inventory.Items[btn.Resource].ToString(), "0");
             // The amount is read at click time, so the whole current stock is sold; for example, 7
             // units at price 3 add 21 money.
-            btn.OnBtnClick.Subscribe(_ => TryToSell(btn.ResourceType, target.Price, _inventory.Inventory[btn.ResourceType])).AddTo(btn);
+            btn.btn.OnClickAsObservable().Subscribe(_ => TryToSell(btn.Resource, target.numberOfCoins, _inventory.Items[btn.Resource])).AddTo(this);
             
         }
 
@@ -62,8 +62,8 @@ namespace Game.UI
         private void TryToSell(CraftResource resource, int cost, int number)
         {
             // Stock is decremented before money is added.
-            _inventory.DecrementResource(resource, number);
-            _dataController.UpdateData(x => x.Money += number * cost);
+            _inventory.TryToRemoveItem(resource);
+            _dataController.IncrementMoney(number * cost);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Game.UI
 
         private void OnStartBtnClick()
         {
-            Close();
+            CloseScreen();
         }
     }
 }

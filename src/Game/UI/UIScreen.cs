@@ -14,6 +14,7 @@ namespace Game.UI
         public float openDelay;
         public float closeDuration;
         public float closeDelay;
+        public bool isPlayerHere;
         
         private readonly ReactiveCommand _screenOpen = new ReactiveCommand();
         private readonly ReactiveCommand _screenCloseStart = new ReactiveCommand();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Game.Configs;
 using Game.Infrastructure;
@@ -26,6 +27,7 @@ namespace Game.UI
         [SerializeField] private SellButton[] btns;
         [SerializeField] private Button closeBtn;
         public PotionType potionType;
+        public readonly List<PlayerDataController.PotionData> potions = new List<PlayerDataController.PotionData>();
         public float scale;
 
         private void Start()
@@ -39,11 +41,11 @@ namespace Game.UI
         private void FillButton(SellButton btn)
         {
             // Without a matching PotionsPrice entry, the type's default is used as the price.
-            var target = balanceConfig.PotionsPrice.FirstOrDefault(x => x.ResourceType == btn.ResourceType);
+            var target = balanceConfig.PotionPrices.FirstOrDefault(x => x.PotionType == btn.potionType);
 
             // A potion type not in the player's list gets no click handler, because the purchase
             // below must find an existing entry to increment.
-            if (_dataController.GetCurrentData().Potions.Find(x => x.potionType == btn.ResourceType) == null)
+            if (_dataController.GetCurrentData().potions.Find(x => x.potionType == btn.potionType) == null)
             {
                 btn.ChangeState(SellButtonState.None);
                 btn.SetValueText("0");
@@ -51,25 +53,26 @@ namespace Game.UI
             }
             else
                 btn.ChangeState(SellButtonState.Available);
-            btn.SetValueText(_dataController.GetCurrentData().Potions.Find(x => x.potionType == btn.ResourceType).number.ToString());
+            btn.SetValueText(_dataController.GetCurrentData().potions.Find(x => x.potionType == btn.potionType).number.ToString());
             
-            btn.OnBtnClick.Subscribe(_ => TryToBuy(btn, target.Price)).AddTo(btn);
+            btn.btn.OnClickAsObservable().Subscribe(_ => TryToBuy(btn, target.price)).AddTo(this);
             
         }
 
         private void TryToBuy(SellButton resource, int cost)
         {
-            if (_dataController.GetCurrentData().Money >= cost)
+            if (_dataController.TryIncrementMoney(cost))
             {
                 // Money is taken first, then the potion count is incremented, each in its own
                 // update.
-                _dataController.UpdateData(x => x.Money -= cost);
                 _dataController.UpdateData(x => 
-                    x.Potions[x.Potions.FindIndex(p => p.potionType == resource.ResourceType)].number += 1);
+                    x.potions[x.potions.FindIndex(p => p.potionType == resource.potionType)].number += 1);
                 
                 // The potion's effect is applied at purchase time, right after the count is
                 // increased.
-                PotionEffect(resource.ResourceType);
+                PotionEffect(resource.potionType);
+                potions.Add(new PlayerDataController.PotionData { potionType = resource.potionType, number = 1 });
+                _onPotionBuy.Execute(resource.potionType);
             }
         }
         private void PotionEffect(PotionType potion)
@@ -79,7 +82,7 @@ namespace Game.UI
 
         private void OnCloseBtnOnClick(Unit b)
         {
-            Close();
+            CloseScreen();
         }
     }
 }

@@ -34,9 +34,6 @@ namespace Game.UI
 
         private void Start()
         {
-            // The index loop comes after subscribing, so each resource cell's Index matches its
-            // position in resourceCells.
-            _toolController.Subscribe(this);
             for (int i = 0; i < resourceCells.Length; i++)
             {
                 resourceCells[i].Index = i;
@@ -45,9 +42,7 @@ namespace Game.UI
 
             resourceCell.OnResourcesAdded.Subscribe(OnResourceAdded);
             toolCell.OnToolAdded.Subscribe(OnToolAdded);
-            // Plain assignment, not a subscription, so any handler assigned to OnChangeToolCount
-            // earlier is replaced by this one.
-            _config.OnChangeToolCount = OnToolCountChanged;
+            _inventoryController.OnItemsChange.Subscribe(OnToolCountChanged);
             craftBtn.OnClickAsObservable().Subscribe(OnCraftClick);
         }
 
@@ -75,7 +70,7 @@ namespace Game.UI
 
         private Tool GetNeededTool(string b)
         {
-            return _config.tools.Find(x => x.resName == b);
+            return System.Array.Find(_config.tools, x => x.name == b);
         }
 
         private void ClearFields()
@@ -85,8 +80,7 @@ namespace Game.UI
         }
 
         /// <summary>
-        /// Each tool is looked up by taking it out of the inventory with Sell and then putting it
-        /// back with Add, so the counts stay the same after the pass.
+        /// A tool cell is unlocked only for an owned tool.
         /// </summary>
         private void UpdateToolCells()
         {
@@ -109,24 +103,20 @@ namespace Game.UI
                     }
 
                     t.lockObj.SetActive(true);
-                    var tool = _inventoryController.Sell(t.tool);
-                    // When Sell returns null the cell stays locked and t.tool is added back to the
-                    // inventory.
+                    var tool = _inventoryController.IsToolAvailable(t.tool) ? t.tool : null;
+                    // When the tool is not owned the cell stays locked.
                     if (tool == null)
                     {
-                        _inventoryController.Add(t.tool);
                         continue;
                     }
 
 
                     // A tool is unlocked only when one of its resources matches the resource in
                     // the resource slot.
-                    if (isResourceNull || tool.res.Exists(res => res.resName == r))
+                    if (isResourceNull || tool.price.resource.name == r)
                     {
                         t.lockObj.SetActive(false);
                     }
-
-                    _inventoryController.Add(tool);
                 }
             }
             else
@@ -138,12 +128,7 @@ namespace Game.UI
                         continue;
                     }
 
-                    var tool = _inventoryController.Sell(t.tool);
                     t.lockObj.SetActive(false);
-                    if (tool != null)
-                    {
-                        _inventoryController.Add(tool);
-                    }
                 }
             }
         }
@@ -168,9 +153,8 @@ namespace Game.UI
                 bool isResourceNull = s == null || s.Contains("Tool");
                 foreach (var t in resourceCells)
                 {
-                    // Cells that are empty or already hold a resource name only get their
-                    // background set from whether they are empty.
-                    if (t.empty || (t.item.resName != null))
+                    // Empty cells only get their background set from being empty.
+                    if (t.empty)
                     {
                         t.DisableBackground(t.empty);
                         continue;
@@ -178,14 +162,14 @@ namespace Game.UI
 
                     // GetNeededTool finds a tool by resName using the tool slot's name, so if
                     // nothing matches it returns null and this line throws.
-                    t.DisableBackground(isResourceNull || GetNeededTool(s).res.Exists(x => x.resName == t.resName));
+                    t.DisableBackground(isResourceNull || GetNeededTool(s).price.resource.name == t.resName);
                 }
             }
             else
             {
                 foreach (var t in resourceCells)
                 {
-                    if (t.empty || t.item.resName != null)
+                    if (t.empty)
                     {
                         continue;
                     }

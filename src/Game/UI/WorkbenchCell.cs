@@ -28,13 +28,13 @@ namespace Game.UI
         public void SetItem(DragItem item, Tool tool)
         {
             SetItem(tool);
-            OnToolAdded.Execute(tool.type);
+            OnToolAdded.Execute(tool.toolType);
         }
 
         public void SetItem(Tool tool, bool isTemp = false)
         {
-            item.SetTool(tool, isTemp);
-            OnToolAdded.Execute(tool.type);
+            item.Fill(tool);
+            OnToolAdded.Execute(tool.toolType);
         }
 
         /// <summary>
@@ -43,13 +43,13 @@ namespace Game.UI
         public void SetItem(DragItem item, Armor tool)
         {
             SetItem(tool);
-            OnArmorAdded.Execute(tool.type);
+            OnArmorAdded.Execute(tool.armorType);
         }
 
         public void SetItem(Armor tool, bool isTemp = false)
         {
-            this.item.SetArmor(tool, isTemp);
-            OnArmorAdded.Execute(tool.type);
+            this.item.Fill(tool);
+            OnArmorAdded.Execute(tool.armorType);
         }
 
 
@@ -59,15 +59,15 @@ namespace Game.UI
         /// </summary>
         public void SetItem(DragItem item, CraftResource res)
         {
-            this.item.SetRes(res.resName);
-            OnResourcesAdded.Execute(res.resName);
+            this.item.Fill(res);
+            OnResourcesAdded.Execute(res.name);
             this.item.gameObject.SetActive(true);
         }
 
         public void SetItem(CraftResource tool, bool isTemp = false)
         {
-            item.SetRes(tool.resName, isTemp);
-            OnResourcesAdded.Execute(tool.resName);
+            item.Fill(tool);
+            OnResourcesAdded.Execute(tool.name);
         }
 
 

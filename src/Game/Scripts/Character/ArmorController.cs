@@ -26,14 +26,14 @@ namespace Game.Scripts.Character
             var totalDefence = 0f;
             foreach (ArmorType armor in Enum.GetValues(typeof(ArmorType)))
             {
-                var armorOfType = armors.Where(x => x.ArmorType == armor);
+                var armorOfType = armors.Where(x => x.armorType == armor);
                 if (armorOfType.Count() > 0)
                 {
-                    var max = armorOfType.Max(x => x.Defence);
+                    var max = armorOfType.Max(x => x.armor);
                     totalDefence += max;
                     // On a tie for the highest defence, the first such piece in the list is
                     // equipped.
-                    EquipArmor(armorOfType.First(x => x.Defence == max));
+                    EquipArmor(armorOfType.First(x => x.armor == max));
                 }
             }
 
@@ -46,17 +46,17 @@ namespace Game.Scripts.Character
         /// </summary>
         public void EquipArmor(Armor armor)
         {
-            _armors[armor.ArmorType] = armor;
-            var material = armor.Materials.GetMaterial();
-            switch (armor.ArmorType)
+            _armors[armor.armorType] = armor;
+            var material = armor.material;
+            switch (armor.armorType)
             {
-                case ArmorType.Armor:
+                case ArmorType.Body:
                     break;
-                case ArmorType.Helmet:
+                case ArmorType.Head:
                     break;
-                case ArmorType.Boots:
+                case ArmorType.Leg:
                     break;
-                case ArmorType.Hands:
+                case ArmorType.Hand:
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -29,5 +29,15 @@ namespace Game.Scripts.Character
         {
             _animator.speed = speed;
         }
+
+        public void SetTrigger(string trigger)
+        {
+            _animator.SetTrigger(trigger);
+        }
+
+        public void ResetTrigger(string trigger)
+        {
+            _animator.ResetTrigger(trigger);
+        }
     }
 }

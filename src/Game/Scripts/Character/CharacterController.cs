@@ -3,6 +3,7 @@ using Game.Scripts.InteractiveObjects;
 using UniRx;
 using UnityEngine;
 using UnityEngine.Serialization;
+using Zenject;
 
 namespace Game.Scripts.Character
 {
@@ -23,10 +24,13 @@ namespace Game.Scripts.Character
         private readonly ReactiveCommand<CharacterData> _onDamage = new();
 
         [FormerlySerializedAs("_characterData")] public CharacterData characterData;
+        [SerializeField] private CharacterData defaultData;
+        private bool _hasCustomData;
         
         private void Start()
         {
-            SetupDefaultData();
+            if (!_hasCustomData) SetupDefaultData();
+            base.Start();
             _onCharacterCreation.Execute();
         }
 
@@ -36,8 +40,8 @@ namespace Game.Scripts.Character
         /// </summary>
         public void SetupDefaultData()
         {
-            _speed = defaultData.speed;
-            characterData = defaultData.Copy();
+            speed = defaultData.speed;
+            characterData = defaultData;
             _characterController.radius = defaultData.controllerRadius;
             _characterController.height = defaultData.controllerHeight;
             _characterController.center = defaultData.controllerCenter;
@@ -53,6 +57,7 @@ namespace Game.Scripts.Character
         public void SetupCustomData(CharacterData data)
         {
             SetupDefaultData();
+            _hasCustomData = true;
             characterData = data;
             characterData.UpdateHp();
             characterData.UpdateArmor();
@@ -64,9 +69,9 @@ namespace Game.Scripts.Character
         /// </summary>
         public void GetDamage(float dmg, ToolType toolType, CharacterController source)
         {
-            characterData.health -= dmg;
+            characterData.CurrentHp -= dmg;
 
-            if (characterData.health <= 0)
+            if (characterData.CurrentHp <= 0)
             {
                 _onCharacterDeath.Execute();
                 Destroy(gameObject);
@@ -82,18 +87,18 @@ namespace Game.Scripts.Character
         {
             switch (healType)
             {
-                case HealType.Hp:
-                    characterData.health += value;
-                    if (characterData.health > characterData.MaxHealth)
+                case HealType.HP:
+                    characterData.CurrentHp += value;
+                    if (characterData.CurrentHp > characterData.StartHp)
                     {
-                        characterData.health = characterData.MaxHealth;
+                        characterData.CurrentHp = characterData.StartHp;
                     }
                     break;
                 case HealType.Armor:
-                    characterData.armor += value;
-                    if (characterData.armor > characterData.MaxArmor)
+                    characterData.CurrentArmor += value;
+                    if (characterData.CurrentArmor > characterData.StartArmor)
                     {
-                        characterData.armor = characterData.MaxArmor;
+                        characterData.CurrentArmor = characterData.StartArmor;
                     }
                     break;
             }
@@ -109,5 +114,18 @@ namespace Game.Scripts.Character
         }
 
         public IDamageable DetectionTarget => this;
+
+        /// <summary>
+        /// Makes an enemy from the prefab and gives it the passed data in place of its defaults.
+        /// </summary>
+        public class Factory : PlaceholderFactory<CharacterData, CharacterController>
+        {
+            public override CharacterController Create(CharacterData data)
+            {
+                var unit = base.Create(data);
+                unit.SetupCustomData(data);
+                return unit;
+            }
+        }
     }
 }

@@ -31,5 +31,24 @@ namespace Game.Scripts.Character
         [Il2CppDummyDll.TokenAttribute(Token = "0x4000318")]
         [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0x10")]
         public int view;
+
+        public bool isBoss;
+        public float speed;
+        public float controllerRadius;
+        public float controllerHeight;
+        public Vector3 controllerCenter;
+
+        /// <summary>
+        /// Fills current health up to the start value.
+        /// </summary>
+        public void UpdateHp()
+        {
+            CurrentHp = StartHp;
+        }
+
+        public void UpdateArmor()
+        {
+            CurrentArmor = StartArmor;
+        }
     }
 }

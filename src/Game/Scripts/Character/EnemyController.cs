@@ -47,7 +47,7 @@ namespace Game.Scripts.Character
         private void SetSkin(int index)
         {
             var newMeshRenderer = Instantiate(customs[index].mesh);
-            UpdateMeshRenderer(newMeshRenderer, customs[index].material);
+            UpdateMeshRenderer(newMeshRenderer, customs[index].Material);
         }
 
         private void ChangeDirection()
@@ -118,7 +118,7 @@ namespace Game.Scripts.Character
                 }
             }
 
-            character.MoveCharacter(currentDirection);
+            character.OnMovement.Execute(currentDirection);
 
         }
     }

@@ -31,13 +31,13 @@ namespace Game.Scripts.Character
         [SerializeField] private NavMeshAgent _navMeshAgent;
 
         /// <summary>
-        /// Each resource prop is added numOfResources times, 10 units each, so each gives 100 raw
-        /// units.
+        /// Each resource prop's resource is added numOfResources times, one unit each.
         /// </summary>
         private const int numOfResources = 10;
         private const int timeOfMining = 30;
         
         private CraftResource targetResource;
+        private ResourcePropsElement targetProp;
         private FSM stateMachine;
         
         private SearchingState _searchingState;
@@ -59,8 +59,8 @@ namespace Game.Scripts.Character
             // Searching moves to mining once the agent's remaining path is within 0.5. The
             // remaining distance can read 0 while a path is still being computed.
             stateMachine.AddTransition(_searchingState, _miningState, () => DistanceToTarget() <= 0.5f);
-            // Mining ends once any configured tool has no hit points left.
-            stateMachine.AddTransition(_miningState, _comingState, () => _config._tools.Any(x => x.AllHp <= 0));
+            // Mining ends once the mining state has run for timeOfMining seconds.
+            stateMachine.AddTransition(_miningState, _comingState, () => _miningState.outTimer >= timeOfMining);
 
             stateMachine.SetState(_searchingState);
 
@@ -72,13 +72,13 @@ namespace Game.Scripts.Character
 
         private void AddResource()
         {
-            // Only props whose exact type is ResourceProp count; subclasses do not match.
-            var currentRes = craftProps.Where(x => x.craftProp.GetType() == typeof(ResourceProp));
+            // Only props whose exact type is ResourcePropsElement count; subclasses do not match.
+            var currentRes = craftProps.Where(x => x.GetType() == typeof(ResourcePropsElement));
             foreach (var res in currentRes)
             {
                 for (int i = 0; i < numOfResources; i++)
                 {
-                    _inventoryController.Inventory.Add(res.craftResource, 10, ItemSubType.Raw);
+                    _inventoryController.AddItem(res._resource);
                 }
             }
         }
@@ -86,29 +86,19 @@ namespace Game.Scripts.Character
         public void SetupTarget(CraftResource res)
         {
             targetResource = res;
+            targetProp = craftProps.FirstOrDefault(x => x._resource == res);
             
             // First throws if no configured tool matches the type for this resource.
-            var tool = _config._tools.First(x => x.ToolType == TypeByRes(res));
-            _toolController.Setup(tool, targetResource);
+            var tool = _config.tools.First(x => x.toolType == TypeByRes(res));
+            _toolController.SetTool(tool);
         }
 
         /// <summary>
-        /// Resource tags are ordered ranges: one span maps to Axe, the next to Pickaxe, and any
-        /// other tag to Sword.
+        /// The tool type that the prop holding this resource takes hits from.
         /// </summary>
         private ToolType TypeByRes(CraftResource res)
         {
-            if (res.Tag >= CraftResource.ResourceTag.BoxWood && res.Tag <= CraftResource.ResourceTag.Log)
-            {
-                return ToolType.Axe;
-            }
-            
-            if (res.Tag >= CraftResource.ResourceTag.Sondstone && res.Tag <= CraftResource.ResourceTag.IronOre)
-            {
-                return ToolType.Pickaxe;
-            }
-
-            return ToolType.Sword;
+            return craftProps.First(x => x._resource == res).EffectiveType;
         }
 
         private void SetupMovement()
@@ -128,7 +118,7 @@ namespace Game.Scripts.Character
            {
                return;
            }
-           transform.LookAt(targetResource.transform.position);
+           transform.LookAt(targetProp.transform.position);
 
            transform.position = new Vector3(transform.position.x, home.y, transform.position.z);
         }
@@ -137,6 +127,10 @@ namespace Game.Scripts.Character
         private float DistanceToTarget()
         {
             return _navMeshAgent.remainingDistance;
+        }
+
+        public class Factory : PlaceholderFactory<HelperController>
+        {
         }
     }
 }

@@ -21,12 +21,14 @@ namespace Game.Scripts.Character
 
         [SerializeField] private Transform characterView;
         
-        [SerializeField] private float speed;
+        [SerializeField] protected float speed;
         private float _defaultSpeed;
         
         private Vector2 _movement = Vector2.zero;
 
         public ReactiveCommand<Vector2> OnMovement => _onMovement;
+
+        public float Speed => speed;
         
         private readonly FSM _movementFsm;
 

@@ -1,3 +1,4 @@
+using UniRx;
 using UnityEngine;
 
 namespace Game.Scripts.Character
@@ -8,6 +9,14 @@ namespace Game.Scripts.Character
     public class TargetDetector : MonoBehaviour
     {
         public Transform player;
+
+        public ReactiveCommand OnTargetSpoted => _onTargetSpoted;
+        private readonly ReactiveCommand _onTargetSpoted = new ReactiveCommand();
+
+        /// <summary>
+        /// Heading to the player on the ground plane: x is world x, y is world z.
+        /// </summary>
+        public Vector2 Direction => new Vector2(player.position.x - transform.position.x, player.position.z - transform.position.z);
         
         private void OnTriggerEnter(Collider other)
         {

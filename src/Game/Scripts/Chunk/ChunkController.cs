@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Game.Scripts.Common;
 using UniRx;
 using UnityEngine;
 using UnityEngine.Events;

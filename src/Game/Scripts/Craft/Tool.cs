@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace Game.Scripts.Craft
 {
@@ -18,6 +17,7 @@ namespace Game.Scripts.Craft
         public ToolType toolType;
         public ToolTuple price;
         public float damage;
+        public float MiningSpeed = 1f;
 
         public void CreateIcon()
         {

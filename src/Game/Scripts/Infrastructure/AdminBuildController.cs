@@ -34,11 +34,10 @@ namespace Game.Scripts.Infrastructure
             while (true)
             {
                 // Adds 250000 gold every half second, which is 500000 a second.
-                _inventoryController.AddGold(250000);
+                _dataController.IncrementMoney(250000);
                 yield return new WaitForSeconds(.5f);
-                Building building = _levelEvents.Buildings.FirstOrDefault(x => x.state == BuildingState.Open);
-                if (building != null)
-                    _dataController.AddEnergy();
+                if (_dataController.GetCurrentData().buildings.ContainsValue(BuildingState.Open))
+                    _dataController.UpdateData(d => d.energy++);
             }
         }
 
@@ -49,12 +48,12 @@ namespace Game.Scripts.Infrastructure
         IEnumerator ResourceAdder(CraftResource resource)
         {
             // Max throws on an empty crafts list.
-            int _max = _config.crafts.Max(x => x.cost);
+            int _max = _config.craftResources.Max(x => x.Amount);
             
             while (true)
             {
                 int rand = Random.Range(_max, _max * 2);
-                _inventoryController.AddResource(resource.type, 1);
+                _inventoryController.AddItem(resource);
                 yield return new WaitForSeconds(.1f);
                
             }

@@ -1,6 +1,4 @@
 using Game.Infrastructure;
-using Game.Scripts.Controllers;
-using Game.Scripts.GlobalControllers;
 using UnityEngine;
 using Zenject;
 

@@ -1,4 +1,3 @@
-using Game.Scripts.Player.Interactions;
 using Il2CppDummyDll;
 using TMPro;
 using UnityEngine;

@@ -19,7 +19,7 @@ namespace Game.Scripts.InteractiveObjects
             // screen.
             if (other.TryGetComponent(out CharacterController _))
             {
-                _armorCraftScreen.Show().Forget();
+                _armorCraftScreen.OpenScreen();
             }
         }
 
@@ -27,7 +27,7 @@ namespace Game.Scripts.InteractiveObjects
         {
             if (other.TryGetComponent(out CharacterController _))
             {
-                _armorCraftScreen.Hide();
+                _armorCraftScreen.CloseScreen();
             }
         }
     }

@@ -1,7 +1,6 @@
 using System.Linq;
 using Game.Configs;
 using Game.Infrastructure;
-using Game.Scripts.Controllers;
 using Game.Scripts.Infrastructure;
 using Game.UI;
 using UnityEngine;
@@ -40,9 +39,9 @@ namespace Game.Scripts.InteractiveObjects
             {
                 if (_data == null)
                 {
-                    if (HasDataKey(SaveDataKey()))
+                    if (_dataController.GetCurrentData().helpers != null)
                     {
-                        _data = GetFromSave<HelpersData>(SaveDataKey());
+                        _data = new HelpersData { helpers = _dataController.GetCurrentData().helpers };
                     }
                     else
                     {
@@ -58,7 +57,7 @@ namespace Game.Scripts.InteractiveObjects
         {
             if (other.TryGetComponent(out CharacterController _))
             {
-                _screen.Show().Forget();
+                _screen.OpenScreen();
             }
         }
 
@@ -66,7 +65,7 @@ namespace Game.Scripts.InteractiveObjects
         {
             if (other.TryGetComponent(out CharacterController _))
             {
-                _screen.Hide();
+                _screen.CloseScreen();
             }
         }
 
@@ -81,8 +80,8 @@ namespace Game.Scripts.InteractiveObjects
             {
                 if (helper != null)
                 {
-                    // Helpers are saved by icon name; a name that matches no craft is skipped.
-                    CraftResource res = _config.crafts.FirstOrDefault(x => x.icon.name == helper);
+                    // Helpers are saved by resource name; a name that matches no resource is skipped.
+                    CraftResource res = _config.craftResources.FirstOrDefault(x => x.name == helper);
                     if (res != null)
                         AddHelper(res);
                 }
@@ -91,10 +90,10 @@ namespace Game.Scripts.InteractiveObjects
 
         void AddHelper(CraftResource res)
         {
-            _spawner.SpawnHelper(res.type, spawnPoint.position);
+            _spawner.SpawnUnit(res, spawnPoint);
             // Each helper raises that resource's limit by 300, so two saved helpers of one type
             // add 600.
-            _dataController.AddResourceLimit(res.type, 300);
+            _dataController.AddResourceLimit(res, 300);
         }
     }
 }

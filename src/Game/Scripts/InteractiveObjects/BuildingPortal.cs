@@ -44,7 +44,7 @@ namespace Game.Scripts.InteractiveObjects
                     // Resets the timer so a scene load that is slow is not started again every
                     // frame.
                     dt = 0;
-                    _sceneController.LoadScene(_sceneController.CurrentScene + 1);
+                    _sceneController.NextLevel();
                         
                 }
             }

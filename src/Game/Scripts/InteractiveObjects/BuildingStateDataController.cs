@@ -1,8 +1,6 @@
 using System.Linq;
 using Game.Configs;
 using Game.Infrastructure;
-using UI.MainMenu;
-using UI.MainMenu.UI_Building;
 using UniRx;
 using UnityEngine;
 using Zenject;
@@ -23,18 +21,40 @@ namespace Game.Scripts.InteractiveObjects
 
 		public void SetView()
 		{
-			_buildingView.ChangeView();
+			_buildingView.UpdateView();
+		}
+
+		/// <summary>
+		/// 100 once the saved state is Open, otherwise 0.
+		/// </summary>
+		public int State => _dataController.GetCurrentData().buildings.TryGetValue(typeOfBuilding, out var state) && state == BuildingState.Open ? 100 : 0;
+
+		/// <summary>
+		/// Adds this building to the saved states as Close unless it is already there.
+		/// </summary>
+		public void Register()
+		{
+			Save();
+		}
+
+		/// <summary>
+		/// Saves this building as Open and tells the level, so closed buildings get their update.
+		/// </summary>
+		public void BuildingComplete()
+		{
+			_dataController.UpdateData(d => d.buildings[typeOfBuilding] = BuildingState.Open);
+			_levelEvents.OnBuildingComplete.Execute(typeOfBuilding);
 		}
 
 		void Save()
 		{
-			SetSave(BuildingKey(), _dataController.BuildingDataProperty.Value);
+			_dataController.UpdateData(d => d.buildings.TryAdd(typeOfBuilding, BuildingState.Close));
 		}
 
 		bool IsReady()
 		{
 			// Needs more than one energy; exactly one is not ready.
-			return _dataController.EnergyControllerProperty.Value > 1;
+			return _dataController.GetCurrentData().energy > 1;
 		}
 
 		string BuildingKey()
@@ -44,22 +64,22 @@ namespace Game.Scripts.InteractiveObjects
 
 		void Start()
 		{
-			if (HasDataKey(BuildingKey()))
+			if (_dataController.GetCurrentData().buildings.ContainsKey(typeOfBuilding))
 			{
 				// The loaded state is not used; only the view is refreshed.
-				BuildingState st = GetFromSave<BuildingState>(BuildingKey());
-				_buildingView.ChangeView();
+				BuildingState st = _dataController.GetCurrentData().buildings[typeOfBuilding];
+				_buildingView.UpdateView();
 			}
 
-			_levelEvents.BuildingUpdateObservable.Subscribe(unit =>
+			_levelEvents.OnBuildingComplete.Subscribe(unit =>
 			{
 				// Acts only on a known building that is still Close, so each building opens once.
-				if (_dataController.BuildingDataProperty.Value.ContainsKey(typeOfBuilding))
+				if (_dataController.GetCurrentData().buildings.ContainsKey(typeOfBuilding))
 					if (IsReady())
-						if (_dataController.BuildingDataProperty.Value[typeOfBuilding] == BuildingState.Close)
+						if (_dataController.GetCurrentData().buildings[typeOfBuilding] == BuildingState.Close)
 						{
-							_dataController.BuildingDataProperty.Value[typeOfBuilding] = BuildingState.Open;
-							_dataController.AddEnergy();
+							_dataController.UpdateData(d => d.buildings[typeOfBuilding] = BuildingState.Open);
+							_dataController.UpdateData(d => d.energy++);
 							UpdateBuildingPrice();
 						}
 			});
@@ -69,15 +89,13 @@ namespace Game.Scripts.InteractiveObjects
 
 		void UpdateBuildingPrice()
 		{
-			// Throws if no Home entry matches the level n.
-			int n = _dataController.HousesNumber(_dataController.ZoneProgress);
-			var h = balanceConfig.Home.FirstOrDefault(x => x.lvl == n);
-			var hh = h.prices.ToList();
+			// Throws if no house price names this building.
+			int n = System.Array.FindIndex(balanceConfig.additiveHouses, x => x.type == typeOfBuilding);
+			var hh = balanceConfig.additiveHouses;
 			// Cuts the price to 35 percent and truncates, for example 1000 becomes 350; this
 			// changes the config asset itself.
-			int cc = (int)((float)hh[_dataController.ZoneProgress].cost * .35f);
-			hh[_dataController.ZoneProgress].cost = cc;
-			h.prices = hh.ToArray();
+			int cc = (int)((float)hh[n].coinPrice * .35f);
+			hh[n].coinPrice = cc;
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using DG.Tweening;
 using Game.Configs;
 using Game.Infrastructure;
@@ -41,13 +42,12 @@ namespace Game.Scripts.InteractiveObjects
 		[SerializeField] private ParticleSystem onBuildParticleSystem;
 		
 		/// <summary>
-		/// Registers the building before the footprint is created, then refreshes the view so a
+		/// Registers the building first, then refreshes the view so a
 		/// saved state can finish it at load.
 		/// </summary>
 		public virtual void Start()
 		{
-			  data.SetBuilding(GetComponent<BuildingStateDataController>()); // регистрация в менеджере зданий
-			  GetComponent<BuildingStateDataController>().CreateFootPrint(building, data); // создание футпринта
+			  GetComponent<BuildingStateDataController>().Register(); // регистрация в менеджере зданий
 		     
 			  UpdateView(); // обновление партиклов и коллизии
 		}
@@ -57,16 +57,13 @@ namespace Game.Scripts.InteractiveObjects
 		/// </summary>
 		public void TryAddResource()
 		{
-			if (data.CrystalCount >= goldPrice) 
+			if (data.TryIncrementMoney(goldPrice)) 
 			{ 
-				// Passing the negated price to AddGold deducts it, e.g. 120 crystals with a price
-				// of 50 leaves 70.
-				data.AddGold(-goldPrice); 
 				CompleteBuilding(true); // достроить здание
 			}
 			else
 			{ 
-				_inventoryController.TryRemove(price); 
+				if (_inventoryController.TryToRemoveItem(PriceResource())) CompleteBuilding(true);
 			}
 		} 
 		/// <summary>
@@ -75,11 +72,11 @@ namespace Game.Scripts.InteractiveObjects
 		public void UpdateView()
 		{
 			if (isCameraTarget)
-				_cameraController.SetTargetFromCamera(observeTarget.transform);
+				_cameraController.OnCameraObserve.Execute(observeTarget.transform);
 			
 			// Shows the price next to the amount held, e.g. "10/4" means 10 needed and 4 in the
 			// inventory.
-			priceText.text =  price.CraftResource.Count + "/" + _inventoryController.GetData().Resources[price.CraftResource.CraftType].Count; // установка цены
+			priceText.text =  price.number + "/" + _inventoryController.Items.Where(x => x.Key.name == price.resource.name).Sum(x => x.Value); // установка цены
 			var a = GetComponent<BuildingStateDataController>().State;
 			// A state of 90 or more counts as built and finishes without the immediate flag; from
 			// 41 to 89 the particle is hidden, and at 40 or below nothing changes.
@@ -111,8 +108,33 @@ namespace Game.Scripts.InteractiveObjects
 				isDone = true;
 			
 			onComplete.Invoke(); // активация объекта
-			data.BuildingComplete();
+			GetComponent<BuildingStateDataController>().BuildingComplete();
 		
+		}
+
+		/// <summary>
+		/// A selected building is the camera's target; an idle one is not.
+		/// </summary>
+		public void Selected()
+		{
+			isCameraTarget = true;
+			UpdateView();
+		}
+
+		public void Idle()
+		{
+			isCameraTarget = false;
+		}
+
+		/// <summary>
+		/// The price as a stack the inventory can take: the price resource's name with the price number.
+		/// </summary>
+		private CraftResource PriceResource()
+		{
+			var cost = ScriptableObject.CreateInstance<CraftResource>();
+			cost.name = price.resource.name;
+			cost.Amount = price.number;
+			return cost;
 		}
 		
 	}

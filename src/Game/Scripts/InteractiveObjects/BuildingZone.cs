@@ -2,7 +2,6 @@ using System;
 using Game.Configs;
 using Game.Scripts.Character;
 using Game.Scripts.Craft;
-using Game.Scripts.LevelComponents;
 using UniRx;
 using UnityEngine;
 using Zenject;
@@ -44,6 +43,14 @@ namespace Game.Scripts.InteractiveObjects
 				SpawnEnemies(); 	
 		}
 		}
+		/// <summary>
+		/// Opens the zone: it is shown to the player.
+		/// </summary>
+		public void Opened()
+		{
+			gameObject.SetActive(true);
+		}
+
 		public void SpawnEnemies()
 		{
 			Debug.Log("<color=green> Спавн врагов в зоне</color>");
@@ -52,7 +59,7 @@ namespace Game.Scripts.InteractiveObjects
 			var tmp = delay;
 			Observable.Timer(TimeSpan.FromSeconds(tmp)).Subscribe(d => 
 				{		// спавнить врагов в зоне
-				_spawner.SpawnEnemies(bounds, number);}).AddTo(this); // включить спавн врагов
+				_spawner.Spawn(bounds, number, data);}).AddTo(this); // включить спавн врагов
 		
 		}
 	}

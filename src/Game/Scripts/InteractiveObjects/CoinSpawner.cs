@@ -13,7 +13,7 @@ using Random = UnityEngine.Random;
 namespace Game.Scripts.InteractiveObjects
 {
     /// <summary>
-    /// Drops coins around the player when the balance config signals it; each coin spawns within 12
+    /// Drops coins around the player when an enemy dies or a silver drop is signalled; each coin spawns within 12
     /// units on x and z and jumps toward the player.
     /// </summary>
     public class CoinSpawner : MonoBehaviour
@@ -22,10 +22,11 @@ namespace Game.Scripts.InteractiveObjects
         [SerializeField] private ResourceElement coin;
         [Inject] private Character.CharacterController _characterController;
         [Inject] private Game.Infrastructure.IPlayerDataController data;
+        [Inject] private WordsCompilerGame.Infrastructure.LevelEvents _levelEvents;
 
         private void Start()
         {
-            _config.OnCoinDrop.AsObservable().Subscribe(SpawnCoins);
+            _levelEvents.OnNPCDestroy.AsObservable().Subscribe(SpawnCoins);
             _config.OnCoinDropSilver.AsObservable().Subscribe(SpawnSilverCoins);
         }
 
@@ -36,12 +37,11 @@ namespace Game.Scripts.InteractiveObjects
             int num = UnityEngine.Random.Range(1, 2);
             for (int i = 0; i < num; i++)
             {
-                ResourceElement element = UnityEngine.Object.Instantiate<ResourceElement>(this.coin, new UnityEngine.Vector3(UnityEngine.Random.Range(-12f, 12f) + this._characterController.view.transform.localPosition.x, 0.8f, UnityEngine.Random.Range(-12f, 12f) + this._characterController.view.transform.localPosition.z), UnityEngine.Quaternion.identity);
-                element._resource = CraftResource.SilverCoint;
+                ResourceElement element = UnityEngine.Object.Instantiate<ResourceElement>(this.coin, new UnityEngine.Vector3(UnityEngine.Random.Range(-12f, 12f) + this._characterController.transform.localPosition.x, 0.8f, UnityEngine.Random.Range(-12f, 12f) + this._characterController.transform.localPosition.z), UnityEngine.Quaternion.identity);
                 element.transform.localEulerAngles = new UnityEngine.Vector3(UnityEngine.Random.Range(89f, 92f), 0f, 0f);
-                // Target is the player view's local position plus 0.5 up: jump height 7, three
+                // Target is the player's local position plus 0.5 up: jump height 7, three
                 // jumps in 0.5s.
-                element.transform.DOLocalJump(this._characterController.view.transform.localPosition + new UnityEngine.Vector3(0f, 0.5f, 0f), 7f, 3, 0.5f, false);
+                element.transform.DOLocalJump(this._characterController.transform.localPosition + new UnityEngine.Vector3(0f, 0.5f, 0f), 7f, 3, 0.5f, false);
             }
         }
 
@@ -49,13 +49,13 @@ namespace Game.Scripts.InteractiveObjects
         {
             // The int range gives 3 to 7, so the clamp to 3..8 never changes the count.
             int num = Mathf.Clamp(Mathf.RoundToInt((float)UnityEngine.Random.Range(3, 8)), 3, 8);
+            data.IncrementMoney(_config.NumberOfCoinsFromEnemy);
             for (int i = 0; i < num; i++)
             {
 
-                ResourceElement element = UnityEngine.Object.Instantiate<ResourceElement>(this.coin, new UnityEngine.Vector3(UnityEngine.Random.Range(-12f, 12f) + this._characterController.view.transform.localPosition.x, 0.8f, UnityEngine.Random.Range(-12f, 12f) + this._characterController.view.transform.localPosition.z), UnityEngine.Quaternion.identity);
-                element._resource = CraftResource.Coin;
+                ResourceElement element = UnityEngine.Object.Instantiate<ResourceElement>(this.coin, new UnityEngine.Vector3(UnityEngine.Random.Range(-12f, 12f) + this._characterController.transform.localPosition.x, 0.8f, UnityEngine.Random.Range(-12f, 12f) + this._characterController.transform.localPosition.z), UnityEngine.Quaternion.identity);
                 element.transform.localEulerAngles = new UnityEngine.Vector3(UnityEngine.Random.Range(89f, 92f), 0f, 0f);
-                element.transform.DOLocalJump(this._characterController.view.transform.localPosition + new UnityEngine.Vector3(0f, 0.5f, 0f), 7f, 3, 0.5f, false);
+                element.transform.DOLocalJump(this._characterController.transform.localPosition + new UnityEngine.Vector3(0f, 0.5f, 0f), 7f, 3, 0.5f, false);
             }
         }
     }

@@ -12,4 +12,6 @@ public class CraftResource : ScriptableObject
 	[Token(Token = "0x40002D7")]
 	[FieldOffset(Offset = "0xC")]
 	public Sprite Icon;
+
+	public int Amount;
 }

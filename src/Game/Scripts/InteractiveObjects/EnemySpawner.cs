@@ -5,11 +5,9 @@ using DG.Tweening;
 using Game.Scripts.Character;
 using Game.Scripts.Craft;
 using Game.Scripts.Infrastructure;
-using Game.Scripts.Infrastructure.GameModes;
 using Game.UI;
 using UniRx;
 using UnityEngine;
-using WordsCompilerGame.Configs;
 using WordsCompilerGame.Infrastructure;
 using Zenject;
 using Object = UnityEngine.Object;
@@ -38,6 +36,12 @@ namespace Game.Scripts.InteractiveObjects
         private readonly CompositeDisposable disposable;
         private readonly Character.CharacterController.Factory _enemyFactory;
 
+        public EnemySpawner(Character.CharacterController.Factory enemyFactory)
+        {
+            _enemyFactory = enemyFactory;
+            OnEnemiesDestroy = new ReactiveCommand();
+        }
+
         Vector3 RandomPointInBox(Collider bounds)
         {
             // Only x and z are random; height is fixed at 1.46 regardless of the box.
@@ -53,10 +57,10 @@ namespace Game.Scripts.InteractiveObjects
             for (int i = 0; i < number; i++)
             {
                 Character.CharacterController unit = _enemyFactory.Create(data);
-                unit.DetectionTarget = Singletons.PlayerController;
                 unit.transform.position = RandomPointInBox(bounds);
                 
-                unit.RestoreCommand.AsObservable().Subscribe(RemoveUnit);
+                var listeners = new CompositeDisposable();
+                unit.OnCharacterDestroy.AsObservable().Subscribe(_ => RemoveUnit(unit)).AddTo(listeners);
                 unit.OnDamage.AsObservable().Subscribe(_ =>
                 {
                     // _Time1 is set straight to 0, then tweened from 50 up to three times the
@@ -65,37 +69,21 @@ namespace Game.Scripts.InteractiveObjects
                     Shader.SetGlobalVector("_Position", unit.transform.position);
                     DOTween.To(() => 50.0f, delegate (float x) { Shader.SetGlobalFloat("_Time1", x); }, unit.transform.localScale.x * 3, 0.1f);
                     DOTween.To(() => 50.0f, delegate (float x) { Shader.SetGlobalFloat("_Time1", x); }, 0, 0.1f).SetDelay(0.2f);
-                });
-                unit.DeathAnimation.AsObservable().Subscribe(x =>
+                }).AddTo(listeners);
+                unit.OnCharacterDeath.AsObservable().Subscribe(x =>
                 {
                     if (!data.isBoss)
                     {
                         _levelEvents.OnNPCDestroy.Execute();
                     }
 
-                    // For a boss death the camera group frames both the boss and the player at
-                    // equal weight and radius.
-                    if (data.isBoss)
-                    {
-                        SetGlobalScale(GameObject.Find("MainCamera").transform, Vector3.one);
-                        GameObject.Find("CameraTarget").GetComponent<CinemachineTargetGroup>().m_Targets = new CinemachineTargetGroup.Target[] { new CinemachineTargetGroup.Target() { radius = 1f, target = unit.transform, weight = 1f }, new CinemachineTargetGroup.Target() { radius = 1f, target = Singletons.PlayerController.transform, weight = 1f } };
-                        unit.healthBar.transform.localScale = Vector3.one;
-                    }
-
-                    if (Mode.current.levelTask == LevelTask.DestroyHalfNpc)
-                    {
-                        _gamePlayScreen.UpdateDestroyUnitsProgress();
-                    }
-                    
                     // Listeners are cleared before the timer so a unit reports death only once.
-                    unit.RestoreCommand.RemoveAllListeners();
-                    unit.DeathAnimation.RemoveAllListeners();
-                    unit.OnDamage.RemoveAllListeners();
+                    listeners.Dispose();
                     
                     // The body stays 10 seconds before being destroyed.
                     Observable.Timer(TimeSpan.FromMilliseconds(10000))
                         .Subscribe(_ => { Object.Destroy(unit.gameObject); });
-                });
+                }).AddTo(listeners);
             }
         }
         
@@ -111,9 +99,6 @@ namespace Game.Scripts.InteractiveObjects
 
         private void RemoveUnit(Character.CharacterController unit)
         {
-            unit.StopAttack();
-            unit.controllerAI.OnDeadAction();
-
             OnEnemiesDestroy.Execute();
         }
     }

@@ -14,7 +14,7 @@ namespace Game.Scripts.InteractiveObjects
 			{
 				// Entering and leaving call different toggle methods and set isPlayerHere to
 				// match.
-				_uiMarketScreen.ToggleFView(); // запуск экрана
+				_uiMarketScreen.OpenScreen(); // запуск экрана
 				_uiMarketScreen.isPlayerHere = true;
 			}
 		}
@@ -23,7 +23,7 @@ namespace Game.Scripts.InteractiveObjects
 		{
 			if (IsPlayer(other))
 			{
-				_uiMarketScreen.ToggleFViewW(); // запуск экрана
+				_uiMarketScreen.CloseScreen(); // запуск экрана
 				_uiMarketScreen.isPlayerHere = false;
 			}
 		}

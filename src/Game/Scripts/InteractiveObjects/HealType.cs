@@ -1,6 +1,4 @@
-using Game.Scripts.Player.Interactions;
 using Il2CppDummyDll;
-using StarterAssets;
 using TMPro;
 using UnityEngine;
 

@@ -15,6 +15,11 @@ namespace Game.Scripts.InteractiveObjects
     {
         private readonly HelperController.Factory _helperFactory;
 
+        public HelpersSpawner(HelperController.Factory helperFactory)
+        {
+            _helperFactory = helperFactory;
+        }
+
         /// <summary>
         /// Создать в указанной точке
         /// </summary>
@@ -28,7 +33,7 @@ namespace Game.Scripts.InteractiveObjects
             character.transform.position = spawnPoint.position;
             character.transform.rotation = spawnPoint.rotation;
 
-            character.AddWeapon(res.CraftType);
+            character.SetupTarget(res);
         }
     }
 }

@@ -1,7 +1,5 @@
 using Game.Scripts.Character;
 using Game.Scripts.Craft;
-using Game.Scripts.LevelComponents;
-using Game.Scripts.Vfx;
 using UnityEngine;
 using Zenject;
 using Random = UnityEngine.Random;
@@ -21,7 +19,7 @@ namespace Game.Scripts.InteractiveObjects
         private void Start()
         {
             // AddTo(this) ends the subscription when this object is destroyed.
-            dmg.OnElementDestroy.Subscribe(OnElementDestroyed).AddTo(this);
+            dmg.OnCharacterDestroy.Subscribe(OnElementDestroyed).AddTo(this);
         }
 
         private void OnElementDestroyed(Unit unit)

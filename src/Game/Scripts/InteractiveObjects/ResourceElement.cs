@@ -16,6 +16,7 @@ namespace Game.Scripts.InteractiveObjects
         /// Создавший его игрок (зачем я это сделал? это бяка)
         /// </summary>
         public Game.Scripts.Character.CharacterController target;
+        public CraftResource _resource;
         private Rigidbody rb;
         private Collider collider;
         public bool _isMove = false;

@@ -30,6 +30,7 @@ namespace Game.Scripts.InteractiveObjects
         private float cooldown;
         [SerializeField]
         private ToolType effectiveType;
+        public ToolType EffectiveType => effectiveType;
         [SerializeField]
         private ParticleSystem[] onHitEffect;
         [SerializeField]

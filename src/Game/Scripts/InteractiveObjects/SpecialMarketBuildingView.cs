@@ -18,7 +18,7 @@ namespace Game.Scripts.InteractiveObjects
 			{
 				// Entering and leaving call different toggle methods and set isPlayerHere to
 				// match, as the other shop buildings do.
-				_specialShopScreen.ToggleFView(); // запуск экрана
+				_specialShopScreen.OpenScreen(); // запуск экрана
 				_specialShopScreen.isPlayerHere = true;
 			}
 		}
@@ -27,7 +27,7 @@ namespace Game.Scripts.InteractiveObjects
 		{
 			if (IsPlayer(other))
 			{
-				_specialShopScreen.ToggleFViewW(); // запуск экрана
+				_specialShopScreen.CloseScreen(); // запуск экрана
 				_specialShopScreen.isPlayerHere = false;
 			}
 		}

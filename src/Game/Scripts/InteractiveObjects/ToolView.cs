@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Game.Scripts.Controllers;
 using Game.Scripts.Craft;
-using Game.Scripts.GlobalControllers;
 using TMPro;
 using UnityEngine;
 

@@ -14,6 +14,9 @@ namespace Game.Scripts.UI
         [SerializeField] private TextMeshProUGUI numberOfRes;
         [SerializeField] private Image icon;
         [SerializeField] private Color disableColor;
+
+        public Image image => icon;
+        public Sprite sprite => icon.sprite;
         
         /// <summary>
         /// The count is shown only in this overload; a Disable state tints the icon after the reset
@@ -22,12 +25,12 @@ namespace Game.Scripts.UI
         public void Fill(CraftResource res, int number, DragStates state = DragStates.None)
         {
             SetTransperency();
-            icon.sprite = res.icon;
+            icon.sprite = res.Icon;
             numberOfRes.text = number.ToString();
             numberOfRes.enabled = true;
             icon.enabled = true;
             
-            if (state == DragStates.Disable)
+            if (state == DragStates.Bad)
                 icon.color = disableColor;
         }
 
@@ -53,7 +56,7 @@ namespace Game.Scripts.UI
         public void Fill(CraftResource res)
         {
             SetTransperency();
-            icon.sprite = res.icon;
+            icon.sprite = res.Icon;
             numberOfRes.enabled = false;
             icon.enabled = true;
             icon.color = disableColor;

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Zenject;
@@ -25,6 +26,11 @@ namespace Game.Scripts.UI
         private DraggableCellType _cellType;
 
         [SerializeField] private DragItem dragItem;
+        [SerializeField] private GameObject background;
+
+        public int Index { get; set; }
+        public bool empty => isEmpty;
+        public string resName => _resource != null ? _resource.name : null;
         
         private bool isEmpty = true;
         private DragItem drag;
@@ -38,7 +44,7 @@ namespace Game.Scripts.UI
         {
             canDrag = true;
             
-            _cellType = DraggableCellType.ResourceCell;
+            _cellType = DraggableCellType.Resource;
             
             isEmpty = false;
             _resource = res;
@@ -49,7 +55,7 @@ namespace Game.Scripts.UI
         {
             
             canDrag = true;
-            _cellType = DraggableCellType.ToolCell;
+            _cellType = DraggableCellType.Tool;
 
             isEmpty = false;
             this.tool = tool;
@@ -60,7 +66,7 @@ namespace Game.Scripts.UI
         {
             
             canDrag = true;
-            _cellType = DraggableCellType.ArmorCell;
+            _cellType = DraggableCellType.Armor;
 
             isEmpty = false;
             this.armor = armor;
@@ -73,15 +79,15 @@ namespace Game.Scripts.UI
         /// </summary>
         public void TryDeactivate(ToolType tool)
         {
-            if (_inventoryController.ObjectsDict.TryGetValue(tool,out var _))
-                if (_inventoryController.ObjectsDict[tool] < 1 && _cellType == DraggableCellType.ToolCell)
+            if (_inventoryController.AvailableTools.Exists(x => x.toolType == tool))
+                if (_inventoryController.AvailableTools.Count(x => x.toolType == tool) < 1 && _cellType == DraggableCellType.Tool)
                     dragItem.Deactivate();
         }
 
         public void TryDeactivate(ArmorType tool)
         {
-            if (_inventoryController.ObjectsDict.TryGetValue(tool,out var _))
-                if (_inventoryController.ObjectsDict[tool] < 1 && _cellType == DraggableCellType.ArmorCell)
+            if (_inventoryController.Armor.Exists(x => x.armorType == tool))
+                if (_inventoryController.Armor.Count(x => x.armorType == tool) < 1 && _cellType == DraggableCellType.Armor)
                     dragItem.Deactivate();
         }
 
@@ -109,9 +115,9 @@ namespace Game.Scripts.UI
             
             // Each kind publishes its item through its own command so listeners receive a typed
             // value.
-            if (_cellType == DraggableCellType.ToolCell)
+            if (_cellType == DraggableCellType.Tool)
             {
-                int number = _inventoryController.ObjectsDict[tool.ToolType];
+                int number = _inventoryController.AvailableTools.Count(x => x.toolType == tool.toolType);
                 
                 drag.Fill(tool);
                 
@@ -125,9 +131,9 @@ namespace Game.Scripts.UI
                 gameObject.SetActive(false);
                 isEmpty = true;
             }
-            else if (_cellType == DraggableCellType.ArmorCell)
+            else if (_cellType == DraggableCellType.Armor)
             {
-                int number = _inventoryController.ObjectsDict[armor.ArmorType];
+                int number = _inventoryController.Armor.Count(x => x.armorType == armor.armorType);
                 
                 drag.Fill(armor);
                 
@@ -144,7 +150,7 @@ namespace Game.Scripts.UI
             {
                 // Resources are looked up by the resource object itself, unlike tools and armour,
                 // which use their type.
-                int number = _inventoryController.ObjectsDict[_resource];
+                int number = _inventoryController.Items[_resource];
                 drag.Fill(_resource);
                 
                 OnDragResourceStart.Execute(_resource);
@@ -166,6 +172,30 @@ namespace Game.Scripts.UI
             drag.gameObject.SetActive(false);
             canDrag = true;
             OnDragEnd.Execute();
+        }
+
+        /// <summary>
+        /// Brings back a cell emptied by dragging out its last item while that item is still out.
+        /// </summary>
+        public void ReturnToStart()
+        {
+            if (!isEmpty || drag == null || !drag.gameObject.activeSelf)
+                return;
+            drag.gameObject.SetActive(false);
+            gameObject.SetActive(true);
+            isEmpty = false;
+            canDrag = true;
+        }
+
+        public void UpdateCounter()
+        {
+            if (!isEmpty && _cellType == DraggableCellType.Resource)
+                dragItem.Fill(_resource, _inventoryController.Items.TryGetValue(_resource, out var number) ? number : 0);
+        }
+
+        public void DisableBackground(bool state)
+        {
+            background.SetActive(!state);
         }
 
         /// <summary>

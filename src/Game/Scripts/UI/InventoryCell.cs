@@ -28,6 +28,8 @@ namespace Game.Scripts.UI
 
         private bool lastState;
 
+        public CraftResource Resource;
+
         [SerializeField] private Image resIcon;
         [SerializeField] private TextMeshProUGUI resNum;
 
@@ -49,6 +51,11 @@ namespace Game.Scripts.UI
         /// <summary>
         /// No null check on the marker here, unlike Clear.
         /// </summary>
+        public void SetValue(int number)
+        {
+            resNum.text = number.ToString();
+        }
+
         public void ClearForResourceCell()
         {
             newElements.SetActive(false);
@@ -69,7 +76,7 @@ namespace Game.Scripts.UI
                 .SetUpdate(true);
 
             newElements.SetActive(true);
-            resIcon.sprite = item.icon;
+            resIcon.sprite = item.Icon;
             resNum.text = number.ToString();
             resIcon.gameObject.SetActive(true);
             resNum.gameObject.SetActive(true);
@@ -86,24 +93,22 @@ namespace Game.Scripts.UI
 
             icon.gameObject.SetActive(true);
             icon.sprite = tool.icon;
-            // Level zero shows an empty label instead of "0".
-            numberOfItems.text = tool.Level == 0 ? "" : tool.Level.ToString();
             // The state is read once at fill time; the click handler uses this cached value, so an
             // active tool does not open the craft screen again.
-            lastState = _toolCraftScreen.IsActiveTool(tool);
+            lastState = _inventoryController.IsToolAvailable(tool);
             isDone.gameObject.SetActive(lastState);
             btn.onClick.AddListener(() =>
             {
                 newElements.SetActive(false);
                 if (lastState)
                     return;
-                _toolCraftScreen.OpenTool(tool).Forget();
+                _toolCraftScreen.OpenScreen();
             });
 
             // Any screen close or inventory update empties and hides the cell, so the owner has to
             // fill it again afterwards.
             onScreenClose.Subscribe(OnScreenClosed);
-            _inventoryController.OnInventoryDataUpdated.Subscribe(OnInventoryUpdated);
+            _inventoryController.OnItemsChange.Subscribe(_ => ClearOnInventoryUpdated());
         }
 
         /// <summary>
@@ -115,18 +120,17 @@ namespace Game.Scripts.UI
 
             icon.gameObject.SetActive(true);
             icon.sprite = tool.icon;
-            numberOfItems.text = tool.Level == 0 ? "" : tool.Level.ToString();
-            lastState = _toolCraftScreen.IsActiveTool(tool);
+            lastState = _inventoryController.IsToolAvailable(tool);
             isDone.gameObject.SetActive(lastState);
             btn.onClick.AddListener(() =>
             {
                 newElements.SetActive(false);
                 if (lastState)
                     return;
-                _toolCraftScreen.OpenTool(tool).Forget();
+                _toolCraftScreen.OpenScreen();
             });
             onScreenClose.Subscribe(OnScreenClosed);
-            _inventoryController.OnInventoryDataUpdated.Subscribe(OnInventoryUpdated);
+            _inventoryController.OnItemsChange.Subscribe(_ => ClearOnInventoryUpdated());
         }
 
         /// <summary>
@@ -134,7 +138,7 @@ namespace Game.Scripts.UI
         /// </summary>
         public void SetDoneStatus(Tool tool)
         {
-            if (_toolCraftScreen.IsActiveTool(tool))
+            if (_inventoryController.IsToolAvailable(tool))
             {
                 gameObject.SetActive(true);
                 isDone.gameObject.SetActive(true);
@@ -143,7 +147,7 @@ namespace Game.Scripts.UI
 
         public void SetDoneStatus(Armor tool)
         {
-            if (_toolCraftScreen.IsActiveTool(tool))
+            if (_inventoryController.IsToolAvailable(tool))
             {
                 gameObject.SetActive(true);
                 isDone.gameObject.SetActive(true);

@@ -1,7 +1,6 @@
 using Game.Scripts;
 using Game.Scripts.Craft;
 using Game.Scripts.UI;
-using Game.UI.Common;
 using UniRx;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -22,17 +22,15 @@ namespace Game.UI.Old
         private void Start()
         {
             backBtn.OnClickAsObservable().Subscribe(_ => OnBackClick());
-            // The back button and the close-all button both run OnBackClick, so either one syncs
-            // the inventory.
+            // The back button and the close-all button both run OnBackClick.
             closeAll.onClick.AddListener(OnBackClick);
         }
 
         /// <summary>
-        /// Sync is the only action here, so going back does not change which screen is open.
+        /// The inventory saves itself on every change, so going back changes nothing here.
         /// </summary>
         private void OnBackClick()
         {
-            _inventory.Sync();
         }
 
         public void Fill(Tool[] tools)

@@ -1,10 +1,7 @@
 using Game.Configs;
 using Game.Scripts;
 using Game.Scripts.Craft;
-using Game.Scripts.Player;
 using Game.Scripts.UI;
-using Game.Scripts.Utils.ShakeSystem;
-using Game.UI.Legacy;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

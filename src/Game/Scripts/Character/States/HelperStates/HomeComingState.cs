@@ -17,6 +17,13 @@ namespace Game.Scripts.Character.States.HelperStates
         /// Null until assigned, unlike RunState's, so it must be created before anything is added.
         /// </summary>
         private CompositeDisposable _disposable;
+        private readonly HelperController _helper;
+
+        public HomeComingState(HelperController helper, CharacterAnimationController animationController)
+        {
+            _helper = helper;
+            this.animationController = animationController;
+        }
 
         private ReactiveCommand OnEndPath => mp;
 

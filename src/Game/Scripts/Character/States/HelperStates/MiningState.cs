@@ -21,6 +21,15 @@ namespace Game.Scripts.Character.States.HelperStates
         /// Null until assigned, so it has to be created before subscriptions are added.
         /// </summary>
         private CompositeDisposable _disposable;
+        private readonly HelperController _helper;
+        private readonly Craft.ToolController _toolController;
+
+        public MiningState(HelperController helper, Craft.ToolController toolController, CharacterAnimationController animationController)
+        {
+            _helper = helper;
+            _toolController = toolController;
+            _animationController = animationController;
+        }
 
         protected override void OnEnable()
         {

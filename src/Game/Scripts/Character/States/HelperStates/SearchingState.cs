@@ -17,6 +17,13 @@ namespace Game.Scripts.Character.States.HelperStates
 
         private CharacterAnimationController animationController;
         private Transform targetPos;
+        private readonly HelperController _helper;
+
+        public SearchingState(HelperController helper, CharacterAnimationController animationController)
+        {
+            _helper = helper;
+            this.animationController = animationController;
+        }
 
         protected override void OnEnable()
         {

@@ -6,6 +6,13 @@ namespace Game.Scripts.Character.States.MiningStates
     public class IdleMiningState : State
     {
         private readonly CharacterAnimationController _animationController;
+        private readonly Craft.ToolController _toolController;
+
+        public IdleMiningState(CharacterAnimationController animationController, Craft.ToolController toolController)
+        {
+            _animationController = animationController;
+            _toolController = toolController;
+        }
 
         protected override void OnEnable()
         {

@@ -7,12 +7,19 @@ namespace Game.Scripts.Character.States.MiningStates
     {
         private readonly CharacterAnimationController _animationController;
         private readonly WeaponPathController _weaponPathController;
+        private readonly Craft.ToolController _toolController;
         private const float DefaultSpeed = 1f;
         
         /// <summary>
         /// Starts at 0f, not DefaultSpeed (1f), so the two differ until something assigns it.
         /// </summary>
         private float realSpeed;
+
+        public MiningState(CharacterAnimationController animationController, Craft.ToolController toolController)
+        {
+            _animationController = animationController;
+            _toolController = toolController;
+        }
 
         protected override void OnEnable()
         {

@@ -13,8 +13,7 @@ namespace Game.Scripts.Character.States.MovementStates
 
         protected override void OnEnable()
         {
-            _animationController.Horizontal = 0;
-            _animationController.Vertical = 0;
+            _animationController.MovementAnimation(0);
 
             Debug.Log("OnEnable idle state");
         }

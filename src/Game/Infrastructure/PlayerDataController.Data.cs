@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using Game.Scripts.InteractiveObjects;
+using Game.UI;
+using UniRx;
+using UnityEngine;
+
+namespace Game.Infrastructure
+{
+    public partial class PlayerDataController
+    {
+        private const string DataKey = "PlayerData";
+
+        private readonly ReactiveCommand _onDataUpdate = new ReactiveCommand();
+
+        /// <summary>
+        /// Everything the player keeps between runs, saved as one JSON value in PlayerPrefs.
+        /// </summary>
+        [Serializable]
+        public class Data
+        {
+            public int money;
+            public int level = 1;
+            public int realLevelNumber;
+            public InventoryData inventoryData = new InventoryData
+                { items = new List<int>(), tools = new List<int>(), armor = new List<int>(), currentTool = -1 };
+            public List<string> helpers = new List<string>();
+            public List<PotionData> potions = new List<PotionData>();
+            public Dictionary<Building, BuildingState> buildings = new Dictionary<Building, BuildingState>();
+            public int energy;
+            public Dictionary<string, int> resourceLimits = new Dictionary<string, int>();
+        }
+
+        [Serializable]
+        public class PotionData
+        {
+            public PotionType potionType;
+            public int number;
+        }
+
+        private Data Read()
+        {
+            return PlayerPrefs.HasKey(DataKey) ? JsonUtility.FromJson<Data>(PlayerPrefs.GetString(DataKey)) : new Data();
+        }
+
+        private void Save(Data data)
+        {
+            PlayerPrefs.SetString(DataKey, JsonUtility.ToJson(data));
+            _onDataUpdate.Execute();
+        }
+
+        public Data GetCurrentData() => Read();
+
+        public void AddResourceLimit(CraftResource resource, int amount)
+        {
+            UpdateData(d => d.resourceLimits[resource.name] = d.resourceLimits.GetValueOrDefault(resource.name) + amount);
+        }
+
+        public void UpdateData(Action<Data> change)
+        {
+            Data data = Read();
+            change(data);
+            Save(data);
+        }
+
+        /// <summary>
+        /// Emits the selected value at once and again after every save.
+        /// </summary>
+        public IObservable<T> Observe<T>(Func<Data, T> select)
+        {
+            return _onDataUpdate.StartWith(Unit.Default).Select(_ => select(Read()));
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Game.Scripts.InteractiveObjects
+{
+    public enum BuildingState
+    {
+        Close,
+        Open
+    }
+}

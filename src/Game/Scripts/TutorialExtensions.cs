@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using Game.Configs;
+using Game.Scripts.InteractiveObjects;
+using UnityEngine;
+
+namespace Game.Scripts
+{
+    /// <summary>
+    /// Keys of the values saved in PlayerPrefs beside the player data.
+    /// </summary>
+    public static class PlayerDataKeys
+    {
+        public const string TutorialState = "TutorialState";
+    }
+
+    public static class TutorialExtensions
+    {
+        /// <summary>
+        /// An enum is saved by its name; a missing or unknown name reads as defaultValue.
+        /// </summary>
+        extension(PlayerPrefs)
+        {
+            public static T GetEnum<T>(string key, T defaultValue) where T : struct, Enum
+            {
+                return Enum.TryParse(PlayerPrefs.GetString(key, defaultValue.ToString()), out T value) ? value : defaultValue;
+            }
+
+            public static void SetEnum<T>(string key, T value) where T : struct, Enum
+            {
+                PlayerPrefs.SetString(key, value.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The config's resources found by their asset name.
+        /// </summary>
+        extension(InventoryConfig config)
+        {
+            public CraftResource Wood => config.craftResources.FirstOrDefault(x => x.name == "Wood");
+
+            public CraftResource Stone => config.craftResources.FirstOrDefault(x => x.name == "Stone");
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Game.UI;
+
+public enum SellButtonState
+{
+	None,
+	Available,
+	Full
+}

@@ -1,0 +1,136 @@
+// Stand-in for UnityEngine's Coroutine and yield instructions (WaitForSeconds, WaitForSecondsRealtime, WaitForEndOfFrame, WaitUntil, WaitWhile).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator routine;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal bool done;
+        internal bool endOfFrame;
+        internal int yieldFrame;
+        internal float resumeTime;
+        internal Coroutine waitCoroutine;
+        internal AsyncOperation waitOperation;
+
+        internal bool Ready =>
+            waitCoroutine != null ? waitCoroutine.done
+            : waitOperation != null ? waitOperation.isDone
+            : Time.frameCount > yieldFrame && Time.time + 1e-4f >= resumeTime;
+
+        internal void Step()
+        {
+            endOfFrame = false;
+            waitCoroutine = null;
+            waitOperation = null;
+            resumeTime = 0f;
+            while (!done && stack.Count > 0)
+            {
+                var top = stack.Peek();
+                bool moved;
+                try
+                {
+                    moved = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                    Finish();
+                    return;
+                }
+                if (!moved)
+                {
+                    stack.Pop();
+                    continue;
+                }
+                yieldFrame = Time.frameCount;
+                switch (top.Current)
+                {
+                    case WaitForSeconds w:
+                        resumeTime = Time.time + w.seconds;
+                        return;
+                    case WaitForEndOfFrame _:
+                        endOfFrame = true;
+                        return;
+                    case Coroutine c:
+                        waitCoroutine = c;
+                        return;
+                    case AsyncOperation op:
+                        waitOperation = op;
+                        return;
+                    case IEnumerator nested:
+                        stack.Push(nested);
+                        continue;
+                    default:
+                        return;
+                }
+            }
+            Finish();
+        }
+
+        internal void Finish()
+        {
+            done = true;
+            Host.coroutines.Remove(this);
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current => null;
+
+        public bool MoveNext() => keepWaiting;
+
+        public virtual void Reset()
+        {
+        }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        private readonly float until;
+
+        public WaitForSecondsRealtime(float time) => until = Time.unscaledTime + time;
+
+        public override bool keepWaiting => Time.unscaledTime + 1e-4f < until;
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        private readonly Func<bool> predicate;
+
+        public WaitUntil(Func<bool> predicate) => this.predicate = predicate;
+
+        public override bool keepWaiting => !predicate();
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        private readonly Func<bool> predicate;
+
+        public WaitWhile(Func<bool> predicate) => this.predicate = predicate;
+
+        public override bool keepWaiting => predicate();
+    }
+}
