@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Game.Configs;
 using Game.Scripts.Craft;
 using UnityEngine;
+using Zenject;
 
 namespace Game.Scripts.Character
 {
@@ -16,6 +18,31 @@ namespace Game.Scripts.Character
         [SerializeField] private Material noBodyMaterial;
 
         private Dictionary<ArmorType, Armor> _armors = new Dictionary<ArmorType, Armor>();
+
+        [Inject] private InventoryConfig _config;
+
+        /// <summary>
+        /// One view per armour level of each slot; the view at 0 is the slot without armour.
+        /// </summary>
+        public GameObject[] hatObject;
+        public GameObject[] bodyObject;
+        public GameObject[] leftHandObject;
+        public GameObject[] rightHandObject;
+        public GameObject[] bootsObject;
+
+        public int armorHatEquipped => Equipped(ArmorType.Head);
+        public int armorBodyEquipped => Equipped(ArmorType.Body);
+        public int armorLeftHandEquipped => Equipped(ArmorType.Hand);
+        public int armorRightHandEquipped => Equipped(ArmorType.Hand);
+        public int armorBootsEquipped => Equipped(ArmorType.Leg);
+
+        /// <summary>
+        /// The level of the piece worn in a slot: its place among the configured pieces of that slot, from 1; 0 when none.
+        /// </summary>
+        private int Equipped(ArmorType type)
+        {
+            return _armors.TryGetValue(type, out var piece) ? Array.IndexOf(Array.FindAll(_config.armors, x => x.armorType == type), piece) + 1 : 0;
+        }
 
         /// <summary>
         /// Returns the summed defence of the best piece per armour type; a type with no pieces adds

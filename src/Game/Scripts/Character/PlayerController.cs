@@ -105,11 +105,58 @@ namespace Game.Scripts.Character
         }
         
         /// <summary>
-        /// Wears the best owned piece per armour slot.
+        /// Hides variants 3 to 5 of each armour slot, then shows the equipped one. 3 + n - 3 equals
+        /// n, so both branches index by the equipped value.
         /// </summary>
         private void UpdateArmor()
         {
             _armorController.EquipAll(_inventoryController.Armor);
+            var data = _armorController;
+            
+            _armorController.hatObject[3].SetActive(false);
+            _armorController.hatObject[4].SetActive(false);
+            _armorController.hatObject[5].SetActive(false);
+            
+            _armorController.bodyObject[3].SetActive(false);
+            _armorController.bodyObject[4].SetActive(false);
+            _armorController.bodyObject[5].SetActive(false);
+            
+            _armorController.leftHandObject[3].SetActive(false);
+            _armorController.leftHandObject[4].SetActive(false);
+            _armorController.leftHandObject[5].SetActive(false);
+            
+            _armorController.bootsObject[3].SetActive(false);
+            _armorController.bootsObject[4].SetActive(false);
+            _armorController.bootsObject[5].SetActive(false);
+            
+            _armorController.rightHandObject[3].SetActive(false);
+            _armorController.rightHandObject[4].SetActive(false);
+            _armorController.rightHandObject[5].SetActive(false);
+            
+            if(data.armorHatEquipped > 2)
+                _armorController.hatObject[3 + data.armorHatEquipped - 3].SetActive(true);
+            else
+                _armorController.hatObject[data.armorHatEquipped].SetActive(true);
+            
+            if(data.armorBootsEquipped > 2)
+                _armorController.bootsObject[3 + data.armorBootsEquipped - 3].SetActive(true);
+            else
+                _armorController.bootsObject[data.armorBootsEquipped].SetActive(true);
+            
+            if(data.armorBodyEquipped > 2)
+                _armorController.bodyObject[3 + data.armorBodyEquipped - 3].SetActive(true);
+            else
+                _armorController.bodyObject[data.armorBodyEquipped].SetActive(true);
+            
+            if(data.armorLeftHandEquipped > 2)
+                _armorController.leftHandObject[3 + data.armorLeftHandEquipped - 3].SetActive(true);
+            else
+                _armorController.leftHandObject[data.armorLeftHandEquipped].SetActive(true);
+            
+            if(data.armorRightHandEquipped > 2)
+                _armorController.rightHandObject[3 + data.armorRightHandEquipped - 3].SetActive(true);
+            else
+                _armorController.rightHandObject[data.armorRightHandEquipped].SetActive(true);
         }
         
         void Update()
