@@ -7,5 +7,13 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class CharacterInstaller : MonoInstaller
 {
-	public override void InstallBindings() { }
+	public override void InstallBindings()
+	{
+		Container.Bind<CharacterController>().FromComponentInHierarchy().AsSingle();
+		Container.Bind<UnityEngine.CharacterController>().FromComponentInHierarchy().AsSingle();
+		Container.Bind<CharacterAnimationController>().FromComponentInHierarchy().AsSingle();
+		Container.Bind<Game.Scripts.Craft.ToolController>().FromComponentInHierarchy().AsSingle();
+		Container.Bind<DamageDetector>().FromComponentInHierarchy().AsSingle();
+		Container.Bind<WeaponPathController>().FromComponentInHierarchy().AsSingle();
+	}
 }

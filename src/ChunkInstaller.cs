@@ -6,5 +6,8 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class ChunkInstaller : MonoInstaller
 {
-	public override void InstallBindings() { }
+	public override void InstallBindings()
+	{
+		Container.Bind<Game.Scripts.InteractiveObjects.ResourcePropsElement>().FromComponentInHierarchy().AsSingle();
+	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Game.Scripts.Character;
+using Game.Scripts.InteractiveObjects;
 using Zenject;
 using Object = UnityEngine.Object;
 using CharacterController = Game.Scripts.Character.CharacterController;
@@ -15,5 +16,12 @@ public class LevelSceneInstaller : MonoInstaller
 	[SerializeField]
 	private HelperController helperPrefab;
 
-	public override void InstallBindings() { }
+	public override void InstallBindings()
+	{
+		Container.BindFactory<CharacterData, CharacterController, CharacterController.Factory>().FromComponentInNewPrefab(enemyPrefab);
+		Container.BindFactory<HelperController, HelperController.Factory>().FromComponentInNewPrefab(helperPrefab);
+		Container.Bind<IEnemySpawner>().To<EnemySpawner>().AsSingle();
+		Container.Bind<IHelpersSpawner>().To<HelpersSpawner>().AsSingle();
+		Container.Bind<ResourcePropsElement>().FromComponentsInHierarchy().AsCached();
+	}
 }

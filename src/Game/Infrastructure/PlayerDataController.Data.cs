@@ -20,7 +20,8 @@ namespace Game.Infrastructure
         public class Data
         {
             public int money;
-            public int level = 1;
+            // The first level's build index: it follows the boot and core scenes.
+            public int level = 2;
             public int realLevelNumber;
             public InventoryData inventoryData = new InventoryData
                 { items = new List<int>(), tools = new List<int>(), armor = new List<int>(), currentTool = -1 };

@@ -20,12 +20,14 @@ namespace Game.Infrastructure
 
         private void LoadLevel(int level)
         {
-            var operation = SceneManager.LoadSceneAsync(level, LoadSceneMode.Single);
+            var operation = SceneManager.LoadSceneAsync(level, LoadSceneMode.Additive);
             // Activation is held back, so completed only fires once something sets
             // allowSceneActivation on this operation.
             operation.allowSceneActivation = false;
+            _coreScene.completed += _ => operation.allowSceneActivation = true;
             operation.completed += (_) =>
             {
+                SceneManager.SetActiveScene(SceneManager.GetSceneByBuildIndex(level));
                 _dataController.IncrementRealLevelNumber();
                 _currentSceneName = SceneManager.GetActiveScene().name;
                 _coreScene.allowSceneActivation = true;

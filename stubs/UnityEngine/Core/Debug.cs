@@ -20,7 +20,7 @@ namespace UnityEngine
 
         internal static void Raise(string condition, string stackTrace, LogType type)
         {
-            Console.Out.WriteLine($"[{type}] {condition}");
+            Console.Out.WriteLine(type == LogType.Exception ? $"[{type}] {condition}\n{stackTrace}" : $"[{type}] {condition}");
             logMessageReceived?.Invoke(condition, stackTrace, type);
         }
     }

@@ -116,6 +116,7 @@ namespace UnityEngine.SceneManagement
             public bool unload;
             public SceneData target;
             public AsyncOperation operation;
+            public int frame;
         }
 
         private static readonly List<(string name, Action build)> registered = new List<(string, Action)>();
@@ -146,9 +147,19 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetSceneByName(string name) => new Scene(scenes.FirstOrDefault(s => s.name == name));
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);
+        public static Scene GetSceneByBuildIndex(int buildIndex) => new Scene(scenes.FirstOrDefault(s => s.buildIndex == buildIndex));
 
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneBuildIndex, mode);
+        // LoadScene completes on the next frame; an async load takes one frame more.
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadScene(registered.FindIndex(r => r.name == sceneName), mode);
+
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            var operation = LoadSceneAsync(sceneBuildIndex, mode);
+            if (operation != null)
+            {
+                pending.Last().frame--;
+            }
+        }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) =>
             LoadSceneAsync(registered.FindIndex(r => r.name == sceneName), mode);
@@ -160,7 +171,7 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError($"Scene with build index {sceneBuildIndex} couldn't be loaded because it has not been added to the build settings");
                 return null;
             }
-            var request = new Request { index = sceneBuildIndex, mode = mode, operation = new AsyncOperation() };
+            var request = new Request { index = sceneBuildIndex, mode = mode, operation = new AsyncOperation(), frame = Time.frameCount + 2 };
             pending.Add(request);
             return request.operation;
         }
@@ -174,7 +185,7 @@ namespace UnityEngine.SceneManagement
             {
                 return null;
             }
-            var request = new Request { unload = true, target = scene.data, operation = new AsyncOperation() };
+            var request = new Request { unload = true, target = scene.data, operation = new AsyncOperation(), frame = Time.frameCount + 1 };
             pending.Add(request);
             return request.operation;
         }
@@ -193,6 +204,10 @@ namespace UnityEngine.SceneManagement
         {
             foreach (var request in pending.ToList())
             {
+                if (request.frame > Time.frameCount)
+                {
+                    return;
+                }
                 if (!request.unload && !request.operation.allowSceneActivation)
                 {
                     request.operation.progress = 0.9f;

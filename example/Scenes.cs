@@ -1,0 +1,460 @@
+// The host's scenes: what Unity would load from the project's scene and asset files, built in code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Cinemachine;
+using Game.Configs;
+using Game.Infrastructure.Installers;
+using Game.Scripts;
+using Game.Scripts.Character;
+using Game.Scripts.Chunk;
+using Game.Scripts.Craft;
+using Game.Scripts.Installers;
+using Game.Scripts.InteractiveObjects;
+using Game.Scripts.UI;
+using Game.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using WordsCompilerGame.Infrastructure.Installers;
+using Zenject;
+using CharacterController = Game.Scripts.Character.CharacterController;
+using Object = UnityEngine.Object;
+
+public static class Scenes
+{
+    public static InventoryConfig Inventory;
+    public static BalanceConfig Balance;
+    public static SceneConfig SceneNames;
+
+    /// <summary>
+    /// Registers the boot scene (build index 0), the core scene (1) and two levels (2, 3).
+    /// </summary>
+    public static void Register()
+    {
+        MakeConfigs();
+        SceneManager.Register("Boot", Boot);
+        SceneManager.Register("Core", Core);
+        SceneManager.Register("Level1", Level);
+        SceneManager.Register("Level2", Level);
+    }
+
+    public static CraftResource Resource(string name) => Inventory.craftResources.First(x => x.name == name);
+
+    public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    private static void MakeConfigs()
+    {
+        var wood = Asset<CraftResource>("Wood");
+        var stone = Asset<CraftResource>("Stone");
+        var iron = Asset<CraftResource>("Iron");
+        Inventory = Asset<InventoryConfig>("Inventory config");
+        Inventory.craftResources = new[] { wood, stone, iron };
+        Inventory.tools = new[]
+        {
+            MakeTool("Sword", ToolType.Sword, iron, 2, 10),
+            MakeTool("Axe", ToolType.Axe, wood, 3, 5),
+            MakeTool("Pick", ToolType.Pick, wood, 5, 5),
+        };
+        Inventory.armors = new[]
+        {
+            MakeArmor("Helmet", ArmorType.Head, iron, 3, 2),
+            MakeArmor("Chestplate", ArmorType.Body, iron, 5, 4),
+            MakeArmor("Gloves", ArmorType.Hand, stone, 4, 1),
+            MakeArmor("Boots", ArmorType.Leg, stone, 4, 1),
+        };
+        Balance = Asset<BalanceConfig>("Balance config");
+        Balance.NumberOfCoinsFromEnemy = 5;
+        Balance.shopPrices = new[]
+        {
+            new ShopResourcePrice { resourceType = wood, numberOfResource = 1, numberOfCoins = 2 },
+            new ShopResourcePrice { resourceType = stone, numberOfResource = 1, numberOfCoins = 3 },
+            new ShopResourcePrice { resourceType = iron, numberOfResource = 1, numberOfCoins = 5 },
+        };
+        Balance.helpersPrices = new[]
+        {
+            new HelperPrice { resource = wood, coins = new[] { 50, 100 } },
+            new HelperPrice { resource = stone, coins = new[] { 80 } },
+        };
+        Balance.additiveHouses = new[]
+        {
+            new HousePrice { type = Building.MainTear1, resourcePrice = new ToolTuple { resource = wood, number = 10 }, coinPrice = 100 },
+        };
+        Balance.GoldFactoryPrice = new ShopResourcePrice { resourceType = iron, numberOfResource = 5, numberOfCoins = 40 };
+        Balance.PotionPrices = new[]
+        {
+            new PotionPrice { PotionType = PotionType.Speed, price = 20 },
+            new PotionPrice { PotionType = PotionType.Mining, price = 30 },
+            new PotionPrice { PotionType = PotionType.Attack, price = 40 },
+        };
+        SceneNames = Asset<SceneConfig>("Scene config");
+        SceneNames.SceneNames = new[] { "Core", "Level1", "Level2" };
+    }
+
+    private static Tool MakeTool(string name, ToolType type, CraftResource resource, int number, float damage)
+    {
+        var tool = Asset<Tool>(name);
+        tool.toolType = type;
+        tool.price = new ToolTuple { resource = resource, number = number };
+        tool.damage = damage;
+        tool.icon = Blank<Sprite>(name);
+        tool.prefab = Host.Prefab(() => Filled(new GameObject(name + " view")).AddComponent<ToolView>());
+        return tool;
+    }
+
+    private static Armor MakeArmor(string name, ArmorType type, CraftResource resource, int number, float armor)
+    {
+        var piece = Asset<Armor>(name);
+        piece.armorType = type;
+        piece.price = new ToolTuple { resource = resource, number = number };
+        piece.armor = armor;
+        piece.icon = Blank<Sprite>(name);
+        piece.material = new Material(Shader.Find("Standard"));
+        return piece;
+    }
+
+    private static void Boot()
+    {
+        var configs = Asset<ConfigsInstaller>("Config installer");
+        configs.sceneConfig = SceneNames;
+        configs.inventoryConfig = Inventory;
+        configs.balanceConfig = Balance;
+        var context = new GameObject("SceneContext");
+        var installer = context.AddComponent<MenuSceneInstaller>();
+        var scene = context.AddComponent<SceneContext>();
+        scene.ContractNames = new[] { "Boot" };
+        scene.ScriptableObjectInstallers = new ScriptableObjectInstaller[] { configs };
+        scene.Installers = new MonoInstaller[] { installer };
+
+        var canvas = new GameObject("Canvas", typeof(RectTransform));
+        Ui<UIMenuScreen>(canvas);
+        Ui<UIHUD>(canvas);
+        var gameplay = Ui<UIGamePlayScreen>(canvas);
+        Set(gameplay, "barPrefab", Host.Prefab(() => Filled(new GameObject("Bar", typeof(RectTransform)).AddComponent<CharacterInfoBar>().gameObject).GetComponent<CharacterInfoBar>()));
+        Ui<UIToolCraftScreen>(canvas);
+        Ui<UIArmorCraftScreen>(canvas);
+        Ui<UIGoldFactoryScreen>(canvas);
+        var market = Ui<UIMarketScreen>(canvas);
+        Set(market, "btns", Inventory.craftResources.Select(r => Fill(new BuyButton { Resource = r }, market.transform)).ToArray());
+        var shop = Ui<UISpecialShopScreen>(canvas);
+        Set(shop, "btns", Balance.PotionPrices.Select(p => Fill(new SellButton { potionType = p.PotionType, potionName = p.PotionType.ToString() }, shop.transform)).ToArray());
+        var helpers = Ui<UIHelpersShopScreen>(canvas);
+        Set(helpers, "btns", Balance.helpersPrices.Select(p => Fill(new HelperSellButton { resource = p.resource }, helpers.transform)).ToArray());
+        var panel = Ui<ToolPanel>(canvas);
+        Set(panel, "btnPrefab", Host.Prefab(() => Filled(new GameObject("Tool button", typeof(RectTransform)).AddComponent<CanvasGroup>().gameObject).AddComponent<Button>()));
+        Ui<FPSCounter>(canvas);
+        Filled(canvas);
+    }
+
+    private static void Core()
+    {
+        var context = new GameObject("SceneContext");
+        var installer = context.AddComponent<MovingCharacterInstaller>();
+        var scene = context.AddComponent<SceneContext>();
+        scene.ContractNames = new[] { "Core" };
+        scene.ParentContractNames = new[] { "Boot" };
+        scene.Installers = new MonoInstaller[] { installer };
+
+        var camera = new GameObject("MainCamera") { tag = "MainCamera" };
+        camera.AddComponent<Camera>();
+        camera.AddComponent<ManuallyCameraRenderer>();
+        var rig = new GameObject("CameraRig");
+        rig.AddComponent<Animator>();
+        rig.AddComponent<CameraController>();
+        new GameObject("Joystick", typeof(RectTransform)).AddComponent<FixedJoystick>();
+        var player = Character(new GameObject("Player"));
+        player.AddComponent<PlayerController>();
+        player.AddComponent<MiningController>();
+        var armor = player.AddComponent<ArmorController>();
+        foreach (var slot in new[] { "hatObject", "bodyObject", "leftHandObject", "rightHandObject", "bootsObject" })
+        {
+            Set(armor, slot, Enumerable.Range(0, 6).Select(i => Child(player, slot + i)).ToArray());
+        }
+        var coins = new GameObject("CoinSpawner").AddComponent<CoinSpawner>();
+        Set(coins, "coin", Host.Prefab(() => new GameObject("Coin").AddComponent<ResourceElement>()));
+        Filled(camera, rig, player, coins.gameObject);
+    }
+
+    private static void Level()
+    {
+        var context = new GameObject("SceneContext");
+        var installer = context.AddComponent<LevelSceneInstaller>();
+        var scene = context.AddComponent<SceneContext>();
+        scene.ParentContractNames = new[] { "Core" };
+        scene.Installers = new MonoInstaller[] { installer };
+        Set(installer, "enemyPrefab", Host.Prefab(Enemy));
+        Set(installer, "helperPrefab", Host.Prefab(Helper));
+
+        var built = new List<Component> { installer };
+        built.Add(Prop("Tree", Resource("Wood"), ToolType.Axe, new Vector3(5, 0, 5)));
+        built.Add(Prop("Rock", Resource("Stone"), ToolType.Pick, new Vector3(-5, 0, 5)));
+        built.Add(Prop("Ore", Resource("Iron"), ToolType.Sword, new Vector3(0, 0, 8)));
+        var house = Place<BuildingView>("House", Building.MainTear1, new Vector3(10, 0, 0));
+        house.price = new ToolTuple { resource = Resource("Wood"), number = 10 };
+        house.goldPrice = 100;
+        var zone = Place<BuildingZone>("Zone", Building.ZoneStone, new Vector3(-10, 0, 0));
+        zone.price = new ToolTuple { resource = Resource("Stone"), number = 5 };
+        zone.goldPrice = 50;
+        Set(zone, "number", 2);
+        Set(zone, "data", new CharacterData { StartHp = 20, speed = 2 });
+        Set(zone, "bounds", zone.GetComponent<Collider>());
+        built.AddRange(new Component[] { house, zone,
+            Trigger<MarketBuildingView>("Market", new Vector3(0, 0, -10)),
+            Trigger<SpecialMarketBuildingView>("PotionShop", new Vector3(10, 0, -10)),
+            Trigger<GoldFactoryBuildingView>("GoldFactory", new Vector3(-10, 0, -10)),
+            Trigger<BuildingForge>("Forge", new Vector3(20, 0, 0)),
+            Trigger<BuildingPortal>("Portal", new Vector3(0, 0, 20)),
+            Trigger<HealBuildingView>("HealHouse", new Vector3(20, 0, 20)) });
+        var helpers = Trigger<BuildingHelpersController>("HelpersHouse", new Vector3(-20, 0, 0));
+        Set(helpers, "spawnPoint", Child(helpers.gameObject, "SpawnPoint").transform);
+        var tutorial = new GameObject("Tutorial").AddComponent<TutorialController>();
+        Set(tutorial, "arrow", Child(tutorial.gameObject, "Arrow").AddComponent<Arrow>());
+        Set(tutorial, "pulseHand", new GameObject("Hand", typeof(RectTransform)).AddComponent<CanvasGroup>());
+        Set(tutorial, "firstBuilding", house);
+        Set(tutorial, "secondBuilding", house);
+        Set(tutorial, "shopBuilding", house);
+        Set(tutorial, "openZoneBuilding", zone);
+        built.AddRange(new Component[] { helpers, tutorial,
+            new GameObject("Pig").AddComponent<PigController>(),
+            new GameObject("Chunk").AddComponent<ChunkController>(),
+            new GameObject("Builder").AddComponent<BuilderController>() });
+        Filled(built.Select(c => c.gameObject).ToArray());
+    }
+
+    private static CharacterController Enemy()
+    {
+        var enemy = Character(new GameObject("Enemy"));
+        var controller = enemy.GetComponent<CharacterController>();
+        Set(controller, "defaultData", new CharacterData { StartHp = 20, speed = 2, controllerRadius = 0.5f, controllerHeight = 2 });
+        var ai = enemy.AddComponent<EnemyController>();
+        Set(ai, "tool", Inventory.tools[0]);
+        Set(ai, "customs", Enumerable.Range(0, 2).Select(i => new EnemyCustomization
+        {
+            Material = new Material(Shader.Find("Standard")),
+            mesh = Host.Prefab(() => new GameObject("Skin" + i).AddComponent<SkinnedMeshRenderer>())
+        }).ToList());
+        Child(enemy, "Detector").AddComponent<SphereCollider>().isTrigger = true;
+        Set(ai, "playerDetector", enemy.transform.Find("Detector").gameObject.AddComponent<TargetDetector>());
+        var weapons = enemy.AddComponent<EnemyWeaponCustomizer>();
+        weapons._tools = new List<WeaponsArray> { new WeaponsArray { _tools = Inventory.tools.ToList() } };
+        return Filled(enemy).GetComponent<CharacterController>();
+    }
+
+    private static HelperController Helper()
+    {
+        var helper = Character(new GameObject("Helper"));
+        helper.AddComponent<NavMeshAgent>();
+        var controller = helper.AddComponent<HelperController>();
+        Filled(helper);
+        return controller;
+    }
+
+    // A character with its own context: the parts that CharacterInstaller binds for it.
+    private static GameObject Character(GameObject root)
+    {
+        var context = root.AddComponent<GameObjectContext>();
+        context.Installers = new MonoInstaller[] { root.AddComponent<CharacterInstaller>() };
+        root.AddComponent<UnityEngine.CharacterController>();
+        root.AddComponent<CharacterController>();
+        root.AddComponent<Animator>();
+        root.AddComponent<CharacterAnimationController>();
+        root.AddComponent<ToolController>();
+        Child(root, "Hand").AddComponent<BoxCollider>().isTrigger = true;
+        root.transform.Find("Hand").gameObject.AddComponent<DamageDetector>();
+        root.AddComponent<WeaponPathController>();
+        return root;
+    }
+
+    private static ResourcePropsElement Prop(string name, CraftResource resource, ToolType tool, Vector3 position)
+    {
+        var prop = new GameObject(name);
+        prop.transform.position = position;
+        prop.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+        var context = prop.AddComponent<GameObjectContext>();
+        context.Installers = new MonoInstaller[] { prop.AddComponent<ChunkInstaller>() };
+        var element = prop.AddComponent<ResourcePropsElement>();
+        element._resource = resource;
+        Set(element, "HP", 10f);
+        Set(element, "effectiveType", tool);
+        Set(element, "prefab", Host.Prefab(() => new GameObject(name + " drop").AddComponent<ResourceElement>()));
+        var view = Child(prop, "View");
+        Set(element, "view", view);
+        for (int i = 0; i < 2; i++)
+        {
+            Child(view, "Part" + i).AddComponent<MeshRenderer>().sharedMaterials =
+                new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) { color = new Color(1, 1, 1, 0) } };
+        }
+        Child(prop, "Part").AddComponent<PropElementPart>();
+        return element;
+    }
+
+    private static T Place<T>(string name, Building type, Vector3 position) where T : BuildingView
+    {
+        var building = new GameObject(name);
+        building.transform.position = position;
+        building.AddComponent<BoxCollider>().size = new Vector3(4, 2, 4);
+        Set(building.AddComponent<BuildingStateDataController>(), "typeOfBuilding", type);
+        return building.AddComponent<T>();
+    }
+
+    private static T Trigger<T>(string name, Vector3 position) where T : Component
+    {
+        var building = new GameObject(name);
+        building.transform.position = position;
+        var box = building.AddComponent<BoxCollider>();
+        box.size = new Vector3(4, 2, 4);
+        box.isTrigger = true;
+        return building.AddComponent<T>();
+    }
+
+    private static T Ui<T>(GameObject canvas) where T : Component
+    {
+        var ui = new GameObject(typeof(T).Name, typeof(RectTransform));
+        ui.transform.SetParent(canvas.transform);
+        ui.AddComponent<CanvasGroup>();
+        return ui.AddComponent<T>();
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name, typeof(RectTransform));
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    private static T Asset<T>(string name) where T : ScriptableObject
+    {
+        var asset = ScriptableObject.CreateInstance<T>();
+        asset.name = name;
+        return asset;
+    }
+
+    // Missing art is a blank placeholder.
+    private static T Blank<T>(string name) where T : Object
+    {
+        if (typeof(T) == typeof(Sprite))
+        {
+            var sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            sprite.name = name;
+            return (T)(Object)sprite;
+        }
+        return (T)(Object)new Material(Shader.Find("Standard")) { name = name };
+    }
+
+    public static void Set(object target, string field, object value) => FieldOf(target.GetType(), field).SetValue(target, value);
+
+    private static FieldInfo FieldOf(Type type, string name)
+    {
+        for (; type != null; type = type.BaseType)
+        {
+            var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null)
+            {
+                return field;
+            }
+        }
+        throw new MissingFieldException(name);
+    }
+
+    private static GameObject[] Filled(params GameObject[] roots)
+    {
+        foreach (var root in roots)
+        {
+            foreach (var component in root.GetComponentsInChildren<MonoBehaviour>(true).Where(IsGame))
+            {
+                Fill(component, component.transform, 0);
+            }
+        }
+        return roots;
+    }
+
+    private static GameObject Filled(GameObject root) => Filled(new[] { root })[0];
+
+    private static bool IsGame(object o) => IsGame(o.GetType());
+
+    private static bool IsGame(Type type) => type.Assembly == typeof(PlayerController).Assembly;
+
+    /// <summary>
+    /// Gives each unset serialized reference a blank object, as a prefab's defaults would: a component
+    /// the object or its children already hold, else a new child holding one; a blank sprite or material.
+    /// </summary>
+    private static object Fill(object target, Transform owner, int depth)
+    {
+        for (var type = target.GetType(); type != null && IsGame(type); type = type.BaseType)
+        {
+            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (field.IsInitOnly || field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                {
+                    continue;
+                }
+                var value = field.GetValue(target);
+                if (value == null || value is Object o && !o)
+                {
+                    var blank = Blank(field.FieldType, field.Name, owner, depth);
+                    if (blank != null)
+                    {
+                        field.SetValue(target, blank);
+                    }
+                }
+                else if (field.FieldType.IsValueType && field.FieldType.IsDefined(typeof(SerializableAttribute)) && IsGame(field.FieldType))
+                {
+                    field.SetValue(target, Fill(value, owner, depth));
+                }
+            }
+        }
+        return target;
+    }
+
+    private static object Blank(Type type, string name, Transform owner, int depth)
+    {
+        if (type == typeof(GameObject))
+        {
+            return Child(owner.gameObject, name);
+        }
+        if (type == typeof(Sprite) || type == typeof(Material))
+        {
+            return type == typeof(Sprite) ? Blank<Sprite>(name) : Blank<Material>(name);
+        }
+        if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+        {
+            return type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type);
+        }
+        if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || depth > 3)
+        {
+            return null;
+        }
+        var found = owner.GetComponentsInChildren<Component>(true).FirstOrDefault(type.IsInstanceOfType);
+        if (found || Injected(type))
+        {
+            return found;
+        }
+        var child = Child(owner.gameObject, name);
+        var component = type == typeof(Transform) || type == typeof(RectTransform) ? child.transform : child.AddComponent(type);
+        foreach (var behaviour in child.GetComponents<MonoBehaviour>().Where(IsGame))
+        {
+            Fill(behaviour, child.transform, depth + 1);
+        }
+        return component;
+    }
+
+    // A part that takes injections belongs to a context and is never made up by the filler.
+    private static bool Injected(Type type)
+    {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        for (; type != null; type = type.BaseType)
+        {
+            if (type.GetFields(all).Cast<MemberInfo>().Concat(type.GetProperties(all)).Concat(type.GetMethods(all)).Any(m => m.IsDefined(typeof(InjectAttribute))))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    private static T Fill<T>(T value, Transform owner) => (T)Fill((object)value, owner, 0);
+}
