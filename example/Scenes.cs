@@ -135,7 +135,8 @@ public static class Scenes
         Ui<UIHUD>(canvas);
         var gameplay = Ui<UIGamePlayScreen>(canvas);
         Set(gameplay, "barPrefab", Host.Prefab(() => Filled(new GameObject("Bar", typeof(RectTransform)).AddComponent<CharacterInfoBar>().gameObject).GetComponent<CharacterInfoBar>()));
-        Ui<UIToolCraftScreen>(canvas);
+        var workbench = Ui<UIToolCraftScreen>(canvas);
+        workbench.resourceCells = Inventory.craftResources.Select(r => Child(workbench.gameObject, r.name + " cell").AddComponent<DraggableCell>()).ToArray();
         Ui<UIArmorCraftScreen>(canvas);
         Ui<UIGoldFactoryScreen>(canvas);
         var market = Ui<UIMarketScreen>(canvas);

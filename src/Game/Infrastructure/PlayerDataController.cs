@@ -97,7 +97,6 @@ namespace Game.Infrastructure
             // Only the lists are rebuilt here. When no resources are saved, the default set is
             // written back.
             SaveInventoryData(GetInventoryItems(), GetInventoryTools(), GetCurrentTool(), GetInventoryArmors());
-            SceneManager.LoadScene(data.level);
         }
         /// <summary>
         /// Saves each entry as its index in the config; an item list holds one entry per unit.

@@ -82,24 +82,25 @@ namespace Game.Infrastructure
             Observable.NextFrame().Subscribe(_ =>
             {
                 SceneManager.UnloadSceneAsync(_currentSceneName, UnloadSceneOptions.UnloadAllEmbeddedSceneObjects);
-                Observable.NextFrame().Subscribe(__ => LoadLevel(RealLevelToSceneIndex(_dataController.RealLevelNumber)));
+                Observable.NextFrame().Subscribe(__ => LoadLevel(_dataController.Level));
             });
         }
 
 
         private void UnloadScene()
         {
+            SceneManager.UnloadSceneAsync(_currentSceneName, UnloadSceneOptions.UnloadAllEmbeddedSceneObjects);
         }
 
         public void NextLevel()
         {
-            UnloadScene();
             Observable.NextFrame().Subscribe(_ =>
             {
-                // The real level number is incremented and saved before NextLevel loads the next
-                // build index.
-                _dataController.IncrementRealLevelNumber();
+                // The next level is saved before the current one unloads; LoadLevel loads it
+                // and increments the real level number.
                 _dataController.NextLevel();         
+                UnloadScene();
+                LoadLevel(_dataController.Level);
             });
         }
     }

@@ -94,9 +94,6 @@ namespace Game.Scripts
             AvailableTools.Clear();
             _items.Clear();
             Armor.Clear();
-            // Reloading after clearing restores the tools, current tool, armor and items from
-            // player data, and the following save writes them back.
-            Load();
             Save();
         }
 
