@@ -132,10 +132,17 @@ public static class Scenes
 
         var canvas = new GameObject("Canvas", typeof(RectTransform));
         Ui<UIMenuScreen>(canvas);
-        Ui<UIHUD>(canvas);
+        var hud = Ui<UIHUD>(canvas);
+        Set(hud, "cells", Inventory.craftResources.Select(r =>
+        {
+            var cell = Child(hud.gameObject, r.name + " count").AddComponent<InventoryCell>();
+            cell.Resource = r;
+            return cell;
+        }).ToArray());
         var gameplay = Ui<UIGamePlayScreen>(canvas);
+        Set(gameplay, "timeLimit", 120f);
         Set(gameplay, "barPrefab", Host.Prefab(() => Filled(new GameObject("Bar", typeof(RectTransform)).AddComponent<CharacterInfoBar>().gameObject).GetComponent<CharacterInfoBar>()));
-        Ui<UIToolCraftScreen>(canvas);
+        Workbench(Ui<UIToolCraftScreen>(canvas));
         Ui<UIArmorCraftScreen>(canvas);
         Ui<UIGoldFactoryScreen>(canvas);
         var market = Ui<UIMarketScreen>(canvas);
@@ -145,9 +152,32 @@ public static class Scenes
         var helpers = Ui<UIHelpersShopScreen>(canvas);
         Set(helpers, "btns", Balance.helpersPrices.Select(p => Fill(new HelperSellButton { resource = p.resource }, helpers.transform)).ToArray());
         var panel = Ui<ToolPanel>(canvas);
-        Set(panel, "btnPrefab", Host.Prefab(() => Filled(new GameObject("Tool button", typeof(RectTransform)).AddComponent<CanvasGroup>().gameObject).AddComponent<Button>()));
+        Set(panel, "btnPrefab", Host.Prefab(() => Filled(new GameObject("Tool button", typeof(RectTransform)).AddComponent<CanvasGroup>().gameObject.AddComponent<Image>().gameObject).AddComponent<Button>()));
         Ui<FPSCounter>(canvas);
         Filled(canvas);
+    }
+
+    // The workbench: a cell per resource and per tool, the tool and resource slots (their items
+    // named as placeholders until something is dropped) and the drop area over them.
+    private static void Workbench(UIToolCraftScreen screen)
+    {
+        var root = screen.gameObject;
+        screen.resourceCells = Inventory.craftResources.Select(r => Child(root, "Resource cell").AddComponent<DraggableCell>()).ToArray();
+        screen.toolCells = Inventory.tools.Select(t => new ToolCell { cell = Child(root, t.name + " cell").AddComponent<DraggableCell>(), tool = t, lockObj = Child(root, t.name + " lock") }).ToArray();
+        screen.toolCell = Slot(root, "ToolCell");
+        screen.resourceCell = Slot(root, "ResourceCell");
+        var area = Child(root, "Drop area").AddComponent<CraftPointTracker>();
+        Set(area, "resCells", screen.resourceCells);
+        Set(area, "toolCells", screen.toolCells.Select(c => c.cell).ToArray());
+        Set(area, "toolCell", screen.toolCell);
+        Set(area, "resCell", screen.resourceCell);
+    }
+
+    private static WorkbenchCell Slot(GameObject parent, string placeholder)
+    {
+        var slot = Child(parent, placeholder + " slot").AddComponent<WorkbenchCell>();
+        slot.item = Child(slot.gameObject, placeholder).AddComponent<DragItem>();
+        return slot;
     }
 
     private static void Core()

@@ -41,6 +41,7 @@ namespace Game.UI
         [SerializeField]
         private Slider timer;
 
+        [SerializeField]
         private float timeLimit;
         /// <summary>
         /// Exposes the command itself, so callers can Execute it as well as subscribe.
@@ -58,10 +59,17 @@ namespace Game.UI
 
         private void Start()
         {
+            // Each level that becomes ready starts the view again; a new tool rebuilds the tool panel.
+            _levelEvents.SceneReady.Subscribe(_ => StartGameplayView()).AddTo(this);
+            _inventoryController.OnWeaponChange.Subscribe(_ => _toolPanel.UpdateToolButtons()).AddTo(this);
         }
 
         private void StartGameplayView()
         {
+            OpenScreen();
+            _toolPanel.UpdateToolButtons();
+            timer.maxValue = timeLimit;
+            timer.value = timeLimit;
         }
 
         public void AddBar(CharacterController characterController, bool isEnemy = false)
@@ -82,6 +90,13 @@ namespace Game.UI
 
         private void Update()
         {
+            // The timer runs down from timeLimit once the view starts and signals once at zero;
+            // a zero limit means no timer.
+            if (timer.value <= 0)
+                return;
+            timer.value -= Time.deltaTime;
+            if (timer.value <= 0)
+                _onTimerEnd.Execute();
         }
 
         public void PotionUsed(PotionType potion)

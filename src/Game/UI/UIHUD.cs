@@ -51,6 +51,7 @@ namespace Game.UI
             // Unlike the other subscriptions, this one has no AddTo and is not disposed along with
             // this object.
             _inventoryController.OnItemsChange.Subscribe(FillInventoryCells);
+            FillInventoryCells(_inventoryController.Items);
             _inventoryController.OnWeaponChange.Subscribe(OnToolCraft).AddTo(this);
 
             inventoryBtn.OnPointerDownAsObservable().Subscribe(_ =>

@@ -35,6 +35,7 @@ namespace Game.UI
         public void CloseScreen()
         {
             cg.DOKill();
+            _screenCloseStart.Execute();
             // OnScreenClose fires only after the fade and any delay have finished; a later
             // OpenScreen cancels it.
             cg.DOFade(0, closeDuration).SetDelay(closeDelay).OnComplete(CloseCompleteHandler);

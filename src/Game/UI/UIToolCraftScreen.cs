@@ -44,6 +44,36 @@ namespace Game.UI
             toolCell.OnToolAdded.Subscribe(OnToolAdded);
             _inventoryController.OnItemsChange.Subscribe(OnToolCountChanged);
             craftBtn.OnClickAsObservable().Subscribe(OnCraftClick);
+            closeBtn.onClick.AddListener(CloseScreen);
+            _inventoryController.OnWeaponChange.Subscribe(_ => OnToolCountChanged(_inventoryController.Items));
+            FillCells();
+            UpdateInventory();
+        }
+
+        /// <summary>
+        /// Puts each owned tool into its cell and the inventory's resources into the resource cells
+        /// in order; the cells left over are cleared.
+        /// </summary>
+        private void FillCells()
+        {
+            foreach (var t in toolCells)
+            {
+                if (!t.empty && _inventoryController.IsToolAvailable(t.tool))
+                    t.cell.Fill(t.tool);
+            }
+
+            var items = new List<KeyValuePair<CraftResource, int>>(_inventoryController.Items);
+            for (int i = 0; i < resourceCells.Length; i++)
+            {
+                if (i >= items.Count)
+                {
+                    resourceCells[i].Clear();
+                    continue;
+                }
+
+                resourceCells[i].gameObject.SetActive(true);
+                resourceCells[i].Fill(items[i].Key, items[i].Value);
+            }
         }
 
         private void OnResourceAdded(string res)
@@ -60,6 +90,7 @@ namespace Game.UI
 
         private void OnToolCountChanged(Dictionary<CraftResource, int> counts)
         {
+            FillCells();
             UpdateInventory();
         }
 

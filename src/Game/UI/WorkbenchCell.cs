@@ -34,6 +34,8 @@ namespace Game.UI
         public void SetItem(Tool tool, bool isTemp = false)
         {
             item.Fill(tool);
+            // The item takes the dropped thing's name: the screen reads the slot's choice from it.
+            item.name = tool.name;
             OnToolAdded.Execute(tool.toolType);
         }
 
@@ -49,6 +51,7 @@ namespace Game.UI
         public void SetItem(Armor tool, bool isTemp = false)
         {
             this.item.Fill(tool);
+            this.item.name = tool.name;
             OnArmorAdded.Execute(tool.armorType);
         }
 
@@ -60,6 +63,7 @@ namespace Game.UI
         public void SetItem(DragItem item, CraftResource res)
         {
             this.item.Fill(res);
+            this.item.name = res.name;
             OnResourcesAdded.Execute(res.name);
             this.item.gameObject.SetActive(true);
         }
@@ -67,6 +71,7 @@ namespace Game.UI
         public void SetItem(CraftResource tool, bool isTemp = false)
         {
             item.Fill(tool);
+            item.name = tool.name;
             OnResourcesAdded.Execute(tool.name);
         }
 

@@ -84,6 +84,9 @@ namespace Game.Scripts.UI
                 {
                     cell.ReturnToStart();
                 }
+            // A drop over this area puts the dragged item into its slot.
+            else
+                toolCell.SetItem(currentTool);
         }
 
         private void WhenArmorDragEnd(Unit b)
@@ -93,6 +96,8 @@ namespace Game.Scripts.UI
                 {
                     cell.ReturnToStart();
                 }
+            else
+                armorCell.SetItem(currentArmor);
         }
 
         private void WhenResDragEnd(Unit b)
@@ -102,6 +107,9 @@ namespace Game.Scripts.UI
                 {
                     cell.ReturnToStart();
                 }
+            // The drop overload also shows the slot's item again after a craft has hidden it.
+            else
+                resCell.SetItem(null, currentResource);
         }
 
         private void OnBeginDragRes(CraftResource res)

@@ -15,10 +15,10 @@ namespace Game.Scripts.UI
     /// </summary>
     public class DraggableCell : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHandler
     {
-        public ReactiveCommand<Tool> OnDragToolStart;
-        public ReactiveCommand<Armor> OnDragArmorStart; 
-        public ReactiveCommand<CraftResource> OnDragResourceStart;
-        public ReactiveCommand OnDragEnd;
+        public ReactiveCommand<Tool> OnDragToolStart = new ReactiveCommand<Tool>();
+        public ReactiveCommand<Armor> OnDragArmorStart = new ReactiveCommand<Armor>();
+        public ReactiveCommand<CraftResource> OnDragResourceStart = new ReactiveCommand<CraftResource>();
+        public ReactiveCommand OnDragEnd = new ReactiveCommand();
         
         [Inject] private IInventoryController _inventoryController;
         [Inject] private InventoryConfig _config;
@@ -39,6 +39,16 @@ namespace Game.Scripts.UI
         
         [SerializeField]private CraftResource _resource;
         private bool canDrag = false;
+
+        /// <summary>
+        /// The floating item is a hidden copy of the cell's own view on the canvas, so it stays
+        /// shown while the cell's view is hidden.
+        /// </summary>
+        private void Awake()
+        {
+            drag = Instantiate(dragItem, transform.root);
+            drag.gameObject.SetActive(false);
+        }
 
         public void Fill(CraftResource res, int number)
         {
@@ -98,7 +108,7 @@ namespace Game.Scripts.UI
 
         public void OnDrag(PointerEventData eventData)
         {
-            if (!isEmpty)
+            if (drag.gameObject.activeSelf)
                 drag.transform.position = eventData.position;
         }
 
@@ -128,7 +138,7 @@ namespace Game.Scripts.UI
                 if (number > 1)
                     return;
 
-                gameObject.SetActive(false);
+                dragItem.Deactivate();
                 isEmpty = true;
             }
             else if (_cellType == DraggableCellType.Armor)
@@ -142,7 +152,7 @@ namespace Game.Scripts.UI
                 if (number > 1)
                     return;
 
-                gameObject.SetActive(false);
+                dragItem.Deactivate();
                 isEmpty = true;
             }
                 
@@ -157,7 +167,7 @@ namespace Game.Scripts.UI
                 
                 if (number > 1)
                     return;
-                gameObject.SetActive(false);
+                dragItem.Deactivate();
                 isEmpty = true;
                 
             }
@@ -165,13 +175,13 @@ namespace Game.Scripts.UI
 
         public void OnEndDrag(PointerEventData eventData)
         {
-            // A cell emptied by its last item skips this, so the floating item stays shown and
-            // OnDragEnd does not fire from here.
-            if (isEmpty)
+            // Only a drag that showed the floating item ends here; OnDragEnd fires while it is
+            // still shown, so a drop outside can bring back a cell emptied by its last item.
+            if (!drag.gameObject.activeSelf)
                 return;
+            OnDragEnd.Execute();
             drag.gameObject.SetActive(false);
             canDrag = true;
-            OnDragEnd.Execute();
         }
 
         /// <summary>
@@ -182,7 +192,7 @@ namespace Game.Scripts.UI
             if (!isEmpty || drag == null || !drag.gameObject.activeSelf)
                 return;
             drag.gameObject.SetActive(false);
-            gameObject.SetActive(true);
+            dragItem.Activate();
             isEmpty = false;
             canDrag = true;
         }

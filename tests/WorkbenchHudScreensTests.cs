@@ -1,0 +1,195 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Game.Infrastructure;
+using Game.Scripts;
+using Game.Scripts.UI;
+using Game.UI;
+using TMPro;
+using UniRx;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// J18 workbench, J19 HUD and tool panel, J20 screens: booted from the example's scenes, driven by clicks and drags.
+public class WorkbenchHudScreensTests
+{
+    [Fact]
+    public void InventoryButtonOpensTheWorkbenchWhereDropsLockToolsAndGreyResources()
+    {
+        var boot = Play.Boot();
+        var inventory = boot.Resolve<IInventoryController>();
+        var hud = Scenes.Find<UIHUD>();
+        var bench = Scenes.Find<UIToolCraftScreen>();
+        Assert.False(hud.inventoryBtn.interactable);
+
+        Own(inventory, "Axe", "Sword");
+        Assert.True(hud.inventoryBtn.interactable);
+        var opened = 0;
+        bench.OnScreenOpen.Subscribe(_ => opened++);
+        hud.inventoryBtn.GetComponent<IPointerDownHandler>().OnPointerDown(Pointer());
+        Assert.Equal(0.9f, hud.inventoryBtn.transform.localScale.x);
+        hud.inventoryBtn.GetComponent<IPointerUpHandler>().OnPointerUp(Pointer());
+        Play.Click(hud.inventoryBtn);
+        Play.Frames(2);
+        Assert.Equal(1f, hud.inventoryBtn.transform.localScale.x);
+        Assert.Equal(1, opened);
+
+        // Wood 2, stone 1, iron 1 are left in the cells; the Pick is not owned.
+        var resources = bench.resourceCells.Where(c => !c.empty).ToDictionary(c => c.resName);
+        Assert.Equal(new[] { "Wood", "Stone", "Iron" }, resources.Keys);
+        var tools = bench.toolCells.ToDictionary(t => t.tool.name, t => t.cell);
+        Assert.True(tools["Pick"].empty);
+
+        Drag(tools["Sword"], over: false);
+        Assert.False(tools["Sword"].empty);
+        Assert.True(Field<DragItem>(tools["Sword"], "dragItem").image.enabled);
+
+        Drag(tools["Axe"], over: true);
+        Assert.Equal("Axe", bench.toolCell.item.name);
+        Assert.True(tools["Axe"].empty);
+        Assert.Equal(new[] { "Stone", "Iron" }, resources.Keys.Where(n => Field<GameObject>(resources[n], "background").activeSelf));
+
+        Drag(resources["Iron"], over: true);
+        Assert.Equal("Iron", bench.resourceCell.item.name);
+        Assert.Equal(new[] { "Axe", "Pick" }, bench.toolCells.Where(t => t.lockObj.activeSelf).Select(t => t.tool.name));
+
+        Play.Click(bench.craftBtn);
+        Assert.False(bench.resourceCell.item.gameObject.activeSelf);
+        Assert.DoesNotContain(bench.toolCells, t => t.lockObj.activeSelf);
+        Assert.DoesNotContain(resources.Values, c => Field<GameObject>(c, "background").activeSelf);
+        Assert.Empty(Play.Errors);
+    }
+
+    [Fact]
+    public void HudCountsMoneyAndResourcesAndToolPanelSwitchesTheCurrentTool()
+    {
+        var boot = Play.Boot();
+        var inventory = boot.Resolve<IInventoryController>();
+        var hud = Scenes.Find<UIHUD>();
+        var counts = Field<InventoryCell[]>(hud, "cells");
+        Assert.Equal(new[] { "1", "1", "1" }, counts.Select(Count));
+
+        boot.Resolve<IPlayerDataController>().IncrementMoney(55);
+        Play.Frames(10);
+        Assert.Equal("55", Field<TextMeshProUGUI>(hud, "cointText").text);
+
+        inventory.ClearItems();
+        inventory.AddItem(Scenes.Resource("Wood"));
+        Assert.Equal(new[] { "1", "0", "0" }, counts.Select(Count));
+
+        Own(inventory, "Axe", "Sword");
+        Play.Frames(1);
+        var panel = Scenes.Find<ToolPanel>();
+        Assert.Equal(new[] { "Tool_Axe", "Tool_Sword" }, Buttons(panel).Select(b => b.name));
+        Assert.All(Buttons(panel), b => Assert.True(b.interactable));
+
+        Play.Click(Buttons(panel).Single(b => b.name == "Tool_Axe"));
+        Play.Frames(1);
+        Assert.Equal("Axe", inventory.CurrentTool.name);
+        var axe = Buttons(panel).Single(b => b.name == "Tool_Axe");
+        var sword = Buttons(panel).Single(b => b.name == "Tool_Sword");
+        Assert.False(axe.interactable);
+        Assert.Equal(Color.white, axe.colors.normalColor);
+        Assert.True(sword.interactable);
+        Assert.Equal(new Color(1, 0.8f, 0.415f, 1), sword.colors.normalColor);
+        Assert.Empty(Play.Errors);
+    }
+
+    [Fact]
+    public void ScreensFadeThenSignalAndAnOpenCancelsAPendingClose()
+    {
+        Play.Boot(1);
+        var gameplay = Scenes.Find<UIGamePlayScreen>();
+        Scenes.Set(gameplay, "timeLimit", 0.5f);
+        var timerEnds = 0;
+        gameplay.OnTimerEnd.Subscribe(_ => timerEnds++);
+        Play.Frames(10);
+        var timer = Field<Slider>(gameplay, "timer");
+        Assert.Equal(0.5f, timer.maxValue);
+        Assert.InRange(timer.value, 0.01f, 0.49f);
+        Play.Frames(30);
+        Assert.Equal(0f, timer.value);
+        Assert.Equal(1, timerEnds);
+
+        var menu = Scenes.Find<UIMenuScreen>();
+        var signals = new List<string>();
+        menu.OnScreenCloseStart.Subscribe(_ => signals.Add("closing"));
+        menu.OnScreenClose.Subscribe(_ => signals.Add("closed"));
+        menu.OnScreenOpen.Subscribe(_ => signals.Add("opened"));
+        menu.closeDuration = 0.2f;
+        Play.Click(Field<Button>(menu, "startBtn"));
+        Play.Frames(5);
+        Assert.InRange(CanvasAlpha(menu), 0.01f, 0.99f);
+        Play.Frames(10);
+        Assert.Equal(0f, CanvasAlpha(menu));
+        Assert.Equal(new[] { "closing", "closed" }, signals);
+
+        signals.Clear();
+        menu.OpenScreen();
+        Play.Frames(2);
+        menu.CloseScreen();
+        Play.Frames(3);
+        menu.OpenScreen();
+        Play.Frames(20);
+        Assert.Equal(1f, CanvasAlpha(menu));
+        Assert.Equal(new[] { "opened", "closing", "opened" }, signals);
+        Assert.Empty(Play.Errors);
+    }
+
+    // Gives the player the resources for each tool and buys it.
+    private static void Own(IInventoryController inventory, params string[] tools)
+    {
+        foreach (var tool in Scenes.Inventory.tools.Where(t => tools.Contains(t.name)))
+        {
+            for (int i = 0; i < tool.price.number; i++)
+            {
+                inventory.AddItem(tool.price.resource);
+            }
+            Assert.True(inventory.TryToBuy(tool));
+        }
+    }
+
+    // A drag from a cell as the EventSystem sends it: the finger ends over the drop area or outside it.
+    private static void Drag(DraggableCell cell, bool over)
+    {
+        var area = Scenes.Find<CraftPointTracker>();
+        cell.OnBeginDrag(Pointer());
+        if (over)
+        {
+            area.OnPointerEnter(Pointer());
+        }
+        else
+        {
+            area.OnPointerExit(Pointer());
+        }
+        if (cell.isActiveAndEnabled)
+        {
+            cell.OnDrag(Pointer());
+            cell.OnEndDrag(Pointer());
+        }
+    }
+
+    private static PointerEventData Pointer() => new PointerEventData(null) { position = new Vector2(100, 100) };
+
+    private static string Count(InventoryCell cell) => Field<TextMeshProUGUI>(cell, "resNum").text;
+
+    private static float CanvasAlpha(Component screen) => screen.GetComponent<CanvasGroup>().alpha;
+
+    private static IEnumerable<Button> Buttons(ToolPanel panel) =>
+        panel.GetComponentsInChildren<Button>().Where(b => b.name.StartsWith("Tool_"));
+
+    private static T Field<T>(object target, string name)
+    {
+        for (var type = target.GetType(); type != null; type = type.BaseType)
+        {
+            var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null)
+            {
+                return (T)field.GetValue(target);
+            }
+        }
+        throw new KeyNotFoundException(name);
+    }
+}
