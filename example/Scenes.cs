@@ -135,7 +135,8 @@ public static class Scenes
         Ui<UIHUD>(canvas);
         var gameplay = Ui<UIGamePlayScreen>(canvas);
         Set(gameplay, "barPrefab", Host.Prefab(() => Filled(new GameObject("Bar", typeof(RectTransform)).AddComponent<CharacterInfoBar>().gameObject).GetComponent<CharacterInfoBar>()));
-        Ui<UIToolCraftScreen>(canvas);
+        var workbench = Ui<UIToolCraftScreen>(canvas);
+        workbench.resourceCells = Inventory.craftResources.Select(r => Child(workbench.gameObject, r.name + " cell").AddComponent<DraggableCell>()).ToArray();
         Ui<UIArmorCraftScreen>(canvas);
         Ui<UIGoldFactoryScreen>(canvas);
         var market = Ui<UIMarketScreen>(canvas);
@@ -143,7 +144,7 @@ public static class Scenes
         var shop = Ui<UISpecialShopScreen>(canvas);
         Set(shop, "btns", Balance.PotionPrices.Select(p => Fill(new SellButton { potionType = p.PotionType, potionName = p.PotionType.ToString() }, shop.transform)).ToArray());
         var helpers = Ui<UIHelpersShopScreen>(canvas);
-        Set(helpers, "btns", Balance.helpersPrices.Select(p => Fill(new HelperSellButton { resource = p.resource }, helpers.transform)).ToArray());
+        Set(helpers, "btns", Balance.helpersPrices.Select(p => Fill(new HelperSellButton { resource = p.resource }, Child(helpers.gameObject, p.resource.name).transform)).ToArray());
         var panel = Ui<ToolPanel>(canvas);
         Set(panel, "btnPrefab", Host.Prefab(() => Filled(new GameObject("Tool button", typeof(RectTransform)).AddComponent<CanvasGroup>().gameObject).AddComponent<Button>()));
         Ui<FPSCounter>(canvas);
@@ -237,7 +238,9 @@ public static class Scenes
             Material = new Material(Shader.Find("Standard")),
             mesh = Host.Prefab(() => new GameObject("Skin" + i).AddComponent<SkinnedMeshRenderer>())
         }).ToList());
-        Child(enemy, "Detector").AddComponent<SphereCollider>().isTrigger = true;
+        var detector = Child(enemy, "Detector").AddComponent<SphereCollider>();
+        detector.isTrigger = true;
+        detector.radius = 5;
         Set(ai, "playerDetector", enemy.transform.Find("Detector").gameObject.AddComponent<TargetDetector>());
         var weapons = enemy.AddComponent<EnemyWeaponCustomizer>();
         weapons._tools = new List<WeaponsArray> { new WeaponsArray { _tools = Inventory.tools.ToList() } };
@@ -247,6 +250,7 @@ public static class Scenes
     private static HelperController Helper()
     {
         var helper = Character(new GameObject("Helper"));
+        Set(helper.GetComponent<CharacterController>(), "defaultData", new CharacterData { StartHp = 20, speed = 3, controllerRadius = 0.5f, controllerHeight = 2 });
         helper.AddComponent<NavMeshAgent>();
         var controller = helper.AddComponent<HelperController>();
         Filled(helper);
@@ -415,6 +419,10 @@ public static class Scenes
         if (type == typeof(GameObject))
         {
             return Child(owner.gameObject, name);
+        }
+        if (typeof(UnityEngine.Events.UnityEvent).IsAssignableFrom(type))
+        {
+            return Activator.CreateInstance(type);
         }
         if (type == typeof(Sprite) || type == typeof(Material))
         {

@@ -31,10 +31,8 @@ namespace Game.UI
         private void Start()
         {
             // This subscription runs first because it fills data, which FillButton reads for each
-            // button below.
+            // button on every update.
             _dataController.Observe(data => data.helpers).Subscribe(x => OnHelpersUpdate(x)).AddTo(this);
-            foreach (var btn in btns)
-                FillButton(btn);
 
             closeBtn.OnClickAsObservable().Subscribe(OnCloseBtnOnClick).AddTo(this);
         }
@@ -43,6 +41,8 @@ namespace Game.UI
         {
             foreach (var btn in btns)
                 btn.ChangeState(SellButtonState.None);
+            foreach (var btn in btns)
+                btn.btn.onClick.RemoveAllListeners();
         }
 
         private void FillButton(HelperSellButton btn)
@@ -96,6 +96,8 @@ namespace Game.UI
             // so listeners see the new list.
             data = b;
             ClearBtns();
+            foreach (var btn in btns)
+                FillButton(btn);
             OnHelpersInformationUpdate.Execute(b);
         }
 

@@ -64,8 +64,8 @@ namespace Game.Scripts.Character
         }
 
         /// <summary>
-        /// Health can go below zero. At zero or less the death event fires and the object is
-        /// destroyed, but OnDamage still fires afterwards in the same call.
+        /// Health can go below zero. At zero or less the death event fires (the listeners remove
+        /// the body), and OnDamage still fires afterwards in the same call.
         /// </summary>
         public void GetDamage(float dmg, ToolType toolType, CharacterController source)
         {
@@ -74,7 +74,6 @@ namespace Game.Scripts.Character
             if (characterData.CurrentHp <= 0)
             {
                 _onCharacterDeath.Execute();
-                Destroy(gameObject);
             }
 
             _onDamage.Execute(characterData);

@@ -46,6 +46,10 @@ namespace Game.Scripts.Character
 
         private Vector3 home;
 
+        public ResourcePropsElement TargetProp => targetProp;
+        public Vector3 Home => home;
+        public NavMeshAgent Agent => _navMeshAgent;
+
         private void Start()
         { 
             AddResource();

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Game.Scripts.Character
 {
     /// <summary>
-    /// Holds a player reference. Both trigger handlers do nothing.
+    /// Holds a player reference, taken when the player enters the trigger, which reports it as spotted.
     /// </summary>
     public class TargetDetector : MonoBehaviour
     {
@@ -21,6 +21,9 @@ namespace Game.Scripts.Character
         private void OnTriggerEnter(Collider other)
         {
             
+            if (other.GetComponent<PlayerController>() == null) return;
+            player = other.transform;
+            _onTargetSpoted.Execute();
         }
 
         private void OnTriggerExit(Collider other)

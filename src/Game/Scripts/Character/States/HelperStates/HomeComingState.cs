@@ -29,15 +29,32 @@ namespace Game.Scripts.Character.States.HelperStates
 
         protected override void OnEnable()
         {
+            // Walks back home; reaching it ends the path, which tells the helper it came home.
+            _disposable = new CompositeDisposable();
+            _navMeshAgent = _helper.Agent;
+            home = _helper.Home;
+            _navMeshAgent.SetDestination(home);
+            animationController.MovementAnimation(1);
+            OnEndPath.Subscribe(_ =>
+            {
+                animationController.MovementAnimation(0);
+                _helper.OnComingHome.Execute();
+            }).AddTo(_disposable);
         }
 
         protected override bool OnUpdate()
         {
+            if (_navMeshAgent.hasPath && _navMeshAgent.remainingDistance <= 0.5f)
+            {
+                _navMeshAgent.ResetPath();
+                mp.Execute();
+            }
             return true;
         }
 
         protected override void OnDisable()
         {
+            _disposable.Dispose();
         }
 
         private sealed class WayEndHandler

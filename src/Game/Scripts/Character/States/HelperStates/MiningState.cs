@@ -33,15 +33,27 @@ namespace Game.Scripts.Character.States.HelperStates
 
         protected override void OnEnable()
         {
+            outTimer = 0f;
+            timer = 0f;
+            _animationController.AttackAnimation(true);
         }
 
         protected override bool OnUpdate()
         {
+            // Swings the tool once every dt seconds while outTimer counts the whole stay.
+            outTimer += Time.deltaTime;
+            timer += Time.deltaTime;
+            if (timer >= dt)
+            {
+                timer -= dt;
+                _animationController.SetTrigger("Attack");
+            }
             return true;
         }
 
         protected override void OnDisable()
         {
+            _animationController.AttackAnimation(false);
         }
     }
 }

@@ -27,6 +27,11 @@ namespace Game.Scripts.Character.States.HelperStates
 
         protected override void OnEnable()
         {
+            // Walks to the prop of the helper's resource.
+            _navMeshAgent = _helper.Agent;
+            targetPos = _helper.TargetProp.transform;
+            _navMeshAgent.SetDestination(targetPos.position);
+            animationController.MovementAnimation(1);
         }
 
         protected override bool OnUpdate()
@@ -36,6 +41,8 @@ namespace Game.Scripts.Character.States.HelperStates
 
         protected override void OnDisable()
         {
+            _navMeshAgent.ResetPath();
+            animationController.MovementAnimation(0);
         }
 
         /// <summary>

@@ -1,0 +1,215 @@
+using System.Linq;
+using Game.Infrastructure;
+using Game.Scripts;
+using Game.Scripts.Character;
+using Game.Scripts.Craft;
+using Game.Scripts.InteractiveObjects;
+using Game.UI;
+using TMPro;
+using UniRx;
+using UnityEngine;
+using WordsCompilerGame.Infrastructure;
+using Xunit;
+using Zenject;
+using CharacterController = Game.Scripts.Character.CharacterController;
+
+// J11–J13: buildings, the enemies a zone spawns, and hired helpers, run in the example's level.
+public class BuildingsEnemiesHelpersTests
+{
+    private static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+
+    private static T Named<T>(string name) where T : Component =>
+        Object.FindObjectsOfType<T>().First(x => x.name == name);
+
+    private static void Give(DiContainer boot, string resource, int number)
+    {
+        var inventory = boot.Resolve<IInventoryController>();
+        for (int i = 0; i < number; i++) inventory.AddItem(Scenes.Resource(resource));
+    }
+
+    // J11: the house registers, shows its price against what is held, and money completes it once.
+    [Fact]
+    public void BuildingShowsItsPriceAndCompletesOnceWhenPaid()
+    {
+        var boot = Play.Boot();
+        var data = boot.Resolve<IPlayerDataController>();
+        var house = Named<BuildingView>("House");
+        var done = 0;
+        house.onComplete.AddListener(() => done++);
+
+        Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
+        Give(boot, "Wood", 4);
+        house.UpdateView();
+        Assert.Equal("10/" + Held(boot, "Wood"), Field<TextMeshProUGUI>(house, "priceText").text);
+
+        data.IncrementMoney(250);
+        house.TryAddResource();
+        house.TryAddResource();
+
+        Assert.Equal(1, done);
+        Assert.Equal(BuildingState.Open, data.GetCurrentData().buildings[Building.MainTear1]);
+        Assert.Empty(Play.Errors);
+    }
+
+    // J11: without money the price is taken from the inventory; with energy above 1 a closed building
+    // then opens, earns energy and its house price drops to 35%.
+    [Fact]
+    public void PayingWithResourcesOpensAClosedBuildingWhenThereIsEnergy()
+    {
+        var boot = Play.Boot();
+        var data = boot.Resolve<IPlayerDataController>();
+        data.UpdateData(d => d.energy = 2);
+        Give(boot, "Stone", 5);
+        var stone = Held(boot, "Stone");
+
+        Named<BuildingZone>("Zone").TryAddResource();
+
+        var buildings = data.GetCurrentData().buildings;
+        Assert.Equal(BuildingState.Open, buildings[Building.ZoneStone]);
+        Assert.Equal(BuildingState.Open, buildings[Building.MainTear1]);
+        Assert.Equal(3, data.GetCurrentData().energy);
+        Assert.Equal(35, Scenes.Balance.additiveHouses[0].coinPrice);
+        Assert.Equal(stone - 5, Held(boot, "Stone"));
+        Assert.Empty(Play.Errors);
+    }
+
+    // J11: a building saved as open (state 100 >= 90) completes when the level starts.
+    [Fact]
+    public void SavedOpenBuildingCompletesAtStart()
+    {
+        var boot = Play.Boot(1);
+        boot.Resolve<IPlayerDataController>().UpdateData(d => d.buildings[Building.MainTear1] = BuildingState.Open);
+        var completed = new System.Collections.Generic.List<Building>();
+        boot.Resolve<LevelEvents>().OnBuildingComplete.Subscribe(completed.Add);
+
+        Play.Frames(10);
+
+        Assert.Equal(new[] { Building.MainTear1 }, completed);
+        Assert.Empty(Play.Errors);
+    }
+
+    // J12: a completed zone spawns its enemies after the delay, inside its bounds, each armed;
+    // a hit flashes, a death reports the NPC and the body goes 10 s later.
+    [Fact]
+    public void ZoneSpawnsEnemiesThatFlashDieAndAreRemovedLater()
+    {
+        var boot = Play.Boot();
+        Give(boot, "Stone", 5);
+        var destroyed = 0;
+        boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => destroyed++);
+
+        Named<BuildingZone>("Zone").TryAddResource();
+        Play.Frames(140);
+        Assert.Empty(Enemies());
+        Play.Frames(20);
+
+        var enemies = Enemies();
+        Assert.Equal(2, enemies.Length);
+        Assert.All(enemies, e => Assert.InRange(e.transform.position.x, -12f, -8f));
+        Assert.All(enemies, e => Assert.NotEqual(ToolType.None, e.GetComponent<ToolController>().ToolType));
+
+        var enemy = enemies[0];
+        enemy.GetDamage(5, ToolType.Sword, null);
+        Play.Frames(2);
+        Assert.True(Shader.GetGlobalFloat("_Time1") > 0);
+        Assert.Equal(15, enemy.characterData.CurrentHp);
+
+        enemy.GetDamage(20, ToolType.Sword, null);
+        Play.Frames(490);
+        Assert.Equal(1, destroyed);
+        Assert.True(enemy);
+        Play.Frames(15);
+        Assert.False(enemy);
+        Assert.Single(Enemies());
+        Assert.Empty(Play.Errors);
+    }
+
+    // J12: an enemy that spots the player heads for it.
+    [Fact]
+    public void EnemyTurnsTowardASpottedPlayer()
+    {
+        var boot = Play.Boot();
+        Give(boot, "Stone", 5);
+        Named<BuildingZone>("Zone").TryAddResource();
+        Play.Frames(160);
+        var enemy = Enemies()[0];
+        var start = enemy.transform.position;
+
+        Play.WalkTo(start + new Vector3(0, 0, 4), 1);
+        var from = enemy.transform.position;
+        Play.Frames(5);
+        var step = enemy.transform.position - from;
+
+        Assert.True(step.z > 0.1f && Mathf.Abs(step.x) < 0.05f, step.ToString());
+        Assert.Empty(Play.Errors);
+    }
+
+    // J13: walking in opens the shop, hiring takes the price when money suffices, the button counts
+    // up and is full at the maximum; walking out closes the shop.
+    [Fact]
+    public void HelpersShopHiresUntilFull()
+    {
+        var boot = Play.Boot();
+        var data = boot.Resolve<IPlayerDataController>();
+        var screen = boot.Resolve<UIHelpersShopScreen>();
+        int opened = 0, closed = 0;
+        screen.OnScreenOpen.Subscribe(_ => opened++);
+        screen.OnScreenClose.Subscribe(_ => closed++);
+        var wood = Field<HelperSellButton[]>(screen, "btns")[0];
+
+        Play.WalkTo(new Vector3(-20, 0, 0), 5);
+        Assert.Equal(1, opened);
+
+        data.IncrementMoney(120);
+        Play.Click(wood.btn);
+        Play.Click(wood.btn);
+        Assert.Equal(70, data.Money);
+        Assert.Equal("1/2", wood.sellItemName.text);
+
+        data.IncrementMoney(30);
+        Play.Click(wood.btn);
+        Assert.Equal(0, data.Money);
+        Assert.Equal(new[] { "Wood", "Wood" }, data.GetCurrentData().helpers);
+        Assert.Equal("2/2", wood.sellItemName.text);
+        Assert.False(wood.btn.interactable);
+
+        Play.WalkTo(Vector3.zero, 5);
+        Assert.Equal(1, closed);
+        Assert.Empty(Play.Errors);
+    }
+
+    // J13: a saved helper spawns at the spawn point, raises the limit and goes searching, mining and home.
+    [Fact]
+    public void SavedHelperSpawnsAndMinesItsResourceThenComesHome()
+    {
+        var boot = Play.Boot(1);
+        var data = boot.Resolve<IPlayerDataController>();
+        data.UpdateData(d => d.helpers.Add("Wood"));
+        Play.Frames(10);
+
+        var helper = Object.FindObjectOfType<HelperController>();
+        Assert.NotNull(helper);
+        var home = Named<BuildingHelpersController>("HelpersHouse").transform.Find("SpawnPoint").position;
+        Assert.Equal(home, helper.Home);
+        Assert.Equal(300, data.GetCurrentData().resourceLimits["Wood"]);
+        Assert.Equal(ToolType.Axe, helper.GetComponent<ToolController>().ToolType);
+        var cameHome = 0;
+        helper.OnComingHome.Subscribe(_ => cameHome++);
+
+        Play.Frames(600);
+        Assert.True(Vector3.Distance(helper.transform.position, new Vector3(5, home.y, 5)) < 0.6f, helper.transform.position.ToString());
+        Play.Frames(1500);
+        Assert.Equal(0, cameHome);
+        Play.Frames(1000);
+        Assert.Equal(1, cameHome);
+        Assert.True(Vector3.Distance(helper.transform.position, home) < 0.6f);
+        Assert.Empty(Play.Errors);
+    }
+
+    private static int Held(DiContainer boot, string resource) =>
+        boot.Resolve<IInventoryController>().Items.Where(x => x.Key.name == resource).Sum(x => x.Value);
+
+    private static CharacterController[] Enemies() =>
+        Object.FindObjectsOfType<EnemyController>().Select(e => e.GetComponent<CharacterController>()).ToArray();
+}
