@@ -302,6 +302,7 @@ namespace UnityEngine.SceneManagement
             pending.Clear();
             active = null;
             building = null;
+            sceneLoaded = null;
         }
     }
 }
