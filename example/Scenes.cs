@@ -18,6 +18,7 @@ using Game.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WordsCompilerGame.Infrastructure.Installers;
@@ -161,7 +162,9 @@ public static class Scenes
 
         var camera = new GameObject("MainCamera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
-        camera.AddComponent<ManuallyCameraRenderer>();
+        var render = new GameObject("RenderCamera");
+        render.AddComponent<Camera>();
+        render.AddComponent<ManuallyCameraRenderer>();
         var rig = new GameObject("CameraRig");
         rig.AddComponent<Animator>();
         rig.AddComponent<CameraController>();
@@ -176,7 +179,7 @@ public static class Scenes
         }
         var coins = new GameObject("CoinSpawner").AddComponent<CoinSpawner>();
         Set(coins, "coin", Host.Prefab(() => new GameObject("Coin").AddComponent<ResourceElement>()));
-        Filled(camera, rig, player, coins.gameObject);
+        Filled(camera, render, rig, player, coins.gameObject);
     }
 
     private static void Level()
@@ -213,6 +216,7 @@ public static class Scenes
         Set(helpers, "spawnPoint", Child(helpers.gameObject, "SpawnPoint").transform);
         var tutorial = new GameObject("Tutorial").AddComponent<TutorialController>();
         Set(tutorial, "arrow", Child(tutorial.gameObject, "Arrow").AddComponent<Arrow>());
+        Set(tutorial.GetComponentInChildren<Arrow>(), "damping", 0.1f);
         Set(tutorial, "pulseHand", new GameObject("Hand", typeof(RectTransform)).AddComponent<CanvasGroup>());
         Set(tutorial, "firstBuilding", house);
         Set(tutorial, "secondBuilding", house);
@@ -221,7 +225,7 @@ public static class Scenes
         built.AddRange(new Component[] { helpers, tutorial,
             new GameObject("Pig").AddComponent<PigController>(),
             new GameObject("Chunk").AddComponent<ChunkController>(),
-            new GameObject("Builder").AddComponent<BuilderController>() });
+            Trigger<BuilderController>("Builder", new Vector3(-20, 0, 20)) });
         Filled(built.Select(c => c.gameObject).ToArray());
     }
 
@@ -419,6 +423,10 @@ public static class Scenes
         if (type == typeof(Sprite) || type == typeof(Material))
         {
             return type == typeof(Sprite) ? Blank<Sprite>(name) : Blank<Material>(name);
+        }
+        if (type == typeof(UnityEvent))
+        {
+            return new UnityEvent();
         }
         if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
         {

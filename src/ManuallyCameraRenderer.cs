@@ -9,7 +9,13 @@ public class ManuallyCameraRenderer : MonoBehaviour
 	[SerializeField]
 	private Camera _camera;
 
-	private void OnEnable() { }
+	private void OnEnable()
+	{
+		_camera.enabled = false;
+	}
 
-	private void Update() { }
+	private void Update()
+	{
+		_camera.Render();
+	}
 }

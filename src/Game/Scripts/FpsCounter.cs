@@ -34,6 +34,7 @@ namespace Game.Scripts
 
 
 			avgFramerate = (int)(lastFramerate);
+			display = avgFramerate + " FPS";
 
 			m_Text.text = display;
 		}
