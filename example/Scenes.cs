@@ -134,8 +134,10 @@ public static class Scenes
         Ui<UIMenuScreen>(canvas);
         Ui<UIHUD>(canvas);
         var gameplay = Ui<UIGamePlayScreen>(canvas);
-        Set(gameplay, "barPrefab", Host.Prefab(() => Filled(new GameObject("Bar", typeof(RectTransform)).AddComponent<CharacterInfoBar>().gameObject).GetComponent<CharacterInfoBar>()));
+        Set(gameplay, "barPrefab", Host.Prefab(InfoBar));
         Ui<UIToolCraftScreen>(canvas);
+        var workbench = canvas.GetComponentInChildren<UIToolCraftScreen>();
+        workbench.resourceCells = Inventory.craftResources.Select(r => Child(workbench.gameObject, r.name + " cell").AddComponent<DraggableCell>()).ToArray();
         Ui<UIArmorCraftScreen>(canvas);
         Ui<UIGoldFactoryScreen>(canvas);
         var market = Ui<UIMarketScreen>(canvas);
@@ -160,6 +162,7 @@ public static class Scenes
         scene.Installers = new MonoInstaller[] { installer };
 
         var camera = new GameObject("MainCamera") { tag = "MainCamera" };
+        camera.transform.position = new Vector3(0, 10, -15);
         camera.AddComponent<Camera>();
         camera.AddComponent<ManuallyCameraRenderer>();
         var rig = new GameObject("CameraRig");
@@ -167,12 +170,13 @@ public static class Scenes
         rig.AddComponent<CameraController>();
         new GameObject("Joystick", typeof(RectTransform)).AddComponent<FixedJoystick>();
         var player = Character(new GameObject("Player"));
+        Set(player.GetComponent<CharacterController>(), "defaultData", new CharacterData { StartHp = 100, StartArmor = 10, speed = 5, controllerRadius = 0.5f, controllerHeight = 2 });
         player.AddComponent<PlayerController>();
         player.AddComponent<MiningController>();
         var armor = player.AddComponent<ArmorController>();
         foreach (var slot in new[] { "hatObject", "bodyObject", "leftHandObject", "rightHandObject", "bootsObject" })
         {
-            Set(armor, slot, Enumerable.Range(0, 6).Select(i => Child(player, slot + i)).ToArray());
+            Set(armor, slot, Enumerable.Range(0, 6).Select(i => Shown(Child(player, slot + i), i == 0)).ToArray());
         }
         var coins = new GameObject("CoinSpawner").AddComponent<CoinSpawner>();
         Set(coins, "coin", Host.Prefab(() => new GameObject("Coin").AddComponent<ResourceElement>()));
@@ -223,6 +227,17 @@ public static class Scenes
             new GameObject("Chunk").AddComponent<ChunkController>(),
             new GameObject("Builder").AddComponent<BuilderController>() });
         Filled(built.Select(c => c.gameObject).ToArray());
+    }
+
+    // The bar's health and armour sliders, each in its own group that the bar shows and hides.
+    private static CharacterInfoBar InfoBar()
+    {
+        var bar = new GameObject("Bar", typeof(RectTransform)).AddComponent<CharacterInfoBar>();
+        bar.hp = Child(Child(bar.gameObject, "HpGroup"), "Hp").AddComponent<Slider>();
+        bar.armor = Child(Child(bar.gameObject, "ArmorGroup"), "Armor").AddComponent<Slider>();
+        Set(bar, "damping", 1f);
+        Set(bar, "dy", 2f);
+        return Filled(bar.gameObject).GetComponent<CharacterInfoBar>();
     }
 
     private static CharacterController Enemy()
@@ -324,6 +339,12 @@ public static class Scenes
         var child = new GameObject(name, typeof(RectTransform));
         child.transform.SetParent(parent.transform, false);
         return child;
+    }
+
+    private static GameObject Shown(GameObject view, bool shown)
+    {
+        view.SetActive(shown);
+        return view;
     }
 
     private static T Asset<T>(string name) where T : ScriptableObject

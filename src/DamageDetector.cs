@@ -41,19 +41,50 @@ public class DamageDetector : MonoBehaviour
 
 	public IDamageable CurrentDmgObj => dmgObjcts.Count > 0 ? dmgObjcts[0] : null;
 
-	public void Attack() { }
+	/// <summary>
+	/// The swing's animation event: hits everything in the trigger and signals OnDamage.
+	/// </summary>
+	public void Attack()
+	{
+		DamageForAllInArea();
+		_onDamage.Execute();
+	}
 
-	private void DamageForAllInArea() { }
+	private void DamageForAllInArea()
+	{
+		foreach (var dmg in dmgObjcts.ToArray())
+		{
+			dmg.GetDamage(damage, ToolType, _characterController);
+		}
+	}
 
-	private void OnTriggerEnter(Collider other) { }
+	/// <summary>
+	/// Holds each damageable that enters, except the detector's own character, until it leaves or is destroyed.
+	/// </summary>
+	private void OnTriggerEnter(Collider other)
+	{
+		var dmg = other.GetComponent<IDamageable>()?.DetectionTarget;
+		if (dmg == null || dmg == (IDamageable)_characterController || dmg == currentCharacter || dmgObjcts.Contains(dmg))
+		{
+			return;
+		}
+		dmgObjcts.Add(dmg);
+		dmg.OnCharacterDestroy.Subscribe(_ => RemoveObject(dmg)).AddTo(this);
+	}
 
-	private void OnTriggerExit(Collider other) { }
+	private void OnTriggerExit(Collider other)
+	{
+		RemoveObject(other.GetComponent<IDamageable>()?.DetectionTarget);
+	}
 
-	private void RemoveObject(IDamageable dmg) { }
+	private void RemoveObject(IDamageable dmg)
+	{
+		dmgObjcts.Remove(dmg);
+	}
 
 	public int NumOfContacts()
 	{
-		int result = 0;
+		int result = dmgObjcts.Count;
 		return result;
 	}
 }

@@ -64,12 +64,26 @@ namespace Game.UI
         {
         }
 
+        /// <summary>
+        /// Makes a bar that follows the character and shows its health and armour after each hit;
+        /// an enemy's bar has no armour group.
+        /// </summary>
         public void AddBar(CharacterController characterController, bool isEnemy = false)
         {
+            var bar = Instantiate(barPrefab, barRoot);
+            bar.target = characterController.transform;
+            if (isEnemy)
+                bar.SetEnemyView();
+            UpdateBar(characterController.characterData, bar);
+            characterController.OnDamage.Subscribe(data => UpdateBar(data, bar)).AddTo(bar);
         }
 
         private void UpdateBar(CharacterData data, CharacterInfoBar bar)
         {
+            bar.hp.maxValue = data.StartHp;
+            bar.hp.value = data.CurrentHp;
+            bar.armor.maxValue = data.StartArmor;
+            bar.armor.value = data.CurrentArmor;
         }
 
         public void ResetBar()

@@ -36,7 +36,7 @@ namespace Game.Scripts.Character
         private RunState _runState;
 
         //Impact
-        protected float mass;
+        protected float mass = 1f;
         [SerializeField] protected Vector3 impact = Vector3.zero;
         [SerializeField] private float force = 0.1f;
 
@@ -121,8 +121,7 @@ namespace Game.Scripts.Character
             float differenceZ = (Mathf.Abs(Math.Abs(transform.position.z)) - Mathf.Abs(Mathf.Abs(impact.z)));
             differenceZ *= 0.1f;
             
-            // Divides by mass, which is never assigned here. While it is 0 the result is infinite
-            // or NaN.
+            // Divides by mass, 1 unless a subclass sets another.
             impact.x *= differenceX / mass;
             impact.z *= differenceZ / mass;
         }

@@ -43,6 +43,9 @@ namespace Game.Scripts.Character
             // This is set before anything else so the shared detector knows it serves the player.
             _detector.IsPlayer = true;
             UpdateArmor();
+            _gamePlayScreen.AddBar(character);
+            // A bought piece is worn and shown at once.
+            _inventoryController.OnArmorEquip.Subscribe(_ => UpdateArmor()).AddTo(this);
 
             // Mining and the detector switch off together when the tool becomes null and back on
             // when one is set, so Update never reads CurrentTool.Value as null.
@@ -161,6 +164,7 @@ namespace Game.Scripts.Character
         
         void Update()
         {
+            character.OnMovement.Execute(_joystick.Direction);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Game.Scripts.InteractiveObjects
 		/// </summary>
 		protected bool IsPlayer(Collider coll)
 		{
-			var controller = coll.GetComponent<Game.Scripts.Character.CharacterController>(); // Проверка является ли зашедший в коллайдер игроком
+			var controller = coll.GetComponent<PlayerController>(); // Проверка является ли зашедший в коллайдер игроком
 			if (controller != null && controller is PlayerController)
 			{
 				return true;

@@ -58,6 +58,7 @@ namespace Game.Scripts.InteractiveObjects
             {
                 Character.CharacterController unit = _enemyFactory.Create(data);
                 unit.transform.position = RandomPointInBox(bounds);
+                _gamePlayScreen.AddBar(unit, true);
                 
                 var listeners = new CompositeDisposable();
                 unit.OnCharacterDestroy.AsObservable().Subscribe(_ => RemoveUnit(unit)).AddTo(listeners);

@@ -141,6 +141,7 @@ namespace Game.Scripts.InteractiveObjects
             {
                 ResourceElement resourceElement = UnityEngine.Object.Instantiate<ResourceElement>(this.prefab);
                 resourceElement._resource = this._resource;
+                _inventoryController.AddItem(this._resource);
                 // Only x and y of the offset are kept and the setter writes them as (y, 0, x), so
                 // the drop path mixes world axes.
                 Vector2 vector = source.transform.position - resourceElement.transform.position;
@@ -196,6 +197,7 @@ namespace Game.Scripts.InteractiveObjects
                                    where x.sharedMaterials.Length == 2
                                    select x).ToArray<MeshRenderer>();
             HP--;
+            MarkHiddenParts(array);
             float x2 = (float)(from x in array
                               where x.sharedMaterials[1].color.a == 1f
                               select x).Count<MeshRenderer>();
@@ -250,6 +252,21 @@ namespace Game.Scripts.InteractiveObjects
             });
         }
 
+        /// <summary>
+        /// Sets the second material's alpha to 1 on the first parts, as many as the share of lost HP
+        /// stands for, and to 0 on the others; all at 1 means all parts are hidden.
+        /// </summary>
+        private void MarkHiddenParts(MeshRenderer[] array)
+        {
+            int hidden = Mathf.FloorToInt((startHp - HP) / startHp * array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                var color = array[i].sharedMaterials[1].color;
+                color.a = i < hidden ? 1f : 0f;
+                array[i].sharedMaterials[1].color = color;
+            }
+        }
+
         private void AnimateGlow(float b)
         {
             MeshRenderer[] meshR  = this.meshes;
@@ -302,6 +319,7 @@ namespace Game.Scripts.InteractiveObjects
                                    where x.sharedMaterials.Length == 2
                                    select x).ToArray<MeshRenderer>();
             HP -= dmg;
+            MarkHiddenParts(array);
             float x2 = (float)(from x in array
                               where x.sharedMaterials[1].color.a == 1f
                               select x).Count<MeshRenderer>();

@@ -1,0 +1,195 @@
+using System.Linq;
+using Game.Configs;
+using Game.Infrastructure;
+using Game.Scripts;
+using Game.Scripts.Character;
+using Game.Scripts.Craft;
+using Game.Scripts.InteractiveObjects;
+using Game.Scripts.UI;
+using UniRx;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+using CharacterController = Game.Scripts.Character.CharacterController;
+
+// J6–J10: the player moves, holds a tool and armour, mines, loses and regains health, and gets coins.
+public class PlayerTests
+{
+    private static CharacterController Character => Play.Player.GetComponent<CharacterController>();
+
+    private static DamageDetector Detector => Play.Player.GetComponentInChildren<DamageDetector>();
+
+    private static ToolController Hand => Play.Player.GetComponent<ToolController>();
+
+    private static Tool Tool(string name) => Scenes.Inventory.tools.First(t => t.name == name);
+
+    private static T Named<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(x => x.name == name);
+
+    private static int Coins => Object.FindObjectsOfType<ResourceElement>().Count(r => r.name.StartsWith("Coin"));
+
+    [Fact]
+    public void JoystickDragMovesThePlayerInItsViewFrameAndItFallsAndIsKnockedBack()
+    {
+        Play.Boot();
+        var joystick = Object.FindObjectOfType<Joystick>();
+        Play.Player.transform.rotation = Quaternion.Euler(0, 90, 0);
+
+        joystick.OnPointerDown(new PointerEventData(null) { position = new Vector2(0, 50) });
+        Play.Frames(50);
+        joystick.OnPointerUp(new PointerEventData(null));
+        Play.Frames(1);
+
+        var moved = Play.Player.transform.position;
+        Assert.InRange(moved.x, 4.8f, 5.01f);
+        Assert.InRange(moved.z, -0.01f, 0.01f);
+
+        Character.ScaleSpeed(0.5f);
+        Assert.Equal(2.5f, Character.Speed);
+        Character.DefaultSpeed();
+        Assert.Equal(5f, Character.Speed);
+
+        Play.Player.transform.position = new Vector3(0, 2, 0);
+        Scenes.Set(Character, "impact", new Vector3(0, 0, 10));
+        Play.Frames(60);
+        var landed = Play.Player.transform.position;
+        Assert.Equal(0f, landed.y);
+        Assert.InRange(landed.z, 1.5f, 2f);
+        Assert.Empty(Play.Errors);
+    }
+
+    [Fact]
+    public void AToolGoesInTheHandAndSwitchesMiningOnAndBoughtArmourIsWorn()
+    {
+        var boot = Play.Boot();
+        var mining = Play.Player.GetComponent<MiningController>();
+        var armour = Play.Player.GetComponent<ArmorController>();
+        Assert.Null(Hand.CurrentTool.Value);
+        Assert.False(mining.enabled);
+        Assert.False(Detector.enabled);
+
+        Hand.SetTool(Tool("Pick"));
+
+        Assert.NotNull(Play.Player.GetComponentsInChildren<ToolView>().SingleOrDefault());
+        Assert.Equal((ToolType.Pick, 5f), (Detector.ToolType, Detector.damage));
+        Assert.True(mining.enabled && Detector.enabled);
+        Hand.SetTool(null);
+        Assert.Empty(Play.Player.GetComponentsInChildren<ToolView>());
+        Assert.False(mining.enabled || Detector.enabled);
+
+        var inventory = boot.Resolve<IInventoryController>();
+        for (int i = 0; i < 3; i++) inventory.AddItem(Scenes.Resource("Iron"));
+        Assert.True(inventory.TryToBuy(Scenes.Inventory.armors.First(a => a.armorType == ArmorType.Head)));
+        Assert.Equal(new[] { true, true, false, false, false, false }, armour.hatObject.Select(v => v.activeSelf));
+        Assert.Equal(1, armour.armorHatEquipped);
+
+        var helmets = new[] { Piece(ArmorType.Head, 3), Piece(ArmorType.Head, 5), Piece(ArmorType.Leg, 2) };
+        Assert.Equal(7f, armour.EquipAll(helmets.ToList()));
+        Assert.Empty(Play.Errors);
+    }
+
+    private static Armor Piece(ArmorType type, float defence)
+    {
+        var piece = ScriptableObject.CreateInstance<Armor>();
+        piece.armorType = type;
+        piece.armor = defence;
+        return piece;
+    }
+
+    [Fact]
+    public void AnAxeSwungAtATreeDropsWoodIntoTheInventoryUntilTheTreeIsGone()
+    {
+        var boot = Play.Boot();
+        var inventory = boot.Resolve<IInventoryController>();
+        var tree = Named<ResourcePropsElement>("Tree");
+        var animator = Play.Player.GetComponent<Animator>();
+        int destroyed = 0;
+        tree.OnCharacterDestroy.Subscribe(_ => destroyed++);
+        Tool("Axe").MiningSpeed = 1.5f;
+        Hand.SetTool(Tool("Pick"));
+        Play.WalkTo(tree.transform.position + new Vector3(0, 0, -1.2f));
+
+        Assert.Same(tree, Detector.CurrentDmgObj);
+        Detector.Attack();
+        Assert.Equal(1, inventory.Items[Scenes.Resource("Wood")]);
+
+        Hand.SetTool(Tool("Axe"));
+        Play.Frames(1);
+        Assert.True(animator.GetBool("Attack"));
+        Assert.Equal(1.5f, animator.speed);
+        for (int swing = 0; swing < 10; swing++)
+        {
+            Detector.Attack();
+            Play.Frames(60);
+        }
+
+        Assert.Equal(51, inventory.Items[Scenes.Resource("Wood")]);
+        Assert.Equal(1, destroyed);
+        Assert.Equal(0, Detector.NumOfContacts());
+        tree.Heal(-10, HealType.HP);
+        Play.Frames(3);
+        Assert.Equal(1, Detector.NumOfContacts());
+        Assert.Empty(Play.Errors);
+    }
+
+    [Fact]
+    public void DamageShowsOnTheBarTheHealHouseHealsAndDeathRemovesPlayerAndBar()
+    {
+        Play.Boot();
+        var bar = Object.FindObjectOfType<CharacterInfoBar>();
+        int deaths = 0;
+        Character.OnCharacterDeath.Subscribe(_ => deaths++);
+
+        Character.GetDamage(10, ToolType.Sword, null);
+        Play.Frames(1);
+        Assert.Equal((90f, 100f), (bar.hp.value, bar.hp.maxValue));
+        Assert.True(bar.hp.transform.parent.gameObject.activeSelf);
+        Assert.InRange(bar.transform.position.x, 0, Screen.width);
+
+        Play.WalkTo(Named<HealBuildingView>("HealHouse").transform.position, 150);
+        Assert.Equal(92f, Character.characterData.CurrentHp);
+        Assert.False(bar.hp.transform.parent.gameObject.activeSelf);
+        Character.Heal(50, HealType.HP);
+        Assert.Equal(100f, Character.characterData.CurrentHp);
+
+        Character.GetDamage(200, ToolType.Sword, null);
+        Play.Frames(2);
+        Assert.Equal(1, deaths);
+        Assert.False(Play.Player);
+        Assert.False(bar);
+        Assert.Empty(Play.Errors);
+    }
+
+    [Fact]
+    public void KillingAnEnemyPaysCoinsThatJumpToThePlayerAndASilverDropGivesOne()
+    {
+        var boot = Play.Boot();
+        var data = boot.Resolve<IPlayerDataController>();
+        Play.Container("Level1").Resolve<IEnemySpawner>()
+            .Spawn(Named<BuildingZone>("Zone").GetComponent<Collider>(), 1, new CharacterData { StartHp = 15, speed = 2 });
+        Play.Frames(1);
+        var enemy = Object.FindObjectsOfType<CharacterController>().Single(c => c.name.StartsWith("Enemy"));
+        Assert.Equal(2, Object.FindObjectsOfType<CharacterInfoBar>().Length);
+        Hand.SetTool(Tool("Sword"));
+        var spot = enemy.transform.position;
+        Play.WalkTo(new Vector3(spot.x, 0, spot.z - 0.5f), 1);
+
+        Detector.Attack();
+        Assert.Equal(0, Coins);
+        Detector.Attack();
+        Play.Frames(30);
+
+        Assert.False(enemy);
+        Assert.Equal(5, data.Money);
+        Assert.InRange(Coins, 3, 7);
+        var player = Play.Player.transform.localPosition + new Vector3(0, 0.5f, 0);
+        Assert.All(Object.FindObjectsOfType<ResourceElement>().Where(r => r.name.StartsWith("Coin")),
+            c => Assert.True(Vector3.Distance(player, c.transform.position) < 0.01f));
+        Assert.Single(Object.FindObjectsOfType<CharacterInfoBar>());
+
+        int before = Coins;
+        boot.Resolve<BalanceConfig>().OnCoinDropSilver.Execute();
+        Assert.Equal(before + 1, Coins);
+        Assert.Equal(5, data.Money);
+        Assert.Empty(Play.Errors);
+    }
+}
