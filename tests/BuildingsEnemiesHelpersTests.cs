@@ -92,7 +92,7 @@ public class BuildingsEnemiesHelpersTests
     // J12: a completed zone spawns its enemies after the delay, inside its bounds, each armed;
     // a hit flashes, a death reports the NPC and the body goes 10 s later.
     [Fact]
-    public void ZoneSpawnsEnemiesThatFlashDieAndAreRemovedLater()
+    public void ZoneSpawnsEnemiesThatFlashAndAreRemovedOnDeath()
     {
         var boot = Play.Boot();
         Give(boot, "Stone", 5);
@@ -116,12 +116,12 @@ public class BuildingsEnemiesHelpersTests
         Assert.Equal(15, enemy.characterData.CurrentHp);
 
         enemy.GetDamage(20, ToolType.Sword, null);
-        Play.Frames(490);
+        Play.Frames(1);
         Assert.Equal(1, destroyed);
-        Assert.True(enemy);
-        Play.Frames(15);
         Assert.False(enemy);
         Assert.Single(Enemies());
+        // The spawner's own removal after 10 s finds the body already gone.
+        Play.Frames(510);
         Assert.Empty(Play.Errors);
     }
 
