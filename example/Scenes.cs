@@ -135,13 +135,23 @@ public static class Scenes
         Ui<UIHUD>(canvas);
         var gameplay = Ui<UIGamePlayScreen>(canvas);
         Set(gameplay, "barPrefab", Host.Prefab(() => Filled(new GameObject("Bar", typeof(RectTransform)).AddComponent<CharacterInfoBar>().gameObject).GetComponent<CharacterInfoBar>()));
+        gameplay.puotionsCount = Enum.GetValues<PotionType>().Select(p => new PotionCount { text = Child(gameplay.gameObject, p + " count").AddComponent<TextMeshProUGUI>() }).ToArray();
         Ui<UIToolCraftScreen>(canvas);
-        Ui<UIArmorCraftScreen>(canvas);
-        Ui<UIGoldFactoryScreen>(canvas);
+        var forge = Ui<UIArmorCraftScreen>(canvas);
+        Set(forge, "toolCells", Inventory.armors.Select(a => new ArmorCell { tool = a, cell = Child(forge.gameObject, a.name).AddComponent<DraggableCell>() }).ToArray());
+        Set(forge, "toolCell", Child(forge.gameObject, "Armor slot").AddComponent<WorkbenchCell>());
+        Set(forge, "resourceCell", Child(forge.gameObject, "Resource slot").AddComponent<WorkbenchCell>());
+        Set(forge, "craftBtn", Child(forge.gameObject, "Craft").AddComponent<Button>());
+        var factory = Ui<UIGoldFactoryScreen>(canvas);
+        Set(factory, "btns", new[] { Fill(new BuyButton { Resource = Balance.GoldFactoryPrice.resourceType }, Child(factory.gameObject, "Trade").transform) });
         var market = Ui<UIMarketScreen>(canvas);
-        Set(market, "btns", Inventory.craftResources.Select(r => Fill(new BuyButton { Resource = r }, market.transform)).ToArray());
+        Set(market, "btns", Inventory.craftResources.Select(r => Fill(new BuyButton { Resource = r }, Child(market.gameObject, r.name).transform)).ToArray());
         var shop = Ui<UISpecialShopScreen>(canvas);
-        Set(shop, "btns", Balance.PotionPrices.Select(p => Fill(new SellButton { potionType = p.PotionType, potionName = p.PotionType.ToString() }, shop.transform)).ToArray());
+        Set(shop, "btns", Balance.PotionPrices.Select(p => Fill(new SellButton { potionType = p.PotionType, potionName = p.PotionType.ToString() }, Child(shop.gameObject, p.PotionType.ToString()).transform)).ToArray());
+        foreach (var screen in new Component[] { forge, factory, market, shop })
+        {
+            Set(screen, "closeBtn", Child(screen.gameObject, "Close").AddComponent<Button>());
+        }
         var helpers = Ui<UIHelpersShopScreen>(canvas);
         Set(helpers, "btns", Balance.helpersPrices.Select(p => Fill(new HelperSellButton { resource = p.resource }, helpers.transform)).ToArray());
         var panel = Ui<ToolPanel>(canvas);

@@ -1,9 +1,11 @@
+using System.Linq;
 using Game.Configs;
 using Game.Scripts;
 using Game.Scripts.Character;
 using Game.Scripts.Craft;
 using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
+using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -62,27 +64,53 @@ namespace Game.UI
 
         private void Start()
         {
+            toolCell.OnArmorAdded.Subscribe(x => { targetArmor = x; UpdateInventory(); }).AddTo(this);
+            resourceCell.OnResourcesAdded.Subscribe(x => { resName = x; UpdateInventory(); }).AddTo(this);
+            _inventoryController.OnItemsChange.Subscribe(_ => UpdateInventory()).AddTo(this);
+            craftBtn.OnClickAsObservable().Subscribe(_ =>
+            {
+                // The piece of the slot's armour type made of the slot's resource; TryToBuy pays for it or refuses.
+                var armor = GetNeededTool(resName);
+                if (armor != null)
+                    _inventoryController.TryToBuy(armor);
+                ClearFields();
+                UpdateInventory();
+            }).AddTo(this);
+            closeBtn.onClick.AddListener(CloseScreen);
+            UpdateInventory();
         }
 
         private Armor GetNeededTool(string name)
         {
-            return null;
+            return System.Array.Find(_config.armors, x => x.armorType == targetArmor && x.price.resource.name == name);
         }
 
         private void ClearFields()
         {
+            toolCell.ClearCell();
+            resourceCell.ClearCell();
+            resName = null;
         }
 
         private void UpdateToolCells()
         {
+            foreach (var t in toolCells)
+                t.cell.Fill(t.tool);
         }
 
         private void UpdateInventory()
         {
+            UpdateToolCells();
+            DisableNotUsableCells();
         }
 
+        /// <summary>
+        /// Greys the armour whose price the inventory can't pay yet.
+        /// </summary>
         private void DisableNotUsableCells()
         {
+            foreach (var t in toolCells)
+                t.cell.DisableBackground(_inventoryController.Items.Where(x => x.Key.name == t.tool.price.resource.name).Sum(x => x.Value) >= t.tool.price.number);
         }
     }
 }

@@ -1,6 +1,8 @@
+using Game.Configs;
 using Game.Infrastructure;
 using Game.Scripts;
 using Game.Scripts.InteractiveObjects;
+using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -19,6 +21,9 @@ namespace Game.UI
         [Inject]
         private IInventoryController _inventory;
 
+        [Inject]
+        private BalanceConfig _config;
+
         [SerializeField]
         private BuyButton[] btns;
         
@@ -27,14 +32,29 @@ namespace Game.UI
 
         private void Start()
         {
+            foreach (var btn in btns)
+                FillButton(btn);
+
+            closeBtn.onClick.AddListener(CloseScreen);
         }
 
+        /// <summary>
+        /// Each button trades the balance's number of its resource for the balance's coins.
+        /// </summary>
         private void FillButton(BuyButton btn)
         {
+            btn.SetValueText(_config.GoldFactoryPrice.numberOfResource.ToString(), _config.GoldFactoryPrice.numberOfCoins.ToString());
+            btn.btn.OnClickAsObservable().Subscribe(_ => TryToSell(btn.Resource, _config.GoldFactoryPrice.numberOfCoins)).AddTo(this);
         }
 
         private void TryToSell(CraftResource resource, int cost)
         {
+            // The inventory takes a stack's Amount, so the price goes as a stack of the resource's name.
+            var price = ScriptableObject.CreateInstance<CraftResource>();
+            price.name = resource.name;
+            price.Amount = _config.GoldFactoryPrice.numberOfResource;
+            if (_inventory.TryToRemoveItem(price))
+                _dataController.IncrementMoney(cost);
         }
     }
 }

@@ -42,6 +42,9 @@ namespace Game.UI
         {
             // Without a matching PotionsPrice entry, the type's default is used as the price.
             var target = balanceConfig.PotionPrices.FirstOrDefault(x => x.PotionType == btn.potionType);
+            // A potion the save doesn't list yet starts at a count of 0, so its button can buy it.
+            if (_dataController.GetCurrentData().potions.Find(x => x.potionType == btn.potionType) == null)
+                _dataController.UpdateData(x => x.potions.Add(new PlayerDataController.PotionData { potionType = btn.potionType }));
 
             // A potion type not in the player's list gets no click handler, because the purchase
             // below must find an existing entry to increment.

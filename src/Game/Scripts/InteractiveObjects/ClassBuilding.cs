@@ -15,7 +15,7 @@ namespace Game.Scripts.InteractiveObjects
 		protected bool IsPlayer(Collider coll)
 		{
 			var controller = coll.GetComponent<Game.Scripts.Character.CharacterController>(); // Проверка является ли зашедший в коллайдер игроком
-			if (controller != null && controller is PlayerController)
+			if (controller != null && controller.GetComponent<PlayerController>() != null)
 			{
 				return true;
 			}
