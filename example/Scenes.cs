@@ -18,6 +18,7 @@ using Game.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WordsCompilerGame.Infrastructure.Installers;
@@ -214,6 +215,9 @@ public static class Scenes
         var tutorial = new GameObject("Tutorial").AddComponent<TutorialController>();
         Set(tutorial, "arrow", Child(tutorial.gameObject, "Arrow").AddComponent<Arrow>());
         Set(tutorial, "pulseHand", new GameObject("Hand", typeof(RectTransform)).AddComponent<CanvasGroup>());
+        var hint = Child(tutorial.gameObject, "Text").AddComponent<TextMeshProUGUI>();
+        hint.color = new Color(1, 1, 1, 0);
+        Set(tutorial, "text", hint);
         Set(tutorial, "firstBuilding", house);
         Set(tutorial, "secondBuilding", house);
         Set(tutorial, "shopBuilding", house);
@@ -419,6 +423,10 @@ public static class Scenes
         if (type == typeof(Sprite) || type == typeof(Material))
         {
             return type == typeof(Sprite) ? Blank<Sprite>(name) : Blank<Material>(name);
+        }
+        if (type == typeof(UnityEvent))
+        {
+            return new UnityEvent();
         }
         if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
         {

@@ -212,7 +212,7 @@ namespace Game.Scripts
 
         private void MineCobblestoneTutorial()
         {
-            PointHand(FindObjectOfType<ResourcePropsElement>().transform);
+            PointHand(resources.First(x => x._resource == _config.Stone).transform);
         }
 
         private void CraftPickTutorial()
@@ -584,6 +584,7 @@ namespace Game.Scripts
                 text.gameObject.SetActive(true);
 
 
+                text.DOKill();
                 text.DOFade(1, 0.6f).OnComplete(() => text.DOFade(0, 0.8f).SetDelay(PartPointDelay)
                     .OnComplete(() =>
                     {
@@ -640,6 +641,7 @@ namespace Game.Scripts
                     _disposable?.Clear();
                     _disposable = new CompositeDisposable();
                     text.gameObject.SetActive(true);
+                    text.DOKill();
                     text.DOFade(1, 0.6f).OnComplete(() => text.DOFade(0, 0.8f).SetDelay(PartPointDelay)
                         .OnComplete(() => text.gameObject.SetActive(false)));
                     // This handler saves Part3 on any enemy death, in any location, and it is
@@ -673,6 +675,7 @@ namespace Game.Scripts
                     _disposable?.Clear();
                     _disposable = new CompositeDisposable();
                     text.gameObject.SetActive(true);
+                    text.DOKill();
                     text.DOFade(1, 0.6f).OnComplete(() => text.DOFade(0, 0.8f).SetDelay(PartPointDelay)
                         .OnComplete(() => text.gameObject.SetActive(false)));
 
