@@ -260,6 +260,9 @@ public static class Scenes
         Set(tutorial, "arrow", Child(tutorial.gameObject, "Arrow").AddComponent<Arrow>());
         Set(tutorial.GetComponentInChildren<Arrow>(), "damping", 0.1f);
         Set(tutorial, "pulseHand", new GameObject("Hand", typeof(RectTransform)).AddComponent<CanvasGroup>());
+        var hint = Child(tutorial.gameObject, "Text").AddComponent<TextMeshProUGUI>();
+        hint.color = new Color(1, 1, 1, 0);
+        Set(tutorial, "text", hint);
         Set(tutorial, "firstBuilding", house);
         Set(tutorial, "secondBuilding", house);
         Set(tutorial, "shopBuilding", house);
@@ -489,6 +492,10 @@ public static class Scenes
         if (type == typeof(Sprite) || type == typeof(Material))
         {
             return type == typeof(Sprite) ? Blank<Sprite>(name) : Blank<Material>(name);
+        }
+        if (type == typeof(UnityEvent))
+        {
+            return new UnityEvent();
         }
         if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
         {
