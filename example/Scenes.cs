@@ -493,10 +493,6 @@ public static class Scenes
         {
             return type == typeof(Sprite) ? Blank<Sprite>(name) : Blank<Material>(name);
         }
-        if (type == typeof(UnityEvent))
-        {
-            return new UnityEvent();
-        }
         if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
         {
             return type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type);

@@ -21,10 +21,6 @@ public class TutorialTests
         var inventory = boot.Resolve<IInventoryController>();
         var events = boot.Resolve<LevelEvents>();
         var workbench = boot.Resolve<UIToolCraftScreen>();
-        // The workbench (J18) needs a resource cell before it takes inventory changes; a blank one stands in.
-        var cell = new GameObject("Cell").AddComponent<DraggableCell>();
-        Scenes.Set(cell, "background", new GameObject("Background"));
-        workbench.resourceCells = new[] { cell };
         var hint = GameObject.Find("Tutorial").transform.Find("Text").GetComponent<TextMeshProUGUI>();
         var hand = Hand();
         var house = Scenes.Find<BuildingView>();
