@@ -16,32 +16,20 @@ using CharacterController = Game.Scripts.Character.CharacterController;
 // J11–J13: buildings, the enemies a zone spawns, and hired helpers, run in the example's level.
 public class BuildingsEnemiesHelpersTests
 {
-    private static T Field<T>(object target, string name) =>
-        (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
-
-    private static T Named<T>(string name) where T : Component =>
-        Object.FindObjectsOfType<T>().First(x => x.name == name);
-
-    private static void Give(DiContainer boot, string resource, int number)
-    {
-        var inventory = boot.Resolve<IInventoryController>();
-        for (int i = 0; i < number; i++) inventory.AddItem(Scenes.Resource(resource));
-    }
-
     // J11: the house registers, shows its price against what is held, and money completes it once.
     [Fact]
     public void BuildingShowsItsPriceAndCompletesOnceWhenPaid()
     {
         var boot = Play.Boot();
         var data = boot.Resolve<IPlayerDataController>();
-        var house = Named<BuildingView>("House");
+        var house = Play.Named<BuildingView>("House");
         var done = 0;
         house.onComplete.AddListener(() => done++);
 
         Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
-        Give(boot, "Wood", 4);
+        Play.Give("Wood", 4);
         house.UpdateView();
-        Assert.Equal("10/" + Held(boot, "Wood"), Field<TextMeshProUGUI>(house, "priceText").text);
+        Assert.Equal("10/" + Play.Held("Wood"), Play.Field<TextMeshProUGUI>(house, "priceText").text);
 
         data.IncrementMoney(250);
         house.TryAddResource();
@@ -60,17 +48,17 @@ public class BuildingsEnemiesHelpersTests
         var boot = Play.Boot();
         var data = boot.Resolve<IPlayerDataController>();
         data.UpdateData(d => d.energy = 2);
-        Give(boot, "Stone", 5);
-        var stone = Held(boot, "Stone");
+        Play.Give("Stone", 5);
+        var stone = Play.Held("Stone");
 
-        Named<BuildingZone>("Zone").TryAddResource();
+        Play.Named<BuildingZone>("Zone").TryAddResource();
 
         var buildings = data.GetCurrentData().buildings;
         Assert.Equal(BuildingState.Open, buildings[Building.ZoneStone]);
         Assert.Equal(BuildingState.Open, buildings[Building.MainTear1]);
         Assert.Equal(3, data.GetCurrentData().energy);
         Assert.Equal(35, Scenes.Balance.additiveHouses[0].coinPrice);
-        Assert.Equal(stone - 5, Held(boot, "Stone"));
+        Assert.Equal(stone - 5, Play.Held("Stone"));
         Assert.Empty(Play.Errors);
     }
 
@@ -95,11 +83,11 @@ public class BuildingsEnemiesHelpersTests
     public void ZoneSpawnsEnemiesThatFlashAndAreRemovedOnDeath()
     {
         var boot = Play.Boot();
-        Give(boot, "Stone", 5);
+        Play.Give("Stone", 5);
         var destroyed = 0;
         boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => destroyed++);
 
-        Named<BuildingZone>("Zone").TryAddResource();
+        Play.Named<BuildingZone>("Zone").TryAddResource();
         Play.Frames(140);
         Assert.Empty(Enemies());
         Play.Frames(20);
@@ -130,8 +118,8 @@ public class BuildingsEnemiesHelpersTests
     public void EnemyTurnsTowardASpottedPlayer()
     {
         var boot = Play.Boot();
-        Give(boot, "Stone", 5);
-        Named<BuildingZone>("Zone").TryAddResource();
+        Play.Give("Stone", 5);
+        Play.Named<BuildingZone>("Zone").TryAddResource();
         Play.Frames(160);
         var enemy = Enemies()[0];
         var start = enemy.transform.position;
@@ -156,7 +144,7 @@ public class BuildingsEnemiesHelpersTests
         int opened = 0, closed = 0;
         screen.OnScreenOpen.Subscribe(_ => opened++);
         screen.OnScreenClose.Subscribe(_ => closed++);
-        var wood = Field<HelperSellButton[]>(screen, "btns")[0];
+        var wood = Play.Field<HelperSellButton[]>(screen, "btns")[0];
 
         Play.WalkTo(new Vector3(-20, 0, 0), 5);
         Assert.Equal(1, opened);
@@ -190,7 +178,7 @@ public class BuildingsEnemiesHelpersTests
 
         var helper = Object.FindObjectOfType<HelperController>();
         Assert.NotNull(helper);
-        var home = Named<BuildingHelpersController>("HelpersHouse").transform.Find("SpawnPoint").position;
+        var home = Play.Named<BuildingHelpersController>("HelpersHouse").transform.Find("SpawnPoint").position;
         Assert.Equal(home, helper.Home);
         Assert.Equal(300, data.GetCurrentData().resourceLimits["Wood"]);
         Assert.Equal(ToolType.Axe, helper.GetComponent<ToolController>().ToolType);
@@ -206,9 +194,6 @@ public class BuildingsEnemiesHelpersTests
         Assert.True(Vector3.Distance(helper.transform.position, home) < 0.6f);
         Assert.Empty(Play.Errors);
     }
-
-    private static int Held(DiContainer boot, string resource) =>
-        boot.Resolve<IInventoryController>().Items.Where(x => x.Key.name == resource).Sum(x => x.Value);
 
     private static CharacterController[] Enemies() =>
         Object.FindObjectsOfType<EnemyController>().Select(e => e.GetComponent<CharacterController>()).ToArray();

@@ -27,9 +27,6 @@ public class InventoryTests
         return Play.Container("Boot");
     }
 
-    private static int Count(IInventoryController inventory, string name) =>
-        inventory.Items.Where(x => x.Key.name == name).Sum(x => x.Value);
-
     private static CraftResource Price(string name, int amount)
     {
         var price = ScriptableObject.CreateInstance<CraftResource>();
@@ -42,7 +39,7 @@ public class InventoryTests
     public void ItemsStackAndAreKeptAcrossRunsUntilTheInventoryIsCleared()
     {
         var inventory = Run().Resolve<IInventoryController>();
-        Assert.Equal(1, Count(inventory, "Wood"));
+        Assert.Equal(1, Play.Held("Wood"));
         var seen = new List<int>();
         inventory.OnItemsChange.Subscribe(items => seen.Add(items[Scenes.Resource("Wood")]));
 
@@ -51,7 +48,7 @@ public class InventoryTests
         Assert.Equal(new[] { 2, 3 }, seen);
 
         inventory = Run().Resolve<IInventoryController>();
-        Assert.Equal(3, Count(inventory, "Wood"));
+        Assert.Equal(3, Play.Held("Wood"));
         Assert.True(inventory.TryToBuy(Scenes.Inventory.tools[1]));
 
         inventory.ClearInventory();
@@ -59,7 +56,7 @@ public class InventoryTests
         Assert.Empty(inventory.AvailableTools);
 
         inventory = Run().Resolve<IInventoryController>();
-        Assert.Equal(1, Count(inventory, "Wood"));
+        Assert.Equal(1, Play.Held("Wood"));
         Assert.Empty(inventory.AvailableTools);
         Assert.Empty(Play.Errors);
     }
@@ -83,8 +80,8 @@ public class InventoryTests
         Assert.True(inventory.TryToBuy(gloves));
 
         Assert.Equal(new[] { "Axe", "armour" }, bought);
-        Assert.Equal(0, Count(inventory, "Wood"));
-        Assert.Equal(0, Count(inventory, "Stone"));
+        Assert.Equal(0, Play.Held("Wood"));
+        Assert.Equal(0, Play.Held("Stone"));
         var sameName = ScriptableObject.CreateInstance<Tool>();
         sameName.name = "Axe";
         Assert.True(inventory.IsToolAvailable(sameName));
@@ -116,6 +113,6 @@ public class InventoryTests
         Assert.Empty(inventory.Armor);
         Assert.Equal(new[] { 1, 1, 1 }, inventory.Items.Values);
         Assert.True(inventory.TryToRemoveItem(Price("Stone", 1)));
-        Assert.Equal(0, Count(inventory, "Stone"));
+        Assert.Equal(0, Play.Held("Stone"));
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Game.Scripts;
 using Game.Scripts.Character;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -42,6 +44,27 @@ public static class Play
     public static void Click(Button button) => button.OnPointerClick(new PointerEventData(null));
 
     public static PlayerController Player => Object.FindObjectOfType<PlayerController>();
+
+    public static T Named<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(x => x.name == name);
+
+    // Reads a serialized field the way the inspector shows it, private or inherited.
+    public static T Field<T>(object target, string name)
+    {
+        for (var type = target.GetType(); ; type = type.BaseType)
+        {
+            var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null) return (T)field.GetValue(target);
+        }
+    }
+
+    public static void Give(string resource, int number)
+    {
+        var inventory = Container("Boot").Resolve<IInventoryController>();
+        for (int i = 0; i < number; i++) inventory.AddItem(Scenes.Resource(resource));
+    }
+
+    public static int Held(string resource) =>
+        Container("Boot").Resolve<IInventoryController>().Items.Where(x => x.Key.name == resource).Sum(x => x.Value);
 
     // Walks the player onto a spot (triggers fire on the next physics steps).
     public static void WalkTo(Vector3 position, int frames = 3)

@@ -23,8 +23,6 @@ public class PlayerTests
 
     private static Tool Tool(string name) => Scenes.Inventory.tools.First(t => t.name == name);
 
-    private static T Named<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(x => x.name == name);
-
     private static int Coins => Object.FindObjectsOfType<ResourceElement>().Count(r => r.name.StartsWith("Coin"));
 
     [Fact]
@@ -100,7 +98,7 @@ public class PlayerTests
     {
         var boot = Play.Boot();
         var inventory = boot.Resolve<IInventoryController>();
-        var tree = Named<ResourcePropsElement>("Tree");
+        var tree = Play.Named<ResourcePropsElement>("Tree");
         var animator = Play.Player.GetComponent<Animator>();
         int destroyed = 0;
         tree.OnCharacterDestroy.Subscribe(_ => destroyed++);
@@ -145,7 +143,7 @@ public class PlayerTests
         Assert.True(bar.hp.transform.parent.gameObject.activeSelf);
         Assert.InRange(bar.transform.position.x, 0, Screen.width);
 
-        Play.WalkTo(Named<HealBuildingView>("HealHouse").transform.position, 150);
+        Play.WalkTo(Play.Named<HealBuildingView>("HealHouse").transform.position, 150);
         Assert.Equal(92f, Character.characterData.CurrentHp);
         Assert.False(bar.hp.transform.parent.gameObject.activeSelf);
         Character.Heal(50, HealType.HP);
@@ -165,7 +163,7 @@ public class PlayerTests
         var boot = Play.Boot();
         var data = boot.Resolve<IPlayerDataController>();
         Play.Container("Level1").Resolve<IEnemySpawner>()
-            .Spawn(Named<BuildingZone>("Zone").GetComponent<Collider>(), 1, new CharacterData { StartHp = 15, speed = 2 });
+            .Spawn(Play.Named<BuildingZone>("Zone").GetComponent<Collider>(), 1, new CharacterData { StartHp = 15, speed = 2 });
         Play.Frames(1);
         var enemy = Object.FindObjectsOfType<CharacterController>().Single(c => c.name.StartsWith("Enemy"));
         Assert.Equal(2, Object.FindObjectsOfType<CharacterInfoBar>().Length);

@@ -31,18 +31,6 @@ public class ShopTests
         return Play.Container("Boot");
     }
 
-    private static T Get<T>(object target, string field)
-    {
-        for (var type = target.GetType(); ; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (info != null) return (T)info.GetValue(target);
-        }
-    }
-
-    private static int Stock(IInventoryController inventory, string name) =>
-        inventory.Items.Where(x => x.Key.name == name).Sum(x => x.Value);
-
     private static float Alpha(UIScreen screen) => screen.GetComponent<CanvasGroup>().alpha;
 
     [Fact]
@@ -59,11 +47,11 @@ public class ShopTests
         Assert.True(market.isPlayerHere);
         Assert.Equal(1, opened);
 
-        Play.Click(Get<BuyButton[]>(market, "btns")[0].btn);
+        Play.Click(Play.Field<BuyButton[]>(market, "btns")[0].btn);
 
         Assert.Equal(5 * 2, data.Money);
-        Assert.Equal(0, Stock(inventory, "Wood"));
-        Assert.Equal(1, Stock(inventory, "Stone"));
+        Assert.Equal(0, Play.Held("Wood"));
+        Assert.Equal(1, Play.Held("Stone"));
         Play.WalkTo(Outside);
         Assert.False(market.isPlayerHere);
         Assert.Equal(0, Alpha(market));
@@ -81,7 +69,7 @@ public class ShopTests
         Play.WalkTo(new Vector3(10, 0, -10));
         Assert.True(shop.isPlayerHere);
 
-        Play.Click(Get<SellButton[]>(shop, "btns")[1].btn);
+        Play.Click(Play.Field<SellButton[]>(shop, "btns")[1].btn);
 
         Assert.Equal(100 - 30, data.Money);
         Assert.Equal(1, data.GetCurrentData().potions.Single(p => p.potionType == PotionType.Mining).number);
@@ -106,10 +94,10 @@ public class ShopTests
         Play.WalkTo(new Vector3(-10, 0, -10));
         Assert.Equal(1, opened);
 
-        Play.Click(Get<BuyButton[]>(factory, "btns")[0].btn);
+        Play.Click(Play.Field<BuyButton[]>(factory, "btns")[0].btn);
 
         Assert.Equal(40, data.Money);
-        Assert.Equal(6 - 5, Stock(inventory, "Iron"));
+        Assert.Equal(6 - 5, Play.Held("Iron"));
         Assert.Empty(Play.Errors);
     }
 
@@ -119,8 +107,8 @@ public class ShopTests
         var boot = Boot(0, 1, 1, 1, 1, 1);
         var forge = Scenes.Find<UIArmorCraftScreen>();
         var inventory = boot.Resolve<IInventoryController>();
-        var cells = Get<ArmorCell[]>(forge, "toolCells");
-        bool Greyed(string name) => Get<GameObject>(cells.Single(c => c.tool.name == name).cell, "background").activeSelf;
+        var cells = Play.Field<ArmorCell[]>(forge, "toolCells");
+        bool Greyed(string name) => Play.Field<GameObject>(cells.Single(c => c.tool.name == name).cell, "background").activeSelf;
         var opened = 0;
         forge.OnScreenOpen.Subscribe(_ => opened++);
         Play.WalkTo(new Vector3(20, 0, 0));
@@ -131,11 +119,11 @@ public class ShopTests
         // The drop of the gloves and of stone into the forge's two slots.
         var gloves = Scenes.Inventory.armors.Single(a => a.name == "Gloves");
         forge.toolCell.SetItem(gloves);
-        Get<WorkbenchCell>(forge, "resourceCell").SetItem(Scenes.Resource("Stone"));
-        Play.Click(Get<UnityEngine.UI.Button>(forge, "craftBtn"));
+        Play.Field<WorkbenchCell>(forge, "resourceCell").SetItem(Scenes.Resource("Stone"));
+        Play.Click(Play.Field<UnityEngine.UI.Button>(forge, "craftBtn"));
 
         Assert.Contains(gloves, inventory.Armor);
-        Assert.Equal(5 - 4, Stock(inventory, "Stone"));
+        Assert.Equal(5 - 4, Play.Held("Stone"));
         Assert.True(Greyed("Gloves"));
         Play.WalkTo(Outside);
         Assert.Equal(0, Alpha(forge));
@@ -149,17 +137,17 @@ public class ShopTests
         var data = boot.Resolve<IPlayerDataController>();
         var inventory = boot.Resolve<IInventoryController>();
 
-        Play.Click(Get<SellButton[]>(Scenes.Find<UISpecialShopScreen>(), "btns")[2].btn);
-        Play.Click(Get<BuyButton[]>(Scenes.Find<UIGoldFactoryScreen>(), "btns")[0].btn);
+        Play.Click(Play.Field<SellButton[]>(Scenes.Find<UISpecialShopScreen>(), "btns")[2].btn);
+        Play.Click(Play.Field<BuyButton[]>(Scenes.Find<UIGoldFactoryScreen>(), "btns")[0].btn);
         var forge = Scenes.Find<UIArmorCraftScreen>();
         forge.toolCell.SetItem(Scenes.Inventory.armors.Single(a => a.name == "Boots"));
-        Get<WorkbenchCell>(forge, "resourceCell").SetItem(Scenes.Resource("Stone"));
-        Play.Click(Get<UnityEngine.UI.Button>(forge, "craftBtn"));
+        Play.Field<WorkbenchCell>(forge, "resourceCell").SetItem(Scenes.Resource("Stone"));
+        Play.Click(Play.Field<UnityEngine.UI.Button>(forge, "craftBtn"));
 
         Assert.Equal(20, data.Money);
         Assert.Equal(0, data.GetCurrentData().potions.Single(p => p.potionType == PotionType.Attack).number);
-        Assert.Equal(4, Stock(inventory, "Iron"));
-        Assert.Equal(3, Stock(inventory, "Stone"));
+        Assert.Equal(4, Play.Held("Iron"));
+        Assert.Equal(3, Play.Held("Stone"));
         Assert.Empty(inventory.Armor);
         Assert.Empty(Play.Errors);
     }

@@ -35,23 +35,23 @@ public class TutorialTests
         Assert.False(hint.gameObject.activeSelf);
         Assert.Equal(GameObject.Find("Rock").transform.position, hand.transform.position);
 
-        Give(inventory, "Stone", 10);
+        Play.Give("Stone", 10);
         Assert.Equal(("Part2", "Enemies are coming! Defeat one", "Rock"), Step());
         events.OnNPCDestroy.Execute();
         Assert.Equal(("CraftPick", "Open the workbench and craft a pickaxe", "inventoryBtn"), Step());
         Play.Click(workbench.craftBtn);
         Assert.Equal("CraftPick", Step().Item1);
-        Give(inventory, "Wood", 5);
+        Play.Give("Wood", 5);
         Play.Click(workbench.craftBtn);
         Assert.Equal(("CraftSword", "Craft a sword", "inventoryBtn"), Step());
-        Give(inventory, "Iron", 2);
+        Play.Give("Iron", 2);
         Scenes.Find<BuildingZone>().SpawnEnemies();
         Play.Frames(160);
         Play.Click(workbench.craftBtn);
         Assert.Equal(("KillZombie", "Kill the zombie", "Enemy(Clone)"), Step());
         events.OnNPCDestroy.Execute();
         Assert.Equal(("CraftAxe", "Craft an axe", "inventoryBtn"), Step());
-        Give(inventory, "Wood", 3);
+        Play.Give("Wood", 3);
         Play.Click(workbench.craftBtn);
         Assert.Equal(("BuildShop", "Build the shop", "House"), Step());
         house.onComplete.Invoke();
@@ -94,11 +94,6 @@ public class TutorialTests
     }
 
     private static CanvasGroup Hand() => Object.FindObjectsOfType<CanvasGroup>().FirstOrDefault(c => c.name == "Hand");
-
-    private static void Give(IInventoryController inventory, string resource, int number)
-    {
-        for (int i = 0; i < number; i++) inventory.AddItem(Scenes.Resource(resource));
-    }
 
     // The saved step, the hint shown and the arrow's target, a few frames on.
     private static (string, string, string) Step()

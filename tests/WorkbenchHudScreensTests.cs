@@ -44,12 +44,12 @@ public class WorkbenchHudScreensTests
 
         Drag(tools["Sword"], over: false);
         Assert.False(tools["Sword"].empty);
-        Assert.True(Field<DragItem>(tools["Sword"], "dragItem").image.enabled);
+        Assert.True(Play.Field<DragItem>(tools["Sword"], "dragItem").image.enabled);
 
         Drag(tools["Axe"], over: true);
         Assert.Equal("Axe", bench.toolCell.item.name);
         Assert.True(tools["Axe"].empty);
-        Assert.Equal(new[] { "Stone", "Iron" }, resources.Keys.Where(n => Field<GameObject>(resources[n], "background").activeSelf));
+        Assert.Equal(new[] { "Stone", "Iron" }, resources.Keys.Where(n => Play.Field<GameObject>(resources[n], "background").activeSelf));
 
         Drag(resources["Iron"], over: true);
         Assert.Equal("Iron", bench.resourceCell.item.name);
@@ -58,7 +58,7 @@ public class WorkbenchHudScreensTests
         Play.Click(bench.craftBtn);
         Assert.False(bench.resourceCell.item.gameObject.activeSelf);
         Assert.DoesNotContain(bench.toolCells, t => t.lockObj.activeSelf);
-        Assert.DoesNotContain(resources.Values, c => Field<GameObject>(c, "background").activeSelf);
+        Assert.DoesNotContain(resources.Values, c => Play.Field<GameObject>(c, "background").activeSelf);
         Assert.Empty(Play.Errors);
     }
 
@@ -68,12 +68,12 @@ public class WorkbenchHudScreensTests
         var boot = Play.Boot();
         var inventory = boot.Resolve<IInventoryController>();
         var hud = Scenes.Find<UIHUD>();
-        var counts = Field<InventoryCell[]>(hud, "cells");
+        var counts = Play.Field<InventoryCell[]>(hud, "cells");
         Assert.Equal(new[] { "1", "1", "1" }, counts.Select(Count));
 
         boot.Resolve<IPlayerDataController>().IncrementMoney(55);
         Play.Frames(10);
-        Assert.Equal("55", Field<TextMeshProUGUI>(hud, "cointText").text);
+        Assert.Equal("55", Play.Field<TextMeshProUGUI>(hud, "cointText").text);
 
         inventory.ClearItems();
         inventory.AddItem(Scenes.Resource("Wood"));
@@ -106,7 +106,7 @@ public class WorkbenchHudScreensTests
         var timerEnds = 0;
         gameplay.OnTimerEnd.Subscribe(_ => timerEnds++);
         Play.Frames(10);
-        var timer = Field<Slider>(gameplay, "timer");
+        var timer = Play.Field<Slider>(gameplay, "timer");
         Assert.Equal(0.5f, timer.maxValue);
         Assert.InRange(timer.value, 0.01f, 0.49f);
         Play.Frames(30);
@@ -119,7 +119,7 @@ public class WorkbenchHudScreensTests
         menu.OnScreenClose.Subscribe(_ => signals.Add("closed"));
         menu.OnScreenOpen.Subscribe(_ => signals.Add("opened"));
         menu.closeDuration = 0.2f;
-        Play.Click(Field<Button>(menu, "startBtn"));
+        Play.Click(Play.Field<Button>(menu, "startBtn"));
         Play.Frames(5);
         Assert.InRange(CanvasAlpha(menu), 0.01f, 0.99f);
         Play.Frames(10);
@@ -173,23 +173,10 @@ public class WorkbenchHudScreensTests
 
     private static PointerEventData Pointer() => new PointerEventData(null) { position = new Vector2(100, 100) };
 
-    private static string Count(InventoryCell cell) => Field<TextMeshProUGUI>(cell, "resNum").text;
+    private static string Count(InventoryCell cell) => Play.Field<TextMeshProUGUI>(cell, "resNum").text;
 
     private static float CanvasAlpha(Component screen) => screen.GetComponent<CanvasGroup>().alpha;
 
     private static IEnumerable<Button> Buttons(ToolPanel panel) =>
         panel.GetComponentsInChildren<Button>().Where(b => b.name.StartsWith("Tool_"));
-
-    private static T Field<T>(object target, string name)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (field != null)
-            {
-                return (T)field.GetValue(target);
-            }
-        }
-        throw new KeyNotFoundException(name);
-    }
 }
