@@ -19,11 +19,6 @@ namespace UniRx
         {
         }
 
-        public ReactiveProperty(T initialValue)
-        {
-            value = initialValue;
-        }
-
         public T Value
         {
             get => value;

@@ -1,7 +1,5 @@
-// Stand-in for Zenject's fluent bind syntax (To, From..., As..., NonLazy) returned by DiContainer.Bind.
+// Stand-in for Zenject's fluent bind syntax (To, From..., As...) returned by DiContainer.Bind.
 using System;
-using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace Zenject
 {
@@ -18,11 +16,6 @@ namespace Zenject
         {
             Binding.Kind = kind;
             return this;
-        }
-
-        public FromBinderNonGeneric FromNew()
-        {
-            return From(FromKind.New);
         }
 
         public FromBinderNonGeneric FromInstance(object instance)
@@ -47,23 +40,6 @@ namespace Zenject
             return From(FromKind.ComponentsInHierarchy);
         }
 
-        public FromBinderNonGeneric FromComponentInNewPrefab(Object prefab)
-        {
-            Binding.Prefab = prefab;
-            return From(FromKind.ComponentInNewPrefab);
-        }
-
-        public FromBinderNonGeneric FromComponentOn(GameObject gameObject)
-        {
-            Binding.Target = gameObject;
-            return From(FromKind.ComponentOn);
-        }
-
-        public FromBinderNonGeneric FromComponentOnRoot()
-        {
-            return From(FromKind.ComponentOnRoot);
-        }
-
         public FromBinderNonGeneric AsSingle()
         {
             Binding.Scope = ScopeKind.Single;
@@ -73,18 +49,6 @@ namespace Zenject
         public FromBinderNonGeneric AsCached()
         {
             Binding.Scope = ScopeKind.Cached;
-            return this;
-        }
-
-        public FromBinderNonGeneric AsTransient()
-        {
-            Binding.Scope = ScopeKind.Transient;
-            return this;
-        }
-
-        public FromBinderNonGeneric NonLazy()
-        {
-            Binding.NonLazy = true;
             return this;
         }
     }
@@ -100,11 +64,6 @@ namespace Zenject
             Binding.Concrete = concreteType;
             return this;
         }
-
-        public FromBinderNonGeneric To<TConcrete>()
-        {
-            return To(typeof(TConcrete));
-        }
     }
 
     public class ConcreteIdBinderGeneric<TContract> : ConcreteIdBinderNonGeneric
@@ -113,7 +72,7 @@ namespace Zenject
         {
         }
 
-        public new FromBinderNonGeneric To<TConcrete>() where TConcrete : TContract
+        public FromBinderNonGeneric To<TConcrete>() where TConcrete : TContract
         {
             return To(typeof(TConcrete));
         }

@@ -37,7 +37,6 @@ namespace Zenject
             }
             container.FlushQueue();
             inject();
-            container.ResolveNonLazy();
             container.InitializeAll();
         }
     }
@@ -110,7 +109,7 @@ namespace Zenject
             {
                 return;
             }
-            var container = new DiContainer(parent) { RootObject = gameObject, DefaultParent = transform };
+            var container = new DiContainer(parent) { DefaultParent = transform };
             container.Roots = () => new[] { gameObject };
             InstallAndInject(container, () => container.InjectTree(gameObject, this, target, args));
         }

@@ -12,7 +12,7 @@ namespace Zenject
 {
     internal enum ScopeKind { Transient, Cached, Single }
 
-    internal enum FromKind { New, Instance, ComponentInHierarchy, ComponentsInHierarchy, ComponentInNewPrefab, ComponentOn, ComponentOnRoot, Method }
+    internal enum FromKind { New, Instance, ComponentInHierarchy, ComponentsInHierarchy, Method }
 
     internal class Binding
     {
@@ -22,10 +22,7 @@ namespace Zenject
         public FromKind Kind;
         public ScopeKind Scope;
         public object Instance;
-        public Object Prefab;
-        public GameObject Target;
         public bool IncludeInactive = true;
-        public bool NonLazy;
         public Func<object[], object> Method;
         public readonly Dictionary<Type, List<object>> Cache = new Dictionary<Type, List<object>>();
     }
@@ -44,7 +41,6 @@ namespace Zenject
         private readonly List<object> _queue = new List<object>();
         private readonly HashSet<Binding> _building = new HashSet<Binding>();
         internal Func<IEnumerable<GameObject>> Roots = () => Enumerable.Empty<GameObject>();
-        internal GameObject RootObject;
         internal Transform DefaultParent;
 
         public DiContainer()
@@ -79,19 +75,9 @@ namespace Zenject
             return Add<TContract>(new[] { typeof(TContract) }, null);
         }
 
-        public ConcreteIdBinderNonGeneric Bind(params Type[] contractTypes)
-        {
-            return Add<object>(contractTypes, null);
-        }
-
         public FromBinderNonGeneric BindInterfacesTo<T>()
         {
             return Add<object>(typeof(T).GetInterfaces(), typeof(T));
-        }
-
-        public FromBinderNonGeneric BindInterfacesAndSelfTo<T>()
-        {
-            return Add<object>(typeof(T).GetInterfaces().Append(typeof(T)), typeof(T));
         }
 
         private TBinder AddFactory<TBinder>(TBinder fb, Type factory) where TBinder : FactoryFromBinderBase
@@ -118,11 +104,6 @@ namespace Zenject
             return AddFactory(new FactoryToChoiceIdBinder<TParam1, TValue, TFactory>(this), typeof(TFactory));
         }
 
-        public FactoryToChoiceIdBinder<TParam1, TParam2, TValue, TFactory> BindFactory<TParam1, TParam2, TValue, TFactory>() where TFactory : PlaceholderFactory<TParam1, TParam2, TValue>
-        {
-            return AddFactory(new FactoryToChoiceIdBinder<TParam1, TParam2, TValue, TFactory>(this), typeof(TFactory));
-        }
-
         public TContract Resolve<TContract>()
         {
             return (TContract)Resolve(typeof(TContract));
@@ -131,21 +112,6 @@ namespace Zenject
         public object Resolve(Type contractType)
         {
             return ResolveMember(contractType, false, null, new List<Arg>());
-        }
-
-        public TContract TryResolve<TContract>() where TContract : class
-        {
-            return (TContract)TryResolve(typeof(TContract));
-        }
-
-        public object TryResolve(Type contractType)
-        {
-            return ResolveMember(contractType, true, null, new List<Arg>());
-        }
-
-        public List<TContract> ResolveAll<TContract>()
-        {
-            return ResolveAll(typeof(TContract)).Cast<TContract>().ToList();
         }
 
         public IList ResolveAll(Type contractType)
@@ -174,27 +140,6 @@ namespace Zenject
                 _pending[instance] = new List<Arg>();
                 _queue.Add(instance);
             }
-        }
-
-        public GameObject InstantiatePrefab(Object prefab)
-        {
-            return InstantiatePrefab(prefab, null);
-        }
-
-        public GameObject InstantiatePrefab(Object prefab, Transform parentTransform)
-        {
-            return CreateFromPrefab(prefab, parentTransform, null, new List<Arg>(), out _);
-        }
-
-        public T InstantiatePrefabForComponent<T>(Object prefab)
-        {
-            return InstantiatePrefabForComponent<T>(prefab, null);
-        }
-
-        public T InstantiatePrefabForComponent<T>(Object prefab, Transform parentTransform)
-        {
-            CreateFromPrefab(prefab, parentTransform, typeof(T), new List<Arg>(), out var component);
-            return (T)(object)component;
         }
 
         internal GameObject CreateFromPrefab(Object prefab, Transform parent, Type componentType, List<Arg> args, out Component component)
@@ -287,17 +232,6 @@ namespace Zenject
             }
         }
 
-        internal void ResolveNonLazy()
-        {
-            foreach (var b in _bindings.Where(x => x.NonLazy).ToList())
-            {
-                foreach (var contract in b.Contracts.Take(1))
-                {
-                    Instances(b, contract, new List<Arg>());
-                }
-            }
-        }
-
         internal void InitializeAll()
         {
             foreach (IInitializable i in LocalInstances(typeof(IInitializable), new List<Arg>()).Distinct().ToList())
@@ -367,13 +301,6 @@ namespace Zenject
                 case FromKind.ComponentsInHierarchy:
                     var found = Roots().Where(g => g != null).SelectMany(g => g.GetComponentsInChildren<Component>(b.IncludeInactive)).Where(concrete.IsInstanceOfType).Cast<object>();
                     return (b.Kind == FromKind.ComponentInHierarchy ? found.Take(1) : found).ToList();
-                case FromKind.ComponentInNewPrefab:
-                    CreateFromPrefab(b.Prefab, null, concrete, args, out var component);
-                    return new List<object> { component };
-                case FromKind.ComponentOn:
-                case FromKind.ComponentOnRoot:
-                    var go = b.Kind == FromKind.ComponentOn ? b.Target : RootObject;
-                    return go == null ? new List<object>() : go.GetComponents<Component>().Where(concrete.IsInstanceOfType).Take(1).Cast<object>().ToList();
                 default:
                     return new List<object> { Construct(concrete, args) };
             }

@@ -1,29 +1,10 @@
-// Stand-in for Zenject's placeholder factories, IFactory and the BindFactory binders.
+// Stand-in for Zenject's placeholder factories and the BindFactory binders.
 using System;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
 
 namespace Zenject
 {
-    public interface IFactory
-    {
-    }
-
-    public interface IFactory<TValue> : IFactory
-    {
-        TValue Create();
-    }
-
-    public interface IFactory<TParam1, TValue> : IFactory
-    {
-        TValue Create(TParam1 param);
-    }
-
-    public interface IFactory<TParam1, TParam2, TValue> : IFactory
-    {
-        TValue Create(TParam1 param1, TParam2 param2);
-    }
-
     internal interface IPlaceholderFactory
     {
         Func<List<Arg>, object> Creator { set; }
@@ -49,7 +30,7 @@ namespace Zenject
         }
     }
 
-    public class PlaceholderFactory<TValue> : PlaceholderFactoryBase<TValue>, IFactory<TValue>
+    public class PlaceholderFactory<TValue> : PlaceholderFactoryBase<TValue>
     {
         public virtual TValue Create()
         {
@@ -57,19 +38,11 @@ namespace Zenject
         }
     }
 
-    public class PlaceholderFactory<TParam1, TValue> : PlaceholderFactoryBase<TValue>, IFactory<TParam1, TValue>
+    public class PlaceholderFactory<TParam1, TValue> : PlaceholderFactoryBase<TValue>
     {
         public virtual TValue Create(TParam1 param)
         {
             return CreateWith((typeof(TParam1), param));
-        }
-    }
-
-    public class PlaceholderFactory<TParam1, TParam2, TValue> : PlaceholderFactoryBase<TValue>, IFactory<TParam1, TParam2, TValue>
-    {
-        public virtual TValue Create(TParam1 param1, TParam2 param2)
-        {
-            return CreateWith((typeof(TParam1), param1), (typeof(TParam2), param2));
         }
     }
 
@@ -83,12 +56,6 @@ namespace Zenject
         {
             _container = container;
             _valueType = valueType;
-        }
-
-        public FactoryFromBinderBase FromNew()
-        {
-            _prefab = null;
-            return this;
         }
 
         public FactoryFromBinderBase FromComponentInNewPrefab(Object prefab)
@@ -116,13 +83,6 @@ namespace Zenject
     }
 
     public class FactoryToChoiceIdBinder<TParam1, TValue, TFactory> : FactoryFromBinderBase
-    {
-        internal FactoryToChoiceIdBinder(DiContainer container) : base(container, typeof(TValue))
-        {
-        }
-    }
-
-    public class FactoryToChoiceIdBinder<TParam1, TParam2, TValue, TFactory> : FactoryFromBinderBase
     {
         internal FactoryToChoiceIdBinder(DiContainer container) : base(container, typeof(TValue))
         {

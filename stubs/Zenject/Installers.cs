@@ -3,12 +3,7 @@ using UnityEngine;
 
 namespace Zenject
 {
-    public interface IInstaller
-    {
-        void InstallBindings();
-    }
-
-    public abstract class MonoInstaller : MonoBehaviour, IInstaller
+    public abstract class MonoInstaller : MonoBehaviour
     {
         protected DiContainer Container { get; private set; }
 
@@ -22,7 +17,7 @@ namespace Zenject
         public abstract void InstallBindings();
     }
 
-    public abstract class ScriptableObjectInstaller : ScriptableObject, IInstaller
+    public abstract class ScriptableObjectInstaller : ScriptableObject
     {
         protected DiContainer Container { get; private set; }
 

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour: component access, enabled, coroutines, Invoke.
-using System;
+// Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour: component access, enabled, coroutines, InvokeRepeating.
 using System.Collections;
 using System.Linq;
 
@@ -29,19 +28,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
         public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
-
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 
         public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -80,7 +73,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the game object '{name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = this, routine = routine };
+            var co = new Coroutine { owner = this };
             co.stack.Push(routine);
             Host.coroutines.Add(co);
             co.Step();
@@ -95,14 +88,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in Host.coroutines.Where(c => c.owner == this && c.routine == routine).ToList())
-            {
-                co.Finish();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var co in Host.coroutines.Where(c => c.owner == this).ToList())
@@ -111,14 +96,9 @@ namespace UnityEngine
             }
         }
 
-        public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time });
-
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
 
         public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == this);
-
-        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-
     }
 }

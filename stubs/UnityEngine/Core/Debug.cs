@@ -6,8 +6,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
-        Warning = 2,
         Log = 3,
         Exception = 4
     }
@@ -28,8 +26,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Application.Raise(message?.ToString() ?? "Null", Environment.StackTrace, LogType.Log);
-
-        public static void LogWarning(object message) => Application.Raise(message?.ToString() ?? "Null", Environment.StackTrace, LogType.Warning);
 
         public static void LogError(object message) => Application.Raise(message?.ToString() ?? "Null", Environment.StackTrace, LogType.Error);
 

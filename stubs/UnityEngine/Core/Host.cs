@@ -158,7 +158,6 @@ namespace UnityEngine
             Updated = null;
             SceneManager.ResetAll();
             PlayerPrefs.ResetAll();
-            Resources.assets.Clear();
             Time.ResetAll();
             Random.InitState(0);
         }

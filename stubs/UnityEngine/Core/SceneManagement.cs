@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
 
-        public float progress { get; internal set; }
-
         public bool allowSceneActivation
         {
             get => allowActivation;
@@ -39,7 +37,6 @@ namespace UnityEngine
         internal void Complete()
         {
             isDone = true;
-            progress = 1f;
             foreach (var handler in completedHandlers?.GetInvocationList() ?? new Delegate[0])
             {
                 try
@@ -97,10 +94,6 @@ namespace UnityEngine.SceneManagement
             var d = data;
             return Host.objects.Where(g => !g.destroyed && g.transform.parent == null && g.sceneData == d).ToArray();
         }
-
-        public static bool operator ==(Scene a, Scene b) => a.data == b.data;
-
-        public static bool operator !=(Scene a, Scene b) => a.data != b.data;
 
         public override bool Equals(object obj) => obj is Scene s && s.data == data;
 
@@ -210,7 +203,6 @@ namespace UnityEngine.SceneManagement
                 }
                 if (!request.unload && !request.operation.allowSceneActivation)
                 {
-                    request.operation.progress = 0.9f;
                     return;
                 }
                 pending.Remove(request);

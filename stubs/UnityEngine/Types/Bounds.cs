@@ -15,12 +15,6 @@ namespace UnityEngine
             extents = size * 0.5f;
         }
 
-        public Vector3 size
-        {
-            get => extents * 2f;
-            set => extents = value * 0.5f;
-        }
-
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
 
@@ -28,19 +22,6 @@ namespace UnityEngine
         {
             Vector3 a0 = min, a1 = max, b0 = o.min, b1 = o.max;
             return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-        }
-
-        public bool Contains(Vector3 p)
-        {
-            Vector3 a0 = min, a1 = max;
-            return p.x >= a0.x && p.x <= a1.x && p.y >= a0.y && p.y <= a1.y && p.z >= a0.z && p.z <= a1.z;
-        }
-
-        public void Encapsulate(Vector3 p)
-        {
-            Vector3 a0 = Vector3.Min(min, p), a1 = Vector3.Max(max, p);
-            center = (a0 + a1) * 0.5f;
-            extents = (a1 - a0) * 0.5f;
         }
 
         public override string ToString() => $"Center: {center}, Extents: {extents}";

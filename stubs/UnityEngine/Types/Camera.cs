@@ -30,9 +30,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
-
         // Screen x/y in pixels from the bottom-left, z the depth along the view direction (vertical field of view).
         public Vector3 WorldToScreenPoint(Vector3 position)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's LayerMask: a bit mask of layers that converts to and from int.
+// Stand-in for UnityEngine's LayerMask: a layer mask field type (no mask is kept).
 using System;
 
 namespace UnityEngine
@@ -6,15 +6,5 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        [SerializeField] private int m_Mask;
-
-        public int value
-        {
-            get => m_Mask;
-            set => m_Mask = value;
-        }
-
-        public static implicit operator int(LayerMask mask) => mask.m_Mask;
-        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
     }
 }

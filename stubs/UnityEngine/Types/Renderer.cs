@@ -92,16 +92,8 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public int positionCount { get; private set; }
-
-        public void AddPosition(Vector3 position)
-        {
-            positionCount++;
-        }
-
         public void Clear()
         {
-            positionCount = 0;
         }
     }
 }

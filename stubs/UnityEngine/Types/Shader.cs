@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Shader: named shaders and global shader properties kept in memory.
+// Stand-in for UnityEngine's Shader: named shaders and global float properties kept in memory (global vectors are accepted and dropped).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
         private static readonly Dictionary<string, float> globalFloats = new Dictionary<string, float>();
-        private static readonly Dictionary<string, Vector4> globalVectors = new Dictionary<string, Vector4>();
 
         public static Shader Find(string name)
         {
@@ -21,7 +20,6 @@ namespace UnityEngine
 
         public static void SetGlobalFloat(string name, float value) => globalFloats[name] = value;
         public static float GetGlobalFloat(string name) => globalFloats.TryGetValue(name, out float v) ? v : 0f;
-        public static void SetGlobalVector(string name, Vector4 value) => globalVectors[name] = value;
-        public static Vector4 GetGlobalVector(string name) => globalVectors.TryGetValue(name, out Vector4 v) ? v : default;
+        public static void SetGlobalVector(string name, Vector4 value) { }
     }
 }

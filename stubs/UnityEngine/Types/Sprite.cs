@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Sprite: a region of a texture, used as an icon.
+// Stand-in for UnityEngine's Sprite: an icon asset (the texture region it is made from is not kept).
 namespace UnityEngine
 {
     public sealed class Sprite : Object
@@ -7,13 +7,9 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+            return new Sprite();
         }
     }
 }

@@ -6,9 +6,6 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float stoppingDistance;
-        public bool isStopped;
-        public bool updateRotation = true;
 
         // The engine moves agents once per frame: the host's frame hook (after Update) drives this one.
         public NavMeshAgent()
@@ -33,12 +30,6 @@ namespace UnityEngine.AI
             hasPath = false;
         }
 
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            return true;
-        }
-
         private void Step()
         {
             if (!this)
@@ -46,18 +37,14 @@ namespace UnityEngine.AI
                 Host.Updated -= Step;
                 return;
             }
-            if (!hasPath || isStopped || !enabled || !gameObject.activeInHierarchy)
+            if (!hasPath || !enabled || !gameObject.activeInHierarchy)
             {
                 return;
             }
             Vector3 from = transform.position;
             Vector3 to = Vector3.MoveTowards(from, destination, speed * Time.deltaTime);
-            if (Vector3.Distance(to, destination) < stoppingDistance)
-            {
-                to = destination + (from - destination).normalized * stoppingDistance;
-            }
             Vector3 flat = new Vector3(to.x - from.x, 0f, to.z - from.z);
-            if (updateRotation && flat.sqrMagnitude > 1e-8f)
+            if (flat.sqrMagnitude > 1e-8f)
             {
                 transform.rotation = Quaternion.LookRotation(flat);
             }

@@ -10,22 +10,10 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color normalColor;
-        public Color highlightedColor;
-        public Color pressedColor;
-        public Color selectedColor;
-        public Color disabledColor;
-        public float colorMultiplier;
-        public float fadeDuration;
 
         public static ColorBlock defaultColorBlock => new ColorBlock
         {
-            normalColor = Color.white,
-            highlightedColor = new Color(0.96f, 0.96f, 0.96f),
-            pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            selectedColor = new Color(0.96f, 0.96f, 0.96f),
-            disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f),
-            colorMultiplier = 1f,
-            fadeDuration = 0.1f
+            normalColor = Color.white
         };
     }
 
@@ -49,7 +37,7 @@ namespace UnityEngine.UI
         public virtual bool IsInteractable() => m_Interactable;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -75,19 +63,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] private float m_Value;
-
-        public float minValue
-        {
-            get => m_MinValue;
-            set
-            {
-                m_MinValue = value;
-                m_Value = Mathf.Clamp(m_Value, m_MinValue, m_MaxValue);
-            }
-        }
 
         public float maxValue
         {
@@ -95,14 +72,14 @@ namespace UnityEngine.UI
             set
             {
                 m_MaxValue = value;
-                m_Value = Mathf.Clamp(m_Value, m_MinValue, m_MaxValue);
+                m_Value = Mathf.Clamp(m_Value, 0f, m_MaxValue);
             }
         }
 
         public float value
         {
             get => m_Value;
-            set => m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue);
+            set => m_Value = Mathf.Clamp(value, 0f, m_MaxValue);
         }
     }
 }
