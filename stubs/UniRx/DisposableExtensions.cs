@@ -14,22 +14,6 @@ namespace UniRx
             return disposable;
         }
 
-        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
-        {
-            if (!gameObject)
-            {
-                disposable.Dispose();
-                return disposable;
-            }
-            var trigger = gameObject.GetComponent<ObservableDestroyTrigger>();
-            if (trigger == null)
-            {
-                trigger = gameObject.AddComponent<ObservableDestroyTrigger>();
-            }
-            trigger.AddDisposableOnDestroy(disposable);
-            return disposable;
-        }
-
         public static T AddTo<T>(this T disposable, Component gameObjectComponent) where T : IDisposable
         {
             if (!gameObjectComponent)
@@ -37,7 +21,13 @@ namespace UniRx
                 disposable.Dispose();
                 return disposable;
             }
-            return disposable.AddTo(gameObjectComponent.gameObject);
+            var trigger = gameObjectComponent.GetComponent<ObservableDestroyTrigger>();
+            if (trigger == null)
+            {
+                trigger = gameObjectComponent.gameObject.AddComponent<ObservableDestroyTrigger>();
+            }
+            trigger.AddDisposableOnDestroy(disposable);
+            return disposable;
         }
     }
 }
