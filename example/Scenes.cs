@@ -316,6 +316,12 @@ public static class Scenes
         return controller;
     }
 
+    // The characters' controller: the Attack trigger plays a one-second swing whose event at its middle calls Attack.
+    private static readonly RuntimeAnimatorController Swing = new RuntimeAnimatorController
+    {
+        states = { ["Attack"] = new AnimationClip { length = 1f, events = new[] { new AnimationEvent { time = 0.5f, functionName = "Attack" } } } }
+    };
+
     // A character with its own context: the parts that CharacterInstaller binds for it.
     private static GameObject Character(GameObject root)
     {
@@ -323,11 +329,12 @@ public static class Scenes
         context.Installers = new MonoInstaller[] { root.AddComponent<CharacterInstaller>() };
         root.AddComponent<UnityEngine.CharacterController>();
         root.AddComponent<CharacterController>();
-        root.AddComponent<Animator>();
         root.AddComponent<CharacterAnimationController>();
         root.AddComponent<ToolController>();
-        Child(root, "Hand").AddComponent<BoxCollider>().isTrigger = true;
-        root.transform.Find("Hand").gameObject.AddComponent<DamageDetector>();
+        var hand = Child(root, "Hand");
+        hand.AddComponent<BoxCollider>().isTrigger = true;
+        hand.AddComponent<DamageDetector>();
+        hand.AddComponent<Animator>().runtimeAnimatorController = Swing;
         root.AddComponent<WeaponPathController>();
         return root;
     }

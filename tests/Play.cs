@@ -66,6 +66,21 @@ public static class Play
     public static int Held(string resource) =>
         Container("Boot").Resolve<IInventoryController>().Items.Where(x => x.Key.name == resource).Sum(x => x.Value);
 
+    // Walks the player to a spot on the ground with joystick drags (its rim is 50 px from its centre), then lets go.
+    public static void Walk(Vector3 to, int most = 1000)
+    {
+        var joystick = Object.FindObjectOfType<Joystick>();
+        for (int i = 0; i < most && Player; i++)
+        {
+            var left = new Vector2(to.x - Player.transform.position.x, to.z - Player.transform.position.z);
+            if (left.magnitude < 0.05f) break;
+            joystick.OnDrag(new PointerEventData(null) { position = left.normalized * 50 * System.Math.Min(1, left.magnitude / 0.25f) });
+            Frames(1);
+        }
+        joystick.OnPointerUp(new PointerEventData(null));
+        Frames(1);
+    }
+
     // Walks the player onto a spot (triggers fire on the next physics steps).
     public static void WalkTo(Vector3 position, int frames = 3)
     {

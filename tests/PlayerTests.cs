@@ -94,36 +94,34 @@ public class PlayerTests
     }
 
     [Fact]
-    public void AnAxeSwungAtATreeDropsWoodIntoTheInventoryUntilTheTreeIsGone()
+    public void APickBesideTheRockSwingsUntilTheRockIsGoneAndOnlyItsToolHitsIt()
     {
         var boot = Play.Boot();
-        var inventory = boot.Resolve<IInventoryController>();
-        var tree = Play.Named<ResourcePropsElement>("Tree");
-        var animator = Play.Player.GetComponent<Animator>();
+        var rock = Play.Named<ResourcePropsElement>("Rock");
+        var parts = rock.GetComponentsInChildren<MeshRenderer>();
+        var animator = Play.Player.GetComponentInChildren<Animator>();
         int destroyed = 0;
-        tree.OnCharacterDestroy.Subscribe(_ => destroyed++);
-        Tool("Axe").MiningSpeed = 1.5f;
-        Hand.SetTool(Tool("Pick"));
-        Play.WalkTo(tree.transform.position + new Vector3(0, 0, -1.2f));
-
-        Assert.Same(tree, Detector.CurrentDmgObj);
-        Detector.Attack();
-        Assert.Equal(1, inventory.Items[Scenes.Resource("Wood")]);
-
+        rock.OnCharacterDestroy.Subscribe(_ => destroyed++);
+        Tool("Pick").MiningSpeed = 2f;
         Hand.SetTool(Tool("Axe"));
-        Play.Frames(1);
-        Assert.True(animator.GetBool("Attack"));
-        Assert.Equal(1.5f, animator.speed);
-        for (int swing = 0; swing < 10; swing++)
-        {
-            Detector.Attack();
-            Play.Frames(60);
-        }
+        Play.Walk(rock.transform.position + new Vector3(0, 0, -1.2f));
+        Play.Frames(100);
+        Assert.Equal(1, Play.Held("Stone"));
 
-        Assert.Equal(51, inventory.Items[Scenes.Resource("Wood")]);
+        Hand.SetTool(Tool("Pick"));
+        Play.Frames(20);
+        Assert.Equal(2f, animator.speed);
+        Assert.Equal(6, Play.Held("Stone"));
+        Play.Frames(100);
+        Assert.Equal(26, Play.Held("Stone"));
+        Assert.Equal(1, parts.Count(p => p.sharedMaterials[1].color.a == 1f));
+        Play.Frames(150);
+
+        Assert.Equal(51, Play.Held("Stone"));
         Assert.Equal(1, destroyed);
+        Assert.Equal(2, parts.Count(p => p.sharedMaterials[1].color.a == 1f));
         Assert.Equal(0, Detector.NumOfContacts());
-        tree.Heal(-10, HealType.HP);
+        rock.Heal(-10, HealType.HP);
         Play.Frames(3);
         Assert.Equal(1, Detector.NumOfContacts());
         Assert.Empty(Play.Errors);
