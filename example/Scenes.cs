@@ -368,7 +368,13 @@ public static class Scenes
         building.transform.position = position;
         building.AddComponent<BoxCollider>().size = new Vector3(4, 2, 4);
         Set(building.AddComponent<BuildingStateDataController>(), "typeOfBuilding", type);
-        return building.AddComponent<T>();
+        var view = building.AddComponent<T>();
+        // The build button on the building's canvas, and the listeners the inspector holds: a click pays, completion hides it.
+        var button = Child(Child(building, "Canvas"), "Build").AddComponent<Button>();
+        button.onClick.AddListener(view.TryAddResource);
+        view.onComplete = new UnityEvent();
+        view.onComplete.AddListener(() => button.gameObject.SetActive(false));
+        return view;
     }
 
     private static T Trigger<T>(string name, Vector3 position) where T : Component
