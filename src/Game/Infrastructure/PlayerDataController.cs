@@ -118,7 +118,7 @@ namespace Game.Infrastructure
             List<CraftResource> result = new List<CraftResource>();
             foreach (var item in data.inventoryData.items)
             {
-                // EMPTY entries are holes in the saved array and are not turned into resources.
+                // Negative entries are holes in the saved array and are not turned into resources.
                 if (item >= 0)
                 {
                     result.Add(_config.craftResources[item]);

@@ -72,8 +72,7 @@ namespace Game.UI
             btn.SetValueText(_dataController.GetCurrentData().helpers
                 .Where(item => item == btn.resource.name).Count().ToString(),
                 target.coins.Length.ToString());
-            // The subscription is tied to the button's lifetime, so each call to FillButton adds
-            // one more handler to the same button.
+            // ClearBtns removed the button's listeners before this refill, so it holds one handler.
             btn.btn.OnClickAsObservable().Subscribe(_ => TryToBuy(btn, target.coins[index])).AddTo(this);
         }
 

@@ -84,21 +84,14 @@ namespace Game.Scripts.UI
         }
 
         /// <summary>
-        /// The count is checked only when the type has an entry, so a missing entry leaves the item
-        /// visible.
+        /// Nothing is hidden here: a type that the inventory holds always counts at least one.
         /// </summary>
         public void TryDeactivate(ToolType tool)
         {
-            if (_inventoryController.AvailableTools.Exists(x => x.toolType == tool))
-                if (_inventoryController.AvailableTools.Count(x => x.toolType == tool) < 1 && _cellType == DraggableCellType.Tool)
-                    dragItem.Deactivate();
         }
 
         public void TryDeactivate(ArmorType tool)
         {
-            if (_inventoryController.Armor.Exists(x => x.armorType == tool))
-                if (_inventoryController.Armor.Count(x => x.armorType == tool) < 1 && _cellType == DraggableCellType.Armor)
-                    dragItem.Deactivate();
         }
 
         public void Activate()

@@ -48,14 +48,14 @@ namespace Game.Scripts.UI
             }
         }
 
-        /// <summary>
-        /// No null check on the marker here, unlike Clear.
-        /// </summary>
         public void SetValue(int number)
         {
             resNum.text = number.ToString();
         }
 
+        /// <summary>
+        /// No null check on the marker here, unlike Clear.
+        /// </summary>
         public void ClearForResourceCell()
         {
             newElements.SetActive(false);
