@@ -144,12 +144,10 @@ public static class Scenes
         Set(gameplay, "timeLimit", 120f);
         Set(gameplay, "barPrefab", Host.Prefab(InfoBar));
         gameplay.puotionsCount = Enum.GetValues<PotionType>().Select(p => new PotionCount { text = Child(gameplay.gameObject, p + " count").AddComponent<TextMeshProUGUI>() }).ToArray();
-        Workbench(Ui<UIToolCraftScreen>(canvas));
+        var workbench = Ui<UIToolCraftScreen>(canvas);
+        Workbench(workbench);
         var forge = Ui<UIArmorCraftScreen>(canvas);
-        Set(forge, "toolCells", Inventory.armors.Select(a => new ArmorCell { tool = a, cell = Child(forge.gameObject, a.name).AddComponent<DraggableCell>() }).ToArray());
-        Set(forge, "toolCell", Child(forge.gameObject, "Armor slot").AddComponent<WorkbenchCell>());
-        Set(forge, "resourceCell", Child(forge.gameObject, "Resource slot").AddComponent<WorkbenchCell>());
-        Set(forge, "craftBtn", Child(forge.gameObject, "Craft").AddComponent<Button>());
+        Forge(forge);
         var factory = Ui<UIGoldFactoryScreen>(canvas);
         Set(factory, "btns", new[] { Fill(new BuyButton { Resource = Balance.GoldFactoryPrice.resourceType }, Child(factory.gameObject, "Trade").transform) });
         var market = Ui<UIMarketScreen>(canvas);
@@ -162,6 +160,11 @@ public static class Scenes
         }
         var helpers = Ui<UIHelpersShopScreen>(canvas);
         Set(helpers, "btns", Balance.helpersPrices.Select(p => Fill(new HelperSellButton { resource = p.resource }, Child(helpers.gameObject, p.resource.name).transform)).ToArray());
+        // The screens that the game opens on demand are saved closed.
+        foreach (var screen in new Component[] { workbench, forge, factory, market, shop, helpers })
+        {
+            screen.GetComponent<CanvasGroup>().alpha = 0;
+        }
         var panel = Ui<ToolPanel>(canvas);
         Set(panel, "btnPrefab", Host.Prefab(() => Filled(new GameObject("Tool button", typeof(RectTransform)).AddComponent<CanvasGroup>().gameObject.AddComponent<Image>().gameObject).AddComponent<Button>()));
         Ui<FPSCounter>(canvas);
@@ -177,11 +180,32 @@ public static class Scenes
         screen.toolCells = Inventory.tools.Select(t => new ToolCell { cell = Child(root, t.name + " cell").AddComponent<DraggableCell>(), tool = t, lockObj = Child(root, t.name + " lock") }).ToArray();
         screen.toolCell = Slot(root, "ToolCell");
         screen.resourceCell = Slot(root, "ResourceCell");
+        screen.craftBtn = Child(root, "Craft").AddComponent<Button>();
+        screen.closeBtn = Child(root, "Close").AddComponent<Button>();
         var area = Child(root, "Drop area").AddComponent<CraftPointTracker>();
         Set(area, "resCells", screen.resourceCells);
         Set(area, "toolCells", screen.toolCells.Select(c => c.cell).ToArray());
         Set(area, "toolCell", screen.toolCell);
         Set(area, "resCell", screen.resourceCell);
+    }
+
+    // The forge: a cell per armour piece and per resource, the armour and resource slots and the drop area over them.
+    private static void Forge(UIArmorCraftScreen screen)
+    {
+        var root = screen.gameObject;
+        var armors = Inventory.armors.Select(a => new ArmorCell { tool = a, cell = Child(root, a.name).AddComponent<DraggableCell>() }).ToArray();
+        var resources = Inventory.craftResources.Select(r => Child(root, "Resource cell").AddComponent<DraggableCell>()).ToArray();
+        Set(screen, "toolCells", armors);
+        Set(screen, "resourceCells", resources);
+        var resourceSlot = Slot(root, "ResourceCell");
+        screen.toolCell = Slot(root, "ArmorCell");
+        Set(screen, "resourceCell", resourceSlot);
+        Set(screen, "craftBtn", Child(root, "Craft").AddComponent<Button>());
+        var area = Child(root, "Drop area").AddComponent<CraftPointTracker>();
+        Set(area, "resCells", resources);
+        Set(area, "armorCells", armors.Select(c => c.cell).ToArray());
+        Set(area, "armorCell", screen.toolCell);
+        Set(area, "resCell", resourceSlot);
     }
 
     private static WorkbenchCell Slot(GameObject parent, string placeholder)
@@ -256,6 +280,7 @@ public static class Scenes
             Trigger<HealBuildingView>("HealHouse", new Vector3(20, 0, 20)) });
         var helpers = Trigger<BuildingHelpersController>("HelpersHouse", new Vector3(-20, 0, 0));
         Set(helpers, "spawnPoint", Child(helpers.gameObject, "SpawnPoint").transform);
+        helpers.transform.Find("SpawnPoint").localPosition = new Vector3(0, 0, 4);
         var tutorial = new GameObject("Tutorial").AddComponent<TutorialController>();
         Set(tutorial, "arrow", Child(tutorial.gameObject, "Arrow").AddComponent<Arrow>());
         Set(tutorial.GetComponentInChildren<Arrow>(), "damping", 0.1f);
@@ -462,10 +487,19 @@ public static class Scenes
 
     /// <summary>
     /// Gives each unset serialized reference a blank object, as a prefab's defaults would: a component
-    /// the object or its children already hold, else a new child holding one; a blank sprite or material.
+    /// the object or its children already hold and no other field of the target uses, else a new child
+    /// holding one; a blank sprite or material.
     /// </summary>
     private static object Fill(object target, Transform owner, int depth)
     {
+        var used = new HashSet<object>();
+        for (var type = target.GetType(); type != null && IsGame(type); type = type.BaseType)
+        {
+            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                used.Add(field.GetValue(target));
+            }
+        }
         for (var type = target.GetType(); type != null && IsGame(type); type = type.BaseType)
         {
             foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -477,10 +511,11 @@ public static class Scenes
                 var value = field.GetValue(target);
                 if (value == null || value is Object o && !o)
                 {
-                    var blank = Blank(field.FieldType, field.Name, owner, depth);
+                    var blank = Blank(field.FieldType, field.Name, owner, depth, used);
                     if (blank != null)
                     {
                         field.SetValue(target, blank);
+                        used.Add(blank);
                     }
                 }
                 else if (field.FieldType.IsValueType && field.FieldType.IsDefined(typeof(SerializableAttribute)) && IsGame(field.FieldType))
@@ -492,7 +527,7 @@ public static class Scenes
         return target;
     }
 
-    private static object Blank(Type type, string name, Transform owner, int depth)
+    private static object Blank(Type type, string name, Transform owner, int depth, HashSet<object> used)
     {
         if (type == typeof(GameObject))
         {
@@ -514,7 +549,7 @@ public static class Scenes
         {
             return null;
         }
-        var found = owner.GetComponentsInChildren<Component>(true).FirstOrDefault(type.IsInstanceOfType);
+        var found = owner.GetComponentsInChildren<Component>(true).FirstOrDefault(c => type.IsInstanceOfType(c) && !used.Contains(c));
         if (found || Injected(type))
         {
             return found;

@@ -8,6 +8,7 @@ using Game.UI;
 using TMPro;
 using UniRx;
 using UnityEngine;
+using UnityEngine.UI;
 using WordsCompilerGame.Infrastructure;
 using Xunit;
 using Zenject;
@@ -16,64 +17,65 @@ using CharacterController = Game.Scripts.Character.CharacterController;
 // J11–J13: buildings, the enemies a zone spawns, and hired helpers, run in the example's level.
 public class BuildingsEnemiesHelpersTests
 {
-    // J11: the house registers, shows its price against what is held, and money completes it once.
+    // J11: the house registers and shows its price against what is held; its build button refuses too little,
+    // pays with resources or money, completes once and is gone.
     [Fact]
-    public void BuildingShowsItsPriceAndCompletesOnceWhenPaid()
+    public void BuildButtonPaysWithResourcesOrMoneyCompletesOnceAndIsGone()
     {
-        var boot = Play.Boot();
+        var saved = new PlayerDataController.Data { money = 40 };
+        saved.inventoryData.items.AddRange(new[] { 1, 1, 1, 1 });
+        var boot = Play.Boot(saved: saved);
         var data = boot.Resolve<IPlayerDataController>();
         var house = Play.Named<BuildingView>("House");
+        var zone = Play.Named<BuildingZone>("Zone");
         var done = 0;
-        house.onComplete.AddListener(() => done++);
-
+        zone.onComplete.AddListener(() => done++);
         Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
-        Play.Give("Wood", 4);
-        house.UpdateView();
-        Assert.Equal("10/" + Play.Held("Wood"), Play.Field<TextMeshProUGUI>(house, "priceText").text);
+        Assert.Equal("10/0", Play.Field<TextMeshProUGUI>(house, "priceText").text);
 
-        data.IncrementMoney(250);
-        house.TryAddResource();
-        house.TryAddResource();
+        Play.Click(Build(zone));
+        Assert.Equal((40, 4, 0), (data.Money, Play.Held("Stone"), done));
+        Play.Give("Stone", 1);
+        Play.Click(Build(zone));
+        Play.Click(Build(zone));
+        Assert.Equal((40, 0, 1), (data.Money, Play.Held("Stone"), done));
+        Assert.False(Build(zone).gameObject.activeInHierarchy);
+        Assert.Equal(BuildingState.Open, data.GetCurrentData().buildings[Building.ZoneStone]);
 
-        Assert.Equal(1, done);
+        Play.Click(Build(house));
+        Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
+        data.IncrementMoney(60);
+        Play.Click(Build(house));
+        Assert.Equal(0, data.Money);
         Assert.Equal(BuildingState.Open, data.GetCurrentData().buildings[Building.MainTear1]);
         Assert.Empty(Play.Errors);
     }
 
-    // J11: without money the price is taken from the inventory; with energy above 1 a closed building
-    // then opens, earns energy and its house price drops to 35%.
+    // J11: with energy above 1 in the save, paying the zone opens the closed house, earns energy and
+    // cuts the house price to 35%; a building saved as open completes when the level starts.
     [Fact]
-    public void PayingWithResourcesOpensAClosedBuildingWhenThereIsEnergy()
+    public void PayingOpensAClosedBuildingWhenThereIsEnergyAndASavedOpenOneCompletesAtStart()
     {
-        var boot = Play.Boot();
+        var saved = new PlayerDataController.Data { energy = 2 };
+        saved.inventoryData.items.AddRange(new[] { 1, 1, 1, 1, 1 });
+        var boot = Play.Boot(saved: saved);
         var data = boot.Resolve<IPlayerDataController>();
-        data.UpdateData(d => d.energy = 2);
-        Play.Give("Stone", 5);
-        var stone = Play.Held("Stone");
 
-        Play.Named<BuildingZone>("Zone").TryAddResource();
+        Play.Click(Build(Play.Named<BuildingZone>("Zone")));
 
         var buildings = data.GetCurrentData().buildings;
         Assert.Equal(BuildingState.Open, buildings[Building.ZoneStone]);
         Assert.Equal(BuildingState.Open, buildings[Building.MainTear1]);
         Assert.Equal(3, data.GetCurrentData().energy);
         Assert.Equal(35, Scenes.Balance.additiveHouses[0].coinPrice);
-        Assert.Equal(stone - 5, Play.Held("Stone"));
-        Assert.Empty(Play.Errors);
-    }
 
-    // J11: a building saved as open (state 100 >= 90) completes when the level starts.
-    [Fact]
-    public void SavedOpenBuildingCompletesAtStart()
-    {
-        var boot = Play.Boot(1);
-        boot.Resolve<IPlayerDataController>().UpdateData(d => d.buildings[Building.MainTear1] = BuildingState.Open);
+        saved = new PlayerDataController.Data { buildings = { [Building.MainTear1] = BuildingState.Open } };
+        boot = Play.Boot(1, saved);
         var completed = new System.Collections.Generic.List<Building>();
         boot.Resolve<LevelEvents>().OnBuildingComplete.Subscribe(completed.Add);
-
         Play.Frames(10);
-
         Assert.Equal(new[] { Building.MainTear1 }, completed);
+        Assert.False(Build(Play.Named<BuildingView>("House")).gameObject.activeInHierarchy);
         Assert.Empty(Play.Errors);
     }
 
@@ -119,17 +121,18 @@ public class BuildingsEnemiesHelpersTests
     {
         var boot = Play.Boot();
         Play.Give("Stone", 5);
-        Play.Named<BuildingZone>("Zone").TryAddResource();
+        Play.Click(Build(Play.Named<BuildingZone>("Zone")));
         Play.Frames(160);
         var enemy = Enemies()[0];
-        var start = enemy.transform.position;
-
-        Play.WalkTo(start + new Vector3(0, 0, 4), 1);
+        var spotted = false;
+        enemy.GetComponentInChildren<TargetDetector>().OnTargetSpoted.Subscribe(_ => spotted = true);
+        Play.Walk(enemy.transform.position, until: () => spotted);
         var from = enemy.transform.position;
         Play.Frames(5);
         var step = enemy.transform.position - from;
+        var toPlayer = Play.Player.transform.position - from;
 
-        Assert.True(step.z > 0.1f && Mathf.Abs(step.x) < 0.05f, step.ToString());
+        Assert.True(Vector3.Dot(step.normalized, new Vector3(toPlayer.x, 0, toPlayer.z).normalized) > 0.95f, step.ToString());
         Assert.Empty(Play.Errors);
     }
 
@@ -145,8 +148,9 @@ public class BuildingsEnemiesHelpersTests
         screen.OnScreenOpen.Subscribe(_ => opened++);
         screen.OnScreenClose.Subscribe(_ => closed++);
         var wood = Play.Field<HelperSellButton[]>(screen, "btns")[0];
+        Assert.Equal(0, screen.GetComponent<CanvasGroup>().alpha);
 
-        Play.WalkTo(new Vector3(-20, 0, 0), 5);
+        Play.Walk(new Vector3(-20, 0, 0));
         Assert.Equal(1, opened);
 
         data.IncrementMoney(120);
@@ -162,7 +166,7 @@ public class BuildingsEnemiesHelpersTests
         Assert.Equal("2/2", wood.sellItemName.text);
         Assert.False(wood.btn.interactable);
 
-        Play.WalkTo(Vector3.zero, 5);
+        Play.Walk(Vector3.zero);
         Assert.Equal(1, closed);
         Assert.Empty(Play.Errors);
     }
@@ -171,10 +175,12 @@ public class BuildingsEnemiesHelpersTests
     [Fact]
     public void SavedHelperSpawnsAndMinesItsResourceThenComesHome()
     {
-        var boot = Play.Boot(1);
+        var saved = new PlayerDataController.Data { helpers = { "Wood" } };
+        var boot = Play.Boot(saved: saved);
         var data = boot.Resolve<IPlayerDataController>();
-        data.UpdateData(d => d.helpers.Add("Wood"));
-        Play.Frames(10);
+        var shop = boot.Resolve<UIHelpersShopScreen>();
+        var opened = 0;
+        shop.OnScreenOpen.Subscribe(_ => opened++);
 
         var helper = Object.FindObjectOfType<HelperController>();
         Assert.NotNull(helper);
@@ -192,8 +198,11 @@ public class BuildingsEnemiesHelpersTests
         Play.Frames(1000);
         Assert.Equal(1, cameHome);
         Assert.True(Vector3.Distance(helper.transform.position, home) < 0.6f);
+        Assert.Equal((0, 0f), (opened, shop.GetComponent<CanvasGroup>().alpha));
         Assert.Empty(Play.Errors);
     }
+
+    private static Button Build(BuildingView building) => building.GetComponentInChildren<Button>(true);
 
     private static CharacterController[] Enemies() =>
         Object.FindObjectsOfType<EnemyController>().Select(e => e.GetComponent<CharacterController>()).ToArray();

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Game.Infrastructure;
 using Game.Scripts;
 using Game.Scripts.Character;
+using Game.Scripts.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -22,12 +24,13 @@ public static class Play
         };
     }
 
-    // Starts clean, boots and runs until the first level is up; returns the boot scene's container.
-    public static DiContainer Boot(int frames = 10)
+    // Starts clean (or from a saved game), boots and runs until the first level is up; returns the boot scene's container.
+    public static DiContainer Boot(int frames = 10, PlayerDataController.Data saved = null)
     {
         Host.Reset();
         Errors.Clear();
         Scenes.Register();
+        if (saved != null) PlayerPrefs.SetString("PlayerData", JsonUtility.ToJson(saved));
         SceneManager.LoadScene("Boot");
         Frames(frames);
         return Container("Boot");
@@ -66,11 +69,11 @@ public static class Play
     public static int Held(string resource) =>
         Container("Boot").Resolve<IInventoryController>().Items.Where(x => x.Key.name == resource).Sum(x => x.Value);
 
-    // Walks the player to a spot on the ground with joystick drags (its rim is 50 px from its centre), then lets go.
-    public static void Walk(Vector3 to, int most = 1000)
+    // Walks the player to a spot on the ground with joystick drags (its rim is 50 px from its centre), or until told, then lets go.
+    public static void Walk(Vector3 to, int most = 1000, System.Func<bool> until = null)
     {
         var joystick = Object.FindObjectOfType<Joystick>();
-        for (int i = 0; i < most && Player; i++)
+        for (int i = 0; i < most && Player && !(until?.Invoke() ?? false); i++)
         {
             var left = new Vector2(to.x - Player.transform.position.x, to.z - Player.transform.position.z);
             if (left.magnitude < 0.05f) break;
@@ -79,6 +82,20 @@ public static class Play
         }
         joystick.OnPointerUp(new PointerEventData(null));
         Frames(1);
+    }
+
+    // A drag from a cell as the EventSystem sends it: the finger ends over the drop area or outside it.
+    public static void Drag(DraggableCell cell, CraftPointTracker area, bool over)
+    {
+        var pointer = new PointerEventData(null) { position = new Vector2(100, 100) };
+        cell.OnBeginDrag(pointer);
+        if (over) area.OnPointerEnter(pointer);
+        else area.OnPointerExit(pointer);
+        if (cell.isActiveAndEnabled)
+        {
+            cell.OnDrag(pointer);
+            cell.OnEndDrag(pointer);
+        }
     }
 
     // Walks the player onto a spot (triggers fire on the next physics steps).

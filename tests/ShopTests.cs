@@ -107,25 +107,36 @@ public class ShopTests
         var boot = Boot(0, 1, 1, 1, 1, 1);
         var forge = Scenes.Find<UIArmorCraftScreen>();
         var inventory = boot.Resolve<IInventoryController>();
+        var area = forge.GetComponentInChildren<CraftPointTracker>();
+        var craft = Play.Field<UnityEngine.UI.Button>(forge, "craftBtn");
         var cells = Play.Field<ArmorCell[]>(forge, "toolCells");
-        bool Greyed(string name) => Play.Field<GameObject>(cells.Single(c => c.tool.name == name).cell, "background").activeSelf;
+        var stone = Play.Field<DraggableCell[]>(forge, "resourceCells").Single(c => c.resName == "Stone");
+        DraggableCell Cell(string name) => cells.Single(c => c.tool.name == name).cell;
+        bool Greyed(string name) => Play.Field<GameObject>(Cell(name), "background").activeSelf;
         var opened = 0;
         forge.OnScreenOpen.Subscribe(_ => opened++);
-        Play.WalkTo(new Vector3(20, 0, 0));
+        Assert.Equal(0, Alpha(forge));
+        Play.Walk(new Vector3(20, 0, 0));
         Assert.Equal(1, opened);
         Assert.True(Greyed("Helmet"));
         Assert.False(Greyed("Gloves"));
 
-        // The drop of the gloves and of stone into the forge's two slots.
-        var gloves = Scenes.Inventory.armors.Single(a => a.name == "Gloves");
-        forge.toolCell.SetItem(gloves);
-        Play.Field<WorkbenchCell>(forge, "resourceCell").SetItem(Scenes.Resource("Stone"));
-        Play.Click(Play.Field<UnityEngine.UI.Button>(forge, "craftBtn"));
+        // Stone alone makes nothing; the gloves and stone dragged into the slots make the gloves;
+        // the boots then cost more stone than is left.
+        Play.Drag(stone, area, over: true);
+        Play.Click(craft);
+        Assert.Equal(5, Play.Held("Stone"));
+        Play.Drag(Cell("Gloves"), area, over: true);
+        Play.Drag(stone, area, over: true);
+        Play.Click(craft);
+        Play.Drag(Cell("Boots"), area, over: true);
+        Play.Drag(stone, area, over: true);
+        Play.Click(craft);
 
-        Assert.Contains(gloves, inventory.Armor);
+        Assert.Equal(new[] { "Gloves" }, inventory.Armor.Select(a => a.name));
         Assert.Equal(5 - 4, Play.Held("Stone"));
         Assert.True(Greyed("Gloves"));
-        Play.WalkTo(Outside);
+        Play.Walk(Outside);
         Assert.Equal(0, Alpha(forge));
         Assert.Empty(Play.Errors);
     }
@@ -133,22 +144,15 @@ public class ShopTests
     [Fact]
     public void ShopsRefuseWhatThePlayerCannotPay()
     {
-        var boot = Boot(20, 2, 2, 2, 2, 1, 1, 1);
+        var boot = Boot(20, 2, 2, 2, 2);
         var data = boot.Resolve<IPlayerDataController>();
-        var inventory = boot.Resolve<IInventoryController>();
 
         Play.Click(Play.Field<SellButton[]>(Scenes.Find<UISpecialShopScreen>(), "btns")[2].btn);
         Play.Click(Play.Field<BuyButton[]>(Scenes.Find<UIGoldFactoryScreen>(), "btns")[0].btn);
-        var forge = Scenes.Find<UIArmorCraftScreen>();
-        forge.toolCell.SetItem(Scenes.Inventory.armors.Single(a => a.name == "Boots"));
-        Play.Field<WorkbenchCell>(forge, "resourceCell").SetItem(Scenes.Resource("Stone"));
-        Play.Click(Play.Field<UnityEngine.UI.Button>(forge, "craftBtn"));
 
         Assert.Equal(20, data.Money);
         Assert.Equal(0, data.GetCurrentData().potions.Single(p => p.potionType == PotionType.Attack).number);
         Assert.Equal(4, Play.Held("Iron"));
-        Assert.Equal(3, Play.Held("Stone"));
-        Assert.Empty(inventory.Armor);
         Assert.Empty(Play.Errors);
     }
 }

@@ -151,25 +151,8 @@ public class WorkbenchHudScreensTests
         }
     }
 
-    // A drag from a cell as the EventSystem sends it: the finger ends over the drop area or outside it.
-    private static void Drag(DraggableCell cell, bool over)
-    {
-        var area = Scenes.Find<CraftPointTracker>();
-        cell.OnBeginDrag(Pointer());
-        if (over)
-        {
-            area.OnPointerEnter(Pointer());
-        }
-        else
-        {
-            area.OnPointerExit(Pointer());
-        }
-        if (cell.isActiveAndEnabled)
-        {
-            cell.OnDrag(Pointer());
-            cell.OnEndDrag(Pointer());
-        }
-    }
+    private static void Drag(DraggableCell cell, bool over) =>
+        Play.Drag(cell, Scenes.Find<UIToolCraftScreen>().GetComponentInChildren<CraftPointTracker>(), over);
 
     private static PointerEventData Pointer() => new PointerEventData(null) { position = new Vector2(100, 100) };
 

@@ -61,23 +61,45 @@ namespace Game.UI
         /// </summary>
         private static readonly int Change = Animator.StringToHash("Change");
         private string resName;
+        private bool isArmorSet;
 
         private void Start()
         {
-            toolCell.OnArmorAdded.Subscribe(x => { targetArmor = x; UpdateInventory(); }).AddTo(this);
+            toolCell.OnArmorAdded.Subscribe(x => { targetArmor = x; isArmorSet = true; UpdateInventory(); }).AddTo(this);
             resourceCell.OnResourcesAdded.Subscribe(x => { resName = x; UpdateInventory(); }).AddTo(this);
-            _inventoryController.OnItemsChange.Subscribe(_ => UpdateInventory()).AddTo(this);
+            _inventoryController.OnItemsChange.Subscribe(_ => { FillCells(); UpdateInventory(); }).AddTo(this);
             craftBtn.OnClickAsObservable().Subscribe(_ =>
             {
                 // The piece of the slot's armour type made of the slot's resource; TryToBuy pays for it or refuses.
+                // With the armour slot empty nothing is made.
                 var armor = GetNeededTool(resName);
-                if (armor != null)
+                if (armor != null && isArmorSet)
                     _inventoryController.TryToBuy(armor);
                 ClearFields();
                 UpdateInventory();
             }).AddTo(this);
             closeBtn.onClick.AddListener(CloseScreen);
+            FillCells();
             UpdateInventory();
+        }
+
+        /// <summary>
+        /// Puts the inventory's resources into the resource cells in order; the cells left over are cleared.
+        /// </summary>
+        private void FillCells()
+        {
+            var items = _inventoryController.Items.ToList();
+            for (int i = 0; i < resourceCells.Length; i++)
+            {
+                if (i >= items.Count)
+                {
+                    resourceCells[i].Clear();
+                    continue;
+                }
+
+                resourceCells[i].gameObject.SetActive(true);
+                resourceCells[i].Fill(items[i].Key, items[i].Value);
+            }
         }
 
         private Armor GetNeededTool(string name)
@@ -90,6 +112,7 @@ namespace Game.UI
             toolCell.ClearCell();
             resourceCell.ClearCell();
             resName = null;
+            isArmorSet = false;
         }
 
         private void UpdateToolCells()
