@@ -9,6 +9,8 @@ using Game.Scripts.UI;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using WordsCompilerGame.Infrastructure;
 using Xunit;
 using CharacterController = Game.Scripts.Character.CharacterController;
 
@@ -160,27 +162,27 @@ public class PlayerTests
     {
         var boot = Play.Boot();
         var data = boot.Resolve<IPlayerDataController>();
-        Play.Container("Level1").Resolve<IEnemySpawner>()
-            .Spawn(Play.Named<BuildingZone>("Zone").GetComponent<Collider>(), 1, new CharacterData { StartHp = 15, speed = 2 });
-        Play.Frames(1);
-        var enemy = Object.FindObjectsOfType<CharacterController>().Single(c => c.name.StartsWith("Enemy"));
-        Assert.Equal(2, Object.FindObjectsOfType<CharacterInfoBar>().Length);
-        Hand.SetTool(Tool("Sword"));
-        var spot = enemy.transform.position;
-        Play.WalkTo(new Vector3(spot.x, 0, spot.z - 0.5f), 1);
-
-        Detector.Attack();
+        Play.Give("Stone", 5);
+        Play.Click(Play.Named<BuildingZone>("Zone").GetComponentInChildren<Button>());
+        Play.Frames(160);
+        var enemy = Object.FindObjectsOfType<CharacterController>().First(c => c.name.StartsWith("Enemy"));
+        Assert.Equal(3, Object.FindObjectsOfType<CharacterInfoBar>().Length);
+        Hand.SetTool(Tool("Sword")); // until the starting tool lands
         Assert.Equal(0, Coins);
-        Detector.Attack();
+        var player = Vector3.zero;
+        boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => player = Play.Player.transform.localPosition + new Vector3(0, 0.5f, 0));
+        for (int i = 0; i < 50 && enemy; i++)
+        {
+            Play.Walk(enemy.transform.position - new Vector3(0, enemy.transform.position.y, 0.5f), 10);
+        }
         Play.Frames(30);
 
         Assert.False(enemy);
         Assert.Equal(5, data.Money);
         Assert.InRange(Coins, 3, 7);
-        var player = Play.Player.transform.localPosition + new Vector3(0, 0.5f, 0);
         Assert.All(Object.FindObjectsOfType<ResourceElement>().Where(r => r.name.StartsWith("Coin")),
             c => Assert.True(Vector3.Distance(player, c.transform.position) < 0.01f));
-        Assert.Single(Object.FindObjectsOfType<CharacterInfoBar>());
+        Assert.Equal(2, Object.FindObjectsOfType<CharacterInfoBar>().Length);
 
         int before = Coins;
         boot.Resolve<BalanceConfig>().OnCoinDropSilver.Execute();
