@@ -88,7 +88,7 @@ public class TutorialTests
         Host.Reset();
         Play.Errors.Clear();
         Scenes.Register();
-        PlayerPrefs.SetEnum(PlayerDataKeys.TutorialState, saved);
+        TutorialExtensions.SetEnum(PlayerDataKeys.TutorialState, saved);
         SceneManager.LoadScene("Boot");
         Play.Frames(12);
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Game.Scripts.Craft;
 using Game.Scripts.InteractiveObjects;
 using UnityEngine;
@@ -34,5 +35,12 @@ namespace Game.Configs
         [Il2CppDummyDll.TokenAttribute(Token = "0x40001BA")]
         [Il2CppDummyDll.FieldOffsetAttribute(Offset = "0x18")]
         public Armor[] armors;
+
+        /// <summary>
+        /// The resources found by their asset name.
+        /// </summary>
+        public CraftResource Wood => craftResources.FirstOrDefault(x => x.name == "Wood");
+
+        public CraftResource Stone => craftResources.FirstOrDefault(x => x.name == "Stone");
     }
 }

@@ -43,7 +43,7 @@ namespace Game.Scripts
         {
             if (value == TutorialState.End)
             {
-                PlayerPrefs.SetEnum(PlayerDataKeys.TutorialState, value);
+                TutorialExtensions.SetEnum(PlayerDataKeys.TutorialState, value);
                 arrow.DisableTarget();
                 ClearTutorialElements();
                 Destroy(gameObject);
@@ -51,7 +51,7 @@ namespace Game.Scripts
             }
 
             if (Array.IndexOf(Steps, value) <= Array.IndexOf(Steps, tutorialState)) return;
-            PlayerPrefs.SetEnum(PlayerDataKeys.TutorialState, value);
+            TutorialExtensions.SetEnum(PlayerDataKeys.TutorialState, value);
             Observable.NextFrame().Subscribe(_ =>
             {
                 if (tutorialState == value) OnNextTutorialPart.Execute();

@@ -53,7 +53,7 @@ namespace Game.Scripts
         /// </summary>
         private TutorialState tutorialState
         {
-            get => PlayerPrefs.GetEnum(PlayerDataKeys.TutorialState, TutorialState.FirstJoin);
+            get => TutorialExtensions.GetEnum(PlayerDataKeys.TutorialState, TutorialState.FirstJoin);
             set => SaveState(value);
         }
 
@@ -161,7 +161,7 @@ namespace Game.Scripts
         /// </summary>
         private void ChooseTutorPart()
         {
-            PlayerPrefs.SetEnum(PlayerDataKeys.TutorialState, NextStep(tutorialState));
+            TutorialExtensions.SetEnum(PlayerDataKeys.TutorialState, NextStep(tutorialState));
             NextPart();
         }
 

@@ -1,7 +1,4 @@
 using System;
-using System.Linq;
-using Game.Configs;
-using Game.Scripts.InteractiveObjects;
 using UnityEngine;
 
 namespace Game.Scripts
@@ -17,29 +14,16 @@ namespace Game.Scripts
     public static class TutorialExtensions
     {
         /// <summary>
-        /// An enum is saved by its name; a missing or unknown name reads as defaultValue.
+        /// An enum is saved in PlayerPrefs by its name; a missing or unknown name reads as defaultValue.
         /// </summary>
-        extension(PlayerPrefs)
+        public static T GetEnum<T>(string key, T defaultValue) where T : struct, Enum
         {
-            public static T GetEnum<T>(string key, T defaultValue) where T : struct, Enum
-            {
-                return Enum.TryParse(PlayerPrefs.GetString(key, defaultValue.ToString()), out T value) ? value : defaultValue;
-            }
-
-            public static void SetEnum<T>(string key, T value) where T : struct, Enum
-            {
-                PlayerPrefs.SetString(key, value.ToString());
-            }
+            return Enum.TryParse(PlayerPrefs.GetString(key, defaultValue.ToString()), out T value) ? value : defaultValue;
         }
 
-        /// <summary>
-        /// The config's resources found by their asset name.
-        /// </summary>
-        extension(InventoryConfig config)
+        public static void SetEnum<T>(string key, T value) where T : struct, Enum
         {
-            public CraftResource Wood => config.craftResources.FirstOrDefault(x => x.name == "Wood");
-
-            public CraftResource Stone => config.craftResources.FirstOrDefault(x => x.name == "Stone");
+            PlayerPrefs.SetString(key, value.ToString());
         }
     }
 }
