@@ -147,8 +147,8 @@ namespace Game.Scripts
                     OpenNewLocationTutorial();
                     break;
 
-                // Any value outside FirstJoin..Part11 is stored as End, so the next Start removes
-                // the tutorial.
+                // End, or any value outside the steps, is saved as End, which removes the
+                // tutorial at once.
                 default:
                     tutorialState = TutorialState.End;
                     break;
@@ -178,7 +178,7 @@ namespace Game.Scripts
             }
             firstBuilding.Selected();
             PointHandAtBuilding(firstBuilding);
-            // The step is saved after the hand is placed, so a restart at this point shows the
+            // The step was saved before it ran, so this changes nothing and a restart shows the
             // same step again.
             tutorialState = TutorialState.UpgradeHouse;
         }
@@ -194,12 +194,12 @@ namespace Game.Scripts
         }
 
         /// <summary>
-        /// With no Enemy in the scene, FindObjectOfType returns null and the .transform access
-        /// throws.
+        /// With no Enemy in the scene, FindObjectOfType returns null and PointHand has no
+        /// target.
         /// </summary>
         private void KillZombieTutorial()
         {
-            PointHand(FindObjectOfType<Character.EnemyController>().transform);
+            PointHand(FindObjectOfType<Character.EnemyController>()?.transform);
         }
 
         private void CraftSwordTutorial()
@@ -230,7 +230,7 @@ namespace Game.Scripts
             wood.OnCharacterDestroy.Subscribe(_ =>
             {
                 // The callback calls FirstOrDefault, so it yields null when no Wood resource
-                // remains in the list, and wood.transform then throws.
+                // remains in the list, and PointHand then has no target.
                 var wood = resources.Where(x => x._resource == _config.Wood && !x.isPartsHide)
                     .OrderBy(x =>
                     {
@@ -238,7 +238,7 @@ namespace Game.Scripts
                             FindObjectOfType<Character.PlayerController>().transform.position);
                     })
                     .FirstOrDefault();
-                PointHand(wood.transform);
+                PointHand(wood?.transform);
             }).AddTo(this);
             PointHand(wood.transform);
         }
@@ -318,7 +318,7 @@ namespace Game.Scripts
             }
 
             // The craft button is cleared and given the new action, and the
-            // hand points at it.
+            // hand points at the inventory button that opens the workbench.
             PointHand(_hud.inventoryBtn.transform);
             SetCraftAction(() =>
             {
