@@ -60,6 +60,7 @@ public static class Scenes
             MakeTool("Sword", ToolType.Sword, iron, 2, 10),
             MakeTool("Axe", ToolType.Axe, wood, 3, 5),
             MakeTool("Pick", ToolType.Pick, wood, 5, 5),
+            MakeTool("Basic pick", ToolType.Pick, wood, 1, 4),
         };
         Inventory.armors = new[]
         {

@@ -37,14 +37,14 @@ public class ToolPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks the ready tool with the lowest ToolPower; First throws if no tool of this type is
+    /// Picks the ready tool with the highest damage; First throws if no tool of this type is
     /// ready.
     /// </summary>
     private Tool BestTool(ToolType toolType)
     {
         return _inventoryController.AvailableTools
             .Where(x => x.toolType == toolType)
-            .OrderBy(tool => tool.damage)
+            .OrderByDescending(tool => tool.damage)
             .First(tool => _inventoryController.IsToolAvailable(tool));
     }
 

@@ -3,11 +3,11 @@ using System.IO;
 using System.Linq;
 using Game.Infrastructure;
 using Game.Scripts;
+using Game.Scripts.Character;
 using Game.Scripts.Craft;
 using Game.Scripts.InteractiveObjects;
 using UniRx;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Zenject;
 
@@ -16,16 +16,7 @@ public class InventoryTests
 {
     private readonly string _prefs = Path.Combine(Path.GetTempPath(), "inventory-tests-" + Path.GetRandomFileName() + ".json");
 
-    // Boots the game with its progress in a file, so a second call is a new run that resumes it.
-    private DiContainer Run()
-    {
-        Host.Reset();
-        PlayerPrefs.FilePath = _prefs;
-        Scenes.Register();
-        SceneManager.LoadScene("Boot");
-        Play.Frames(10);
-        return Play.Container("Boot");
-    }
+    private DiContainer Run() => Play.Run(_prefs);
 
     private static CraftResource Price(string name, int amount)
     {
@@ -36,28 +27,27 @@ public class InventoryTests
     }
 
     [Fact]
-    public void ItemsStackAndAreKeptAcrossRunsUntilTheInventoryIsCleared()
+    public void AStoneMinedWithNoneHeldCountsOneEveryChangeIsAnnouncedAndAClearedInventoryStaysClear()
     {
         var inventory = Run().Resolve<IInventoryController>();
-        Assert.Equal(1, Play.Held("Wood"));
-        var seen = new List<int>();
-        inventory.OnItemsChange.Subscribe(items => seen.Add(items[Scenes.Resource("Wood")]));
-
-        inventory.AddItem(Scenes.Resource("Wood"));
-        inventory.AddItem(Scenes.Resource("Wood"));
-        Assert.Equal(new[] { 2, 3 }, seen);
+        Play.Walk(Play.Named<ResourcePropsElement>("Rock").transform.position + new Vector3(0, 0, -1.2f));
+        Play.Frames(30);
+        Assert.Equal(5, Play.Held("Stone"));
+        var stones = new List<int>();
+        inventory.OnItemsChange.Subscribe(items => stones.Add(items.Where(x => x.Key.name == "Stone").Sum(x => x.Value)));
+        inventory.ClearItems();
+        Play.Frames(50);
+        Assert.Equal(new[] { 0, 1, 2, 3, 4 }, stones);
 
         inventory = Run().Resolve<IInventoryController>();
-        Assert.Equal(3, Play.Held("Wood"));
-        Assert.True(inventory.TryToBuy(Scenes.Inventory.tools[1]));
-
+        Assert.Equal(4, Play.Held("Stone"));
         inventory.ClearInventory();
         Assert.Empty(inventory.Items);
-        Assert.Empty(inventory.AvailableTools);
 
-        inventory = Run().Resolve<IInventoryController>();
+        Run();
+        Assert.Null(Play.Player.GetComponent<ToolController>().CurrentTool.Value);
+        Assert.False(Play.Player.GetComponentInChildren<DamageDetector>().enabled);
         Assert.Equal(1, Play.Held("Wood"));
-        Assert.Empty(inventory.AvailableTools);
         Assert.Empty(Play.Errors);
     }
 
@@ -87,7 +77,7 @@ public class InventoryTests
         Assert.True(inventory.IsToolAvailable(sameName));
         Assert.True(inventory.IsToolAvailable(gloves));
         var data = container.Resolve<IPlayerDataController>();
-        Assert.Equal(new[] { axe }, data.GetInventoryTools());
+        Assert.Equal(new[] { "Basic pick", "Axe" }, data.GetInventoryTools().Select(t => t.name));
         Assert.Equal(new[] { gloves }, data.GetInventoryArmors());
         Assert.Empty(Play.Errors);
     }
@@ -109,7 +99,7 @@ public class InventoryTests
         Assert.False(inventory.TryToRemoveItem(Price("Gold", 1)));
 
         Assert.Equal(0, bought);
-        Assert.Empty(inventory.AvailableTools);
+        Assert.Equal("Basic pick", Assert.Single(inventory.AvailableTools).name);
         Assert.Empty(inventory.Armor);
         Assert.Equal(new[] { 1, 1, 1 }, inventory.Items.Values);
         Assert.True(inventory.TryToRemoveItem(Price("Stone", 1)));

@@ -33,6 +33,18 @@ public static class Play
         return Container("Boot");
     }
 
+    // Boots a new run of a game whose progress is kept in this file, as the example keeps it; a second call resumes it.
+    public static DiContainer Run(string prefs)
+    {
+        Host.Reset();
+        Errors.Clear();
+        PlayerPrefs.FilePath = prefs;
+        Scenes.Register();
+        SceneManager.LoadScene("Boot");
+        Frames(10);
+        return Container("Boot");
+    }
+
     public static DiContainer Container(string scene) =>
         Object.FindObjectsOfType<SceneContext>().First(c => c.gameObject.scene.name == scene).Container;
 

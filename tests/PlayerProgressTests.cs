@@ -1,76 +1,38 @@
-using System;
-using System.Collections.Generic;
-using Game.Configs;
+using System.IO;
 using Game.Infrastructure;
 using Game.Scripts.Craft;
 using Game.Scripts.InteractiveObjects;
-using UniRx;
+using Game.UI;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
-using Zenject;
 
-// J3: money, level and inventory kept in PlayerPrefs through PlayerDataController.
-public class PlayerProgressTests : IDisposable
+// J3: money, level, buildings and inventory kept in PlayerPrefs through PlayerDataController, so a new run resumes them.
+public class PlayerProgressTests
 {
-    private readonly InventoryConfig _config = ScriptableObject.CreateInstance<InventoryConfig>();
-
-    public PlayerProgressTests()
-    {
-        Host.Reset();
-        _config.craftResources = new[] { Asset<CraftResource>("Wood"), Asset<CraftResource>("Stone") };
-        _config.tools = new[] { Asset<Tool>("Axe"), Asset<Tool>("Pick") };
-        _config.armors = new[] { Asset<Armor>("Helmet") };
-    }
-
-    public void Dispose() => Host.Reset();
-
-    private static T Asset<T>(string name) where T : ScriptableObject
-    {
-        var asset = ScriptableObject.CreateInstance<T>();
-        asset.name = name;
-        return asset;
-    }
-
-    // A new container stands for a new run: it reads what the last one saved.
-    private IPlayerDataController NewRun()
-    {
-        var container = new DiContainer();
-        container.Bind<InventoryConfig>().FromInstance(_config).AsSingle();
-        container.Bind<IPlayerDataController>().To<PlayerDataController>().AsSingle();
-        return container.Resolve<IPlayerDataController>();
-    }
-
     [Fact]
-    public void MoneyIsEarnedAndSpentButNeverPastTheBalance()
+    public void ProgressMadeInPlayIsSavedAndANewRunResumesIt()
     {
-        var data = NewRun();
-        var seen = new List<int>();
-        data.OnMoneyUpdate.Subscribe(_ => seen.Add(data.Money));
+        var prefs = Path.Combine(Path.GetTempPath(), "progress-tests-" + Path.GetRandomFileName() + ".json");
+        var data = Play.Run(prefs).Resolve<IPlayerDataController>();
+        Assert.Equal((0, 2, 1), (data.Money, data.Level, data.RealLevelNumber));
+        Play.Walk(Play.Named<ResourcePropsElement>("Rock").transform.position + new Vector3(0, 0, -1.2f));
+        Play.Frames(30);
+        Play.WalkTo(new Vector3(0, 0, -10));
+        Play.Click(Play.Field<BuyButton[]>(Scenes.Find<UIMarketScreen>(), "btns")[0].btn);
+        Assert.Equal(2, data.Money);
 
-        data.IncrementMoney(100);
-        Assert.True(data.TryIncrementMoney(30));
-        Assert.False(data.TryIncrementMoney(71));
+        // The zone costs 50 money or 5 stones: the money is refused, the stones pay.
+        Play.Click(Play.Named<BuildingZone>("Zone").transform.Find("Canvas/Build").GetComponent<Button>());
+        Assert.Equal((2, 0), (data.Money, Play.Held("Stone")));
 
-        Assert.Equal(new[] { 100, 70 }, seen);
-        Assert.Equal(70, NewRun().Money);
-    }
-
-    [Fact]
-    public void InventoryIsSavedAndReadBackInANewRun()
-    {
-        var data = NewRun();
-        Assert.Equal(_config.craftResources, data.GetInventoryItems());
-        Assert.Null(data.GetCurrentTool());
-
-        var wood = _config.craftResources[0];
-        var pick = _config.tools[1];
-        data.SaveInventoryData(new List<CraftResource> { wood, wood }, new List<Tool> { pick }, pick,
-            new List<Armor> { _config.armors[0] });
-
-        var next = NewRun();
-        Assert.Equal(new[] { wood, wood }, next.GetInventoryItems());
-        Assert.Equal(new[] { pick }, next.GetInventoryTools());
-        Assert.Same(pick, next.GetCurrentTool());
-        Assert.Equal(_config.armors, next.GetInventoryArmors());
+        data = Play.Run(prefs).Resolve<IPlayerDataController>();
+        Assert.Equal((2, 2, 2), (data.Money, data.Level, data.RealLevelNumber));
+        Assert.Equal((0, 0, 1), (Play.Held("Wood"), Play.Held("Stone"), Play.Held("Iron")));
+        var zone = Play.Named<BuildingZone>("Zone");
+        Assert.Equal(100, zone.GetComponent<BuildingStateDataController>().State);
+        Assert.False(zone.transform.Find("Canvas/Build").gameObject.activeSelf);
+        Assert.Equal("Basic pick", Play.Player.GetComponent<ToolController>().CurrentTool.Value.name);
+        Assert.Empty(Play.Errors);
     }
 }

@@ -56,25 +56,25 @@ public class PlayerTests
     }
 
     [Fact]
-    public void AToolGoesInTheHandAndSwitchesMiningOnAndBoughtArmourIsWorn()
+    public void ANewPlayerHoldsTheStartingPickAndMinesWithItABoughtToolIsHeldAndBoughtArmourIsWorn()
     {
         var boot = Play.Boot();
         var mining = Play.Player.GetComponent<MiningController>();
         var armour = Play.Player.GetComponent<ArmorController>();
-        Assert.Null(Hand.CurrentTool.Value);
-        Assert.False(mining.enabled);
-        Assert.False(Detector.enabled);
-
-        Hand.SetTool(Tool("Pick"));
-
-        Assert.NotNull(Play.Player.GetComponentsInChildren<ToolView>().SingleOrDefault());
-        Assert.Equal((ToolType.Pick, 5f), (Detector.ToolType, Detector.damage));
+        Assert.Equal(("Basic pick", ToolType.Pick, 4f), (Hand.CurrentTool.Value.name, Detector.ToolType, Detector.damage));
+        Assert.Single(Play.Player.GetComponentsInChildren<ToolView>());
         Assert.True(mining.enabled && Detector.enabled);
-        Hand.SetTool(null);
-        Assert.Empty(Play.Player.GetComponentsInChildren<ToolView>());
-        Assert.False(mining.enabled || Detector.enabled);
+        Play.Walk(Play.Named<ResourcePropsElement>("Rock").transform.position + new Vector3(0, 0, -1.2f));
+        Play.Frames(30);
+        Assert.Equal(5, Play.Held("Stone"));
 
         var inventory = boot.Resolve<IInventoryController>();
+        Play.Give("Wood", 3);
+        Assert.True(inventory.TryToBuy(Tool("Axe")));
+        Assert.Equal(("Axe", ToolType.Axe, 5f), (Hand.CurrentTool.Value.name, Detector.ToolType, Detector.damage));
+        Play.Frames(1);
+        Assert.Single(Play.Player.GetComponentsInChildren<ToolView>());
+
         for (int i = 0; i < 3; i++) inventory.AddItem(Scenes.Resource("Iron"));
         Assert.True(inventory.TryToBuy(Scenes.Inventory.armors.First(a => a.armorType == ArmorType.Head)));
         Assert.Equal(new[] { true, true, false, false, false, false }, armour.hatObject.Select(v => v.activeSelf));

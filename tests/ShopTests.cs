@@ -6,6 +6,7 @@ using Game.Scripts.Character;
 using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
 using Game.UI;
+using Newtonsoft.Json;
 using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,7 +26,7 @@ public class ShopTests
         Scenes.Register();
         var saved = new PlayerDataController.Data { money = money };
         saved.inventoryData.items.AddRange(items);
-        PlayerPrefs.SetString("PlayerData", JsonUtility.ToJson(saved));
+        PlayerPrefs.SetString("PlayerData", JsonConvert.SerializeObject(saved));
         SceneManager.LoadScene("Boot");
         Play.Frames(10);
         return Play.Container("Boot");

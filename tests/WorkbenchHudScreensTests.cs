@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Game.Infrastructure;
 using Game.Scripts;
+using Game.Scripts.Craft;
 using Game.Scripts.UI;
 using Game.UI;
 using TMPro;
@@ -22,7 +24,7 @@ public class WorkbenchHudScreensTests
         var inventory = boot.Resolve<IInventoryController>();
         var hud = Scenes.Find<UIHUD>();
         var bench = Scenes.Find<UIToolCraftScreen>();
-        Assert.False(hud.inventoryBtn.interactable);
+        Assert.True(hud.inventoryBtn.interactable);
 
         Own(inventory, "Axe", "Sword");
         Assert.True(hud.inventoryBtn.interactable);
@@ -53,7 +55,7 @@ public class WorkbenchHudScreensTests
 
         Drag(resources["Iron"], over: true);
         Assert.Equal("Iron", bench.resourceCell.item.name);
-        Assert.Equal(new[] { "Axe", "Pick" }, bench.toolCells.Where(t => t.lockObj.activeSelf).Select(t => t.tool.name));
+        Assert.Equal(new[] { "Axe", "Pick", "Basic pick" }, bench.toolCells.Where(t => t.lockObj.activeSelf).Select(t => t.tool.name));
 
         Play.Click(bench.craftBtn);
         Assert.False(bench.resourceCell.item.gameObject.activeSelf);
@@ -63,37 +65,36 @@ public class WorkbenchHudScreensTests
     }
 
     [Fact]
-    public void HudCountsMoneyAndResourcesAndToolPanelSwitchesTheCurrentTool()
+    public void HudCountsMoneyAndResourcesAndToolPanelPutsTheChosenToolInTheHandForTheNextRun()
     {
-        var boot = Play.Boot();
-        var inventory = boot.Resolve<IInventoryController>();
+        var prefs = Path.Combine(Path.GetTempPath(), "hud-tests-" + Path.GetRandomFileName() + ".json");
+        var inventory = Play.Run(prefs).Resolve<IInventoryController>();
         var hud = Scenes.Find<UIHUD>();
         var counts = Play.Field<InventoryCell[]>(hud, "cells");
         Assert.Equal(new[] { "1", "1", "1" }, counts.Select(Count));
 
-        boot.Resolve<IPlayerDataController>().IncrementMoney(55);
+        Play.WalkTo(new Vector3(0, 0, -10));
+        Play.Click(Play.Field<BuyButton[]>(Scenes.Find<UIMarketScreen>(), "btns")[0].btn);
         Play.Frames(10);
-        Assert.Equal("55", Play.Field<TextMeshProUGUI>(hud, "cointText").text);
+        Assert.Equal("2", Play.Field<TextMeshProUGUI>(hud, "cointText").text);
+        Assert.Equal(new[] { "0", "1", "1" }, counts.Select(Count));
 
-        inventory.ClearItems();
-        inventory.AddItem(Scenes.Resource("Wood"));
-        Assert.Equal(new[] { "1", "0", "0" }, counts.Select(Count));
-
-        Own(inventory, "Axe", "Sword");
+        Own(inventory, "Axe");
         Play.Frames(1);
+        Assert.Equal(new[] { "0", "1", "1" }, counts.Select(Count));
         var panel = Scenes.Find<ToolPanel>();
-        Assert.Equal(new[] { "Tool_Axe", "Tool_Sword" }, Buttons(panel).Select(b => b.name));
-        Assert.All(Buttons(panel), b => Assert.True(b.interactable));
-
-        Play.Click(Buttons(panel).Single(b => b.name == "Tool_Axe"));
-        Play.Frames(1);
-        Assert.Equal("Axe", inventory.CurrentTool.name);
+        Assert.Equal(new[] { "Tool_Axe", "Tool_Pick" }, Buttons(panel).Select(b => b.name));
         var axe = Buttons(panel).Single(b => b.name == "Tool_Axe");
-        var sword = Buttons(panel).Single(b => b.name == "Tool_Sword");
+        var pick = Buttons(panel).Single(b => b.name == "Tool_Pick");
         Assert.False(axe.interactable);
         Assert.Equal(Color.white, axe.colors.normalColor);
-        Assert.True(sword.interactable);
-        Assert.Equal(new Color(1, 0.8f, 0.415f, 1), sword.colors.normalColor);
+        Assert.True(pick.interactable);
+        Assert.Equal(new Color(1, 0.8f, 0.415f, 1), pick.colors.normalColor);
+
+        Play.Click(pick);
+        Assert.Equal("Basic pick", Hand().CurrentTool.Value.name);
+        Play.Run(prefs);
+        Assert.Equal("Basic pick", Hand().CurrentTool.Value.name);
         Assert.Empty(Play.Errors);
     }
 
@@ -170,6 +171,8 @@ public class WorkbenchHudScreensTests
             cell.OnEndDrag(Pointer());
         }
     }
+
+    private static ToolController Hand() => Play.Player.GetComponent<ToolController>();
 
     private static PointerEventData Pointer() => new PointerEventData(null) { position = new Vector2(100, 100) };
 

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Game.Scripts.Craft;
 using Game.Scripts.InteractiveObjects;
 using Game.UI;
+using Newtonsoft.Json;
 using UniRx;
 using UnityEngine;
 
@@ -41,12 +44,24 @@ namespace Game.Infrastructure
 
         private Data Read()
         {
-            return PlayerPrefs.HasKey(DataKey) ? JsonUtility.FromJson<Data>(PlayerPrefs.GetString(DataKey)) : new Data();
+            return PlayerPrefs.HasKey(DataKey) ? JsonConvert.DeserializeObject<Data>(PlayerPrefs.GetString(DataKey)) : NewData();
+        }
+
+        /// <summary>
+        /// A new player owns and holds the config's weakest pick, as it holds the default items.
+        /// </summary>
+        private Data NewData()
+        {
+            Data data = new Data();
+            int pick = Array.IndexOf(_config.tools, _config.tools.Where(x => x.toolType == ToolType.Pick).OrderBy(x => x.damage).FirstOrDefault());
+            data.inventoryData.tools.Add(pick);
+            data.inventoryData.currentTool = pick;
+            return data;
         }
 
         private void Save(Data data)
         {
-            PlayerPrefs.SetString(DataKey, JsonUtility.ToJson(data));
+            PlayerPrefs.SetString(DataKey, JsonConvert.SerializeObject(data));
             _onDataUpdate.Execute();
         }
 

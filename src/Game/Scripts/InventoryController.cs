@@ -23,7 +23,7 @@ namespace Game.Scripts
         public Tool CurrentTool
         {
             get { return _currentTool; }
-            set { _currentTool = value; }
+            set { _currentTool = value; Save(); OnWeaponChange.Execute(value); }
         }
 
         [Inject] private IPlayerDataController _data;
@@ -60,7 +60,7 @@ namespace Game.Scripts
         {
             _items = DictToList(_data.GetInventoryItems().GroupBy(x => x).ToDictionary(x => x.Key, x => x.Count()));
             AvailableTools = _data.GetInventoryTools();
-            CurrentTool = _data.GetCurrentTool();
+            _currentTool = _data.GetCurrentTool();
             Armor = _data.GetInventoryArmors();
         }
 
@@ -77,12 +77,13 @@ namespace Game.Scripts
             if (findItem != null)
             { 
                 // A pickup adds exactly one to the existing stack whatever Amount the incoming
-                // item carries; a new stack keeps its own Amount.
+                // item carries; a new stack starts at one.
                 findItem.Amount += 1;
                 OnItemsChange.Execute(ListToDict());
             }
             else 
             {
+                item.Amount = 1;
                 _items.Add(item);
                 OnItemsChange.Execute(ListToDict());
             }
@@ -94,6 +95,8 @@ namespace Game.Scripts
             AvailableTools.Clear();
             _items.Clear();
             Armor.Clear();
+            CurrentTool = null;
+            OnItemsChange.Execute(ListToDict());
             Save();
         }
 
@@ -101,6 +104,7 @@ namespace Game.Scripts
         {
             // Only resources are emptied; tools and armor stay as they are.
             _items.Clear();
+            OnItemsChange.Execute(ListToDict());
             Save();
         }
 
@@ -176,7 +180,8 @@ namespace Game.Scripts
             }
 
             _availableTools.Add(tool);
-            OnWeaponChange.Execute(tool);
+            CurrentTool = tool;
+            OnItemsChange.Execute(ListToDict());
 
             Save();
             return true;
@@ -220,6 +225,7 @@ namespace Game.Scripts
 
             _armor.Add(tool);
             OnArmorEquip.Execute();
+            OnItemsChange.Execute(ListToDict());
 
             Save();
             return true;
@@ -237,6 +243,7 @@ namespace Game.Scripts
             }
 
             itemInInventory1.Amount -= priceResource.Amount;
+            OnItemsChange.Execute(ListToDict());
             
             Save();
             return true;

@@ -68,6 +68,8 @@ namespace Game.Scripts.Character
             // Saved data is loaded only after the tool subscriptions exist, so a tool restored by
             // loading also toggles mining.
             _toolController.SetTool(_inventoryController.CurrentTool);
+            // A chosen or bought tool is held at once.
+            _inventoryController.OnWeaponChange.Subscribe(tool => _toolController.SetTool(tool)).AddTo(this);
             
             _gamePlayScreen.UseDefaultStaminaPotion.Subscribe(_ =>
             {
