@@ -30,7 +30,7 @@ public static class Play
         Host.Reset();
         Errors.Clear();
         Scenes.Register();
-        if (saved != null) PlayerPrefs.SetString("PlayerData", JsonUtility.ToJson(saved));
+        if (saved != null) PlayerPrefs.SetString("PlayerData", Newtonsoft.Json.JsonConvert.SerializeObject(saved));
         SceneManager.LoadScene("Boot");
         Frames(frames);
         return Container("Boot");

@@ -104,22 +104,22 @@ public class PlayerTests
         var animator = Play.Player.GetComponentInChildren<Animator>();
         int destroyed = 0;
         rock.OnCharacterDestroy.Subscribe(_ => destroyed++);
-        Tool("Pick").MiningSpeed = 2f;
-        Hand.SetTool(Tool("Axe"));
-        Play.Walk(rock.transform.position + new Vector3(0, 0, -1.2f));
+        Tool("Basic pick").MiningSpeed = 2f;
+        var tree = Play.Named<ResourcePropsElement>("Tree");
+        Play.Walk(tree.transform.position + new Vector3(0, 0, -1.2f));
         Play.Frames(100);
-        Assert.Equal(1, Play.Held("Stone"));
+        Assert.Equal(1, Play.Held("Wood"));
 
-        Hand.SetTool(Tool("Pick"));
+        Play.Walk(rock.transform.position + new Vector3(0, 0, -1.2f));
         Play.Frames(20);
         Assert.Equal(2f, animator.speed);
-        Assert.Equal(6, Play.Held("Stone"));
+        Assert.Equal(5, Play.Held("Stone"));
         Play.Frames(100);
-        Assert.Equal(26, Play.Held("Stone"));
+        Assert.Equal(21, Play.Held("Stone"));
         Assert.Equal(1, parts.Count(p => p.sharedMaterials[1].color.a == 1f));
         Play.Frames(150);
 
-        Assert.Equal(51, Play.Held("Stone"));
+        Assert.Equal(41, Play.Held("Stone"));
         Assert.Equal(1, destroyed);
         Assert.Equal(2, parts.Count(p => p.sharedMaterials[1].color.a == 1f));
         Assert.Equal(0, Detector.NumOfContacts());
@@ -160,14 +160,13 @@ public class PlayerTests
     [Fact]
     public void KillingAnEnemyPaysCoinsThatJumpToThePlayerAndASilverDropGivesOne()
     {
-        var boot = Play.Boot();
+        var saved = new PlayerDataController.Data { inventoryData = { tools = { 0 }, currentTool = 0, items = { 1, 1, 1, 1, 1 } } };
+        var boot = Play.Boot(saved: saved);
         var data = boot.Resolve<IPlayerDataController>();
-        Play.Give("Stone", 5);
         Play.Click(Play.Named<BuildingZone>("Zone").GetComponentInChildren<Button>());
         Play.Frames(160);
         var enemy = Object.FindObjectsOfType<CharacterController>().First(c => c.name.StartsWith("Enemy"));
         Assert.Equal(3, Object.FindObjectsOfType<CharacterInfoBar>().Length);
-        Hand.SetTool(Tool("Sword")); // until the starting tool lands
         Assert.Equal(0, Coins);
         var player = Vector3.zero;
         boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => player = Play.Player.transform.localPosition + new Vector3(0, 0.5f, 0));
