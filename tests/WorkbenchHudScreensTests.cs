@@ -20,14 +20,14 @@ public class WorkbenchHudScreensTests
     [Fact]
     public void InventoryButtonOpensTheWorkbenchWhereDropsLockToolsAndGreyResources()
     {
-        var boot = Play.Boot();
+        Play.Boot(saved: new PlayerDataController.Data());
+        Assert.False(Scenes.Find<UIHUD>().inventoryBtn.interactable);
+        var boot = Play.Boot(saved: new PlayerDataController.Data { inventoryData = { tools = { 0, 1 }, items = { 0, 0, 1, 2 } } });
         var inventory = boot.Resolve<IInventoryController>();
         var hud = Scenes.Find<UIHUD>();
         var bench = Scenes.Find<UIToolCraftScreen>();
         Assert.True(hud.inventoryBtn.interactable);
-
-        Own(inventory, "Axe", "Sword");
-        Assert.True(hud.inventoryBtn.interactable);
+        Assert.Equal(0, CanvasAlpha(bench));
         var opened = 0;
         bench.OnScreenOpen.Subscribe(_ => opened++);
         hud.inventoryBtn.GetComponent<IPointerDownHandler>().OnPointerDown(Pointer());
@@ -61,6 +61,14 @@ public class WorkbenchHudScreensTests
         Assert.False(bench.resourceCell.item.gameObject.activeSelf);
         Assert.DoesNotContain(bench.toolCells, t => t.lockObj.activeSelf);
         Assert.DoesNotContain(resources.Values, c => Play.Field<GameObject>(c, "background").activeSelf);
+        var closed = 0;
+        bench.OnScreenClose.Subscribe(_ => closed++);
+        Play.Frames(5);
+        Assert.Equal((0, 1f), (closed, CanvasAlpha(bench)));
+        Play.Click(bench.closeBtn);
+        Play.Frames(5);
+        Assert.Equal((1, 0f), (closed, CanvasAlpha(bench)));
+        Assert.Equal(new[] { "Sword", "Axe" }, inventory.AvailableTools.Select(t => t.name));
         Assert.Empty(Play.Errors);
     }
 
