@@ -73,9 +73,9 @@ public class AmbientTests
         Assert.Equal(money + 500000, data.Money);
         Assert.Equal(energy, data.GetCurrentData().energy);
 
-        data.UpdateData(d => d.buildings[Building.MainTear1] = BuildingState.Open);
+        Play.Click(Play.Named<BuildingView>("House").GetComponentInChildren<UnityEngine.UI.Button>());
         Play.Frames(25);
-        Assert.Equal(money + 750000, data.Money);
+        Assert.Equal(money + 750000 - 100, data.Money);
         Assert.Equal(energy + 1, data.GetCurrentData().energy);
         Assert.Empty(Play.Errors);
     }

@@ -41,7 +41,7 @@ public class CameraTests
         var cam = Scenes.Find<CameraController>().GetComponentInChildren<CinemachineVirtualCamera>().transform;
         var start = cam.localPosition;
 
-        Play.WalkTo(Scenes.Find<Game.Scripts.Character.BuilderController>().transform.position);
+        Play.Walk(Scenes.Find<Game.Scripts.Character.BuilderController>().transform.position, until: () => cam.localPosition != start);
         var shaken = cam.localPosition;
         Play.Frames(15);
 

@@ -18,7 +18,7 @@ public class PlayerProgressTests
         Assert.Equal((0, 2, 1), (data.Money, data.Level, data.RealLevelNumber));
         Play.Walk(Play.Named<ResourcePropsElement>("Rock").transform.position + new Vector3(0, 0, -1.2f));
         Play.Frames(30);
-        Play.WalkTo(new Vector3(0, 0, -10));
+        Play.Walk(new Vector3(0, 0, -10));
         Play.Click(Play.Field<BuyButton[]>(Scenes.Find<UIMarketScreen>(), "btns")[0].btn);
         Assert.Equal(2, data.Money);
 

@@ -81,7 +81,7 @@ public class WorkbenchHudScreensTests
         var counts = Play.Field<InventoryCell[]>(hud, "cells");
         Assert.Equal(new[] { "1", "1", "1" }, counts.Select(Count));
 
-        Play.WalkTo(new Vector3(0, 0, -10));
+        Play.Walk(new Vector3(0, 0, -10));
         Play.Click(Play.Field<BuyButton[]>(Scenes.Find<UIMarketScreen>(), "btns")[0].btn);
         Play.Frames(10);
         Assert.Equal("2", Play.Field<TextMeshProUGUI>(hud, "cointText").text);
