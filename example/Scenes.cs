@@ -33,15 +33,15 @@ public static class Scenes
     public static SceneConfig SceneNames;
 
     /// <summary>
-    /// Registers the boot scene (build index 0), the core scene (1) and two levels (2, 3).
+    /// Registers the boot scene (build index 0), the core scene (1) and two levels (2, 3), their portals apart.
     /// </summary>
     public static void Register()
     {
         MakeConfigs();
         SceneManager.Register("Boot", Boot);
         SceneManager.Register("Core", Core);
-        SceneManager.Register("Level1", Level);
-        SceneManager.Register("Level2", Level);
+        SceneManager.Register("Level1", () => Level(new Vector3(0, 0, 20)));
+        SceneManager.Register("Level2", () => Level(new Vector3(0, 0, 30)));
     }
 
     public static CraftResource Resource(string name) => Inventory.craftResources.First(x => x.name == name);
@@ -224,7 +224,7 @@ public static class Scenes
         Filled(camera, render, rig, player, coins.gameObject);
     }
 
-    private static void Level()
+    private static void Level(Vector3 portal)
     {
         var context = new GameObject("SceneContext");
         var installer = context.AddComponent<LevelSceneInstaller>();
@@ -252,7 +252,7 @@ public static class Scenes
             Trigger<SpecialMarketBuildingView>("PotionShop", new Vector3(10, 0, -10)),
             Trigger<GoldFactoryBuildingView>("GoldFactory", new Vector3(-10, 0, -10)),
             Trigger<BuildingForge>("Forge", new Vector3(20, 0, 0)),
-            Trigger<BuildingPortal>("Portal", new Vector3(0, 0, 20)),
+            Trigger<BuildingPortal>("Portal", portal),
             Trigger<HealBuildingView>("HealHouse", new Vector3(20, 0, 20)) });
         var helpers = Trigger<BuildingHelpersController>("HelpersHouse", new Vector3(-20, 0, 0));
         Set(helpers, "spawnPoint", Child(helpers.gameObject, "SpawnPoint").transform);
@@ -290,6 +290,7 @@ public static class Scenes
         var enemy = Character(new GameObject("Enemy"));
         var controller = enemy.GetComponent<CharacterController>();
         Set(controller, "defaultData", new CharacterData { StartHp = 20, speed = 2, controllerRadius = 0.5f, controllerHeight = 2 });
+        enemy.AddComponent<MiningController>();
         var ai = enemy.AddComponent<EnemyController>();
         Set(ai, "tool", Inventory.tools[0]);
         Set(ai, "customs", Enumerable.Range(0, 2).Select(i => new EnemyCustomization

@@ -8,6 +8,7 @@ using Game.UI;
 using TMPro;
 using UniRx;
 using UnityEngine;
+using UnityEngine.UI;
 using WordsCompilerGame.Infrastructure;
 using Xunit;
 using Zenject;
@@ -77,8 +78,8 @@ public class BuildingsEnemiesHelpersTests
         Assert.Empty(Play.Errors);
     }
 
-    // J12: a completed zone spawns its enemies after the delay, inside its bounds, each armed;
-    // a hit flashes, a death reports the NPC and the body goes 10 s later.
+    // J12: the zone's build button pays it and its enemies spawn after the delay, inside its bounds, each armed;
+    // the player's sword swing makes a hit flash, a death reports the NPC, and 10 s later nothing fails.
     [Fact]
     public void ZoneSpawnsEnemiesThatFlashAndAreRemovedOnDeath()
     {
@@ -87,7 +88,7 @@ public class BuildingsEnemiesHelpersTests
         var destroyed = 0;
         boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => destroyed++);
 
-        Play.Named<BuildingZone>("Zone").TryAddResource();
+        Play.Click(Play.Named<BuildingZone>("Zone").transform.Find("Canvas/Build").GetComponent<Button>());
         Play.Frames(140);
         Assert.Empty(Enemies());
         Play.Frames(20);
@@ -98,17 +99,15 @@ public class BuildingsEnemiesHelpersTests
         Assert.All(enemies, e => Assert.NotEqual(ToolType.None, e.GetComponent<ToolController>().ToolType));
 
         var enemy = enemies[0];
-        enemy.GetDamage(5, ToolType.Sword, null);
+        Play.Player.GetComponent<ToolController>().SetTool(Scenes.Inventory.tools.First(t => t.name == "Sword")); // until the starting tool lands
+        for (int i = 0; i < 200 && enemy.characterData.CurrentHp == 20; i++) Play.Walk(enemy.transform.position, 1);
         Play.Frames(2);
         Assert.True(Shader.GetGlobalFloat("_Time1") > 0);
-        Assert.Equal(15, enemy.characterData.CurrentHp);
+        Assert.Equal(10, enemy.characterData.CurrentHp);
 
-        enemy.GetDamage(20, ToolType.Sword, null);
-        Play.Frames(1);
+        for (int i = 0; i < 200 && enemy; i++) Play.Walk(enemy.transform.position, 1);
         Assert.Equal(1, destroyed);
-        Assert.False(enemy);
         Assert.Single(Enemies());
-        // The spawner's own removal after 10 s finds the body already gone.
         Play.Frames(510);
         Assert.Empty(Play.Errors);
     }

@@ -5,10 +5,11 @@ using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
 using UniRx;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
-// J22: the camera rig looks at and observes targets, a builder's trigger shakes it, the arrow turns
-// toward its target, the manual renderer renders its camera each frame.
+// J22: the camera rig looks at targets and observes the building the tutorial selects, a builder's trigger shakes it,
+// the arrow turns toward its target, the manual renderer renders its camera each frame.
 public class CameraTests
 {
     private static Transform Prop(string name) =>
@@ -17,20 +18,24 @@ public class CameraTests
     [Fact]
     public void LookAndObservePointTheCamerasAndFireTheirTriggers()
     {
-        Play.Boot();
+        // A game saved at the tutorial's UpgradeHouse step selects the house: the core scene's rig observes it.
+        Host.Reset();
+        Play.Errors.Clear();
+        Scenes.Register();
+        PlayerPrefs.SetEnum(PlayerDataKeys.TutorialState, TutorialState.UpgradeHouse);
+        SceneManager.LoadScene("Boot");
+        Play.Frames(12);
         var rig = Scenes.Find<CameraController>();
         var cam = rig.GetComponentInChildren<CinemachineVirtualCamera>();
         var states = rig.GetComponentInChildren<CinemachineStateDrivenCamera>();
         var animator = rig.GetComponent<Animator>();
+        var house = Play.Named<BuildingView>("House").transform;
+        Assert.All(new[] { cam.LookAt, cam.Follow, states.m_LookAt }, t => Assert.Same(house, t));
+        Assert.True(animator.GetBool("Observe"));
 
         rig.OnCameraLook.Execute(Prop("Tree"));
         Assert.All(new[] { cam.LookAt, cam.Follow, states.m_LookAt }, t => Assert.Same(Prop("Tree"), t));
         Assert.True(animator.GetBool("Look"));
-        Assert.False(animator.GetBool("Observe"));
-
-        rig.OnCameraObserve.Execute(Prop("Ore"));
-        Assert.All(new[] { cam.LookAt, cam.Follow, states.m_LookAt }, t => Assert.Same(Prop("Ore"), t));
-        Assert.True(animator.GetBool("Observe"));
         Assert.Empty(Play.Errors);
     }
 

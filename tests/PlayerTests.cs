@@ -9,6 +9,7 @@ using Game.Scripts.UI;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using CharacterController = Game.Scripts.Character.CharacterController;
 
@@ -127,32 +128,55 @@ public class PlayerTests
         Assert.Empty(Play.Errors);
     }
 
+    // J9: an enemy of the zone the player paid for swings at it by itself; the heal house heals 1 point a second;
+    // bars hide off screen and show on screen, an enemy's without armour; enough hits kill the player and its bar.
     [Fact]
     public void DamageShowsOnTheBarTheHealHouseHealsAndDeathRemovesPlayerAndBar()
     {
         Play.Boot();
-        var bar = Object.FindObjectOfType<CharacterInfoBar>();
+        Play.Give("Stone", 5);
+        Play.Click(Play.Named<BuildingZone>("Zone").transform.Find("Canvas/Build").GetComponent<Button>());
+        Play.Frames(160);
+        var bars = Object.FindObjectsOfType<CharacterInfoBar>();
+        var bar = bars.Single(b => b.target == Play.Player.transform);
+        var enemyBars = bars.Where(b => b != bar).ToArray();
+        Assert.Equal(2, enemyBars.Length);
+        Assert.All(enemyBars, b => Assert.False(Shown(b.hp) || Shown(b.armor)));
         int deaths = 0;
         Character.OnCharacterDeath.Subscribe(_ => deaths++);
 
-        Character.GetDamage(10, ToolType.Sword, null);
-        Play.Frames(1);
-        Assert.Equal((90f, 100f), (bar.hp.value, bar.hp.maxValue));
-        Assert.True(bar.hp.transform.parent.gameObject.activeSelf);
-        Assert.InRange(bar.transform.position.x, 0, Screen.width);
+        ChaseEnemies(() => Character.characterData.CurrentHp < 100);
+        Assert.Equal((Character.characterData.CurrentHp, 100f), (bar.hp.value, bar.hp.maxValue));
+        Assert.True(Shown(bar.hp) && Shown(bar.armor));
+        Assert.Contains(enemyBars, b => Shown(b.hp));
+        Assert.All(enemyBars, b => Assert.False(Shown(b.armor)));
 
-        Play.WalkTo(Play.Named<HealBuildingView>("HealHouse").transform.position, 150);
-        Assert.Equal(92f, Character.characterData.CurrentHp);
-        Assert.False(bar.hp.transform.parent.gameObject.activeSelf);
-        Character.Heal(50, HealType.HP);
-        Assert.Equal(100f, Character.characterData.CurrentHp);
+        Play.Walk(Play.Named<HealBuildingView>("HealHouse").transform.position);
+        var hurt = Character.characterData.CurrentHp;
+        Play.Frames(250);
+        Assert.Equal(hurt + 5, Character.characterData.CurrentHp);
+        Assert.False(Shown(bar.hp));
+        Play.Walk(Vector3.zero);
+        Assert.True(Shown(bar.hp));
 
-        Character.GetDamage(200, ToolType.Sword, null);
+        ChaseEnemies(() => !Play.Player);
         Play.Frames(2);
         Assert.Equal(1, deaths);
         Assert.False(Play.Player);
         Assert.False(bar);
         Assert.Empty(Play.Errors);
+    }
+
+    private static bool Shown(Slider slider) => slider.transform.parent.gameObject.activeSelf;
+
+    // Walks the player after the nearest enemy until done.
+    private static void ChaseEnemies(System.Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            var here = Play.Player.transform.position;
+            Play.Walk(Object.FindObjectsOfType<EnemyController>().OrderBy(e => Vector3.Distance(e.transform.position, here)).First().transform.position, 10);
+        }
     }
 
     [Fact]

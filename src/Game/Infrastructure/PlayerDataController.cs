@@ -86,7 +86,7 @@ namespace Game.Infrastructure
 
         /// <summary>
         /// The next level is the active build index plus one, for example 3 to 4. Loading a scene
-        /// that does not exist in the build fails here.
+        /// past the last level goes round to the first (SceneController.RealLevelToSceneIndex).
         /// </summary>
         public void NextLevel()
         {

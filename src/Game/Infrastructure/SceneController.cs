@@ -20,6 +20,7 @@ namespace Game.Infrastructure
 
         private void LoadLevel(int level)
         {
+            level = RealLevelToSceneIndex(level);
             var operation = SceneManager.LoadSceneAsync(level, LoadSceneMode.Additive);
             // Activation is held back, so completed only fires once something sets
             // allowSceneActivation on this operation.
@@ -72,7 +73,8 @@ namespace Game.Infrastructure
 
         private int RealLevelToSceneIndex(int realLevel)
         {
-            return realLevel;
+            // Level scenes follow the boot and core scenes (0 and 1); past the last one they go round from the first.
+            return (realLevel - 2) % (SceneManager.sceneCountInBuildSettings - 2) + 2;
         }
 
         public void Restart()

@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour: component access, enabled, coroutines, InvokeRepeating.
+// Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour: component access (gameObject and transform of a
+// destroyed component throw MissingReferenceException), enabled, coroutines, InvokeRepeating.
+using System;
 using System.Collections;
 using System.Linq;
 
@@ -8,9 +10,12 @@ namespace UnityEngine
     {
         internal GameObject gameObjectField;
 
-        public GameObject gameObject => gameObjectField;
+        public GameObject gameObject => destroyed
+            ? throw new MissingReferenceException($"The object of type '{GetType().Name}' has been destroyed but you are still trying to access it.\n"
+                + "Your script should either check if it is null or you should not destroy the object.")
+            : gameObjectField;
 
-        public Transform transform => gameObjectField.transform;
+        public Transform transform => gameObject.transform;
 
         internal override string GetName() => gameObjectField != null ? gameObjectField.name : base.GetName();
 
@@ -35,6 +40,13 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 
         public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
     }
 
     public class Behaviour : Component

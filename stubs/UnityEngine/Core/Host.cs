@@ -319,7 +319,7 @@ namespace UnityEngine
             else if (obj is Component c && !(c is Transform))
             {
                 DestroyComponent(c);
-                c.gameObject.components.Remove(c);
+                c.gameObjectField.components.Remove(c);
             }
             else if (!(obj is Component))
             {
@@ -383,7 +383,8 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList())
+            // A destroyed collider sends no exit, as in Unity.
+            foreach (var pair in contacts.Where(p => !now.Contains(p) && !p.Item1.destroyed && !p.Item2.destroyed).ToList())
             {
                 SendTrigger(pair.Item1, pair.Item2, "OnTriggerExit");
                 SendTrigger(pair.Item2, pair.Item1, "OnTriggerExit");

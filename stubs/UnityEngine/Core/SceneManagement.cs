@@ -124,6 +124,8 @@ namespace UnityEngine.SceneManagement
 
         public static int sceneCount => scenes.Count;
 
+        public static int sceneCountInBuildSettings => registered.Count;
+
         public static Scene GetSceneAt(int index) => new Scene(scenes[index]);
 
         public static Scene GetActiveScene() => new Scene(active);

@@ -21,7 +21,7 @@ namespace Game.Scripts.InteractiveObjects
 	{
 		public UnityEvent onComplete;
 		
-		[SerializeField] protected CameraController _cameraController;
+		[Inject] protected CameraController _cameraController;
 		[Inject] private IInventoryController _inventoryController;
 		[Inject] private IPlayerDataController data;
 		[Inject] private IEnemySpawner _enemySpawner;

@@ -81,9 +81,9 @@ namespace Game.Scripts.InteractiveObjects
                     // Listeners are cleared before the timer so a unit reports death only once.
                     listeners.Dispose();
                     
-                    // The body stays 10 seconds before being destroyed.
+                    // GetDamage already destroys the body at death; 10 seconds on, only a body still left is removed.
                     Observable.Timer(TimeSpan.FromMilliseconds(10000))
-                        .Subscribe(_ => { Object.Destroy(unit.gameObject); });
+                        .Subscribe(_ => { if (unit) Object.Destroy(unit.gameObject); });
                 }).AddTo(listeners);
             }
         }

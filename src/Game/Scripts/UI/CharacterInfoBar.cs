@@ -19,6 +19,7 @@ namespace Game.Scripts.UI
         private RectTransform rt;
         private const float offset = -200;
         private Vector2 screenSize;
+        private bool isEnemy;
 
         private void Start()
         {
@@ -50,10 +51,6 @@ namespace Game.Scripts.UI
 
         private void HideIfNotVisible()
         {
-            // An enemy view has the armour group switched off, so it also serves as the visibility
-            // flag; once off, this never turns the bars back on.
-            if (!armor.transform.parent.gameObject.active)
-                return;
             // Offset is negative, so the bars hide only once they are more than 200 pixels beyond
             // any screen edge.
             if (transform.position.x < offset || transform.position.x > Screen.width - offset
@@ -68,11 +65,13 @@ namespace Game.Scripts.UI
         private void SetState(bool state)
         {
             hp.transform.parent.gameObject.SetActive(state);
-            armor.transform.parent.gameObject.SetActive(state);
+            // An enemy's bar never shows the armour group.
+            armor.transform.parent.gameObject.SetActive(state && !isEnemy);
         }
 
         public void SetEnemyView()
         {
+            isEnemy = true;
             armor.transform.parent.gameObject.SetActive(false);
         }
     }
