@@ -57,9 +57,9 @@ public static class Scenes
         Inventory.craftResources = new[] { wood, stone, iron };
         Inventory.tools = new[]
         {
-            MakeTool("Sword", ToolType.Sword, iron, 2, 10),
-            MakeTool("Axe", ToolType.Axe, wood, 3, 5),
-            MakeTool("Pick", ToolType.Pick, wood, 5, 5),
+            MakeTool("Sword", ToolType.Sword, stone, 5, 10),
+            MakeTool("Axe", ToolType.Axe, stone, 3, 5),
+            MakeTool("Pick", ToolType.Pick, stone, 5, 5),
             MakeTool("Basic pick", ToolType.Pick, wood, 1, 4),
         };
         Inventory.armors = new[]
@@ -84,7 +84,9 @@ public static class Scenes
         };
         Balance.additiveHouses = new[]
         {
-            new HousePrice { type = Building.MainTear1, resourcePrice = new ToolTuple { resource = wood, number = 10 }, coinPrice = 100 },
+            new HousePrice { type = Building.MainTear1, resourcePrice = new ToolTuple { resource = stone, number = 5 }, coinPrice = 100 },
+            new HousePrice { type = Building.MainTear2, resourcePrice = new ToolTuple { resource = stone, number = 5 }, coinPrice = 100 },
+            new HousePrice { type = Building.Shop, resourcePrice = new ToolTuple { resource = stone, number = 5 }, coinPrice = 100 },
         };
         Balance.GoldFactoryPrice = new ShopResourcePrice { resourceType = iron, numberOfResource = 5, numberOfCoins = 40 };
         Balance.PotionPrices = new[]
@@ -263,16 +265,17 @@ public static class Scenes
         built.Add(Prop("Tree", Resource("Wood"), ToolType.Axe, new Vector3(5, 0, 5)));
         built.Add(Prop("Rock", Resource("Stone"), ToolType.Pick, new Vector3(-5, 0, 5)));
         built.Add(Prop("Ore", Resource("Iron"), ToolType.Sword, new Vector3(0, 0, 8)));
-        var house = Place<BuildingView>("House", Building.MainTear1, new Vector3(10, 0, 0));
-        house.price = new ToolTuple { resource = Resource("Wood"), number = 10 };
-        house.goldPrice = 100;
+        // The tutorial's three buildings: the house it upgrades, a new house and the shop.
+        var house = House("House", 0, new Vector3(10, 0, 0));
+        var newHouse = House("House2", 1, new Vector3(-10, 0, 10));
+        var shop = House("Shop", 2, new Vector3(10, 0, 10));
         var zone = Place<BuildingZone>("Zone", Building.ZoneStone, new Vector3(-10, 0, 0));
         zone.price = new ToolTuple { resource = Resource("Stone"), number = 5 };
         zone.goldPrice = 50;
         Set(zone, "number", 2);
         Set(zone, "data", new CharacterData { StartHp = 20, speed = 2 });
         Set(zone, "bounds", zone.GetComponent<Collider>());
-        built.AddRange(new Component[] { house, zone,
+        built.AddRange(new Component[] { house, newHouse, shop, zone,
             Trigger<MarketBuildingView>("Market", new Vector3(0, 0, -10)),
             Trigger<SpecialMarketBuildingView>("PotionShop", new Vector3(10, 0, -10)),
             Trigger<GoldFactoryBuildingView>("GoldFactory", new Vector3(-10, 0, -10)),
@@ -290,8 +293,8 @@ public static class Scenes
         hint.color = new Color(1, 1, 1, 0);
         Set(tutorial, "text", hint);
         Set(tutorial, "firstBuilding", house);
-        Set(tutorial, "secondBuilding", house);
-        Set(tutorial, "shopBuilding", house);
+        Set(tutorial, "secondBuilding", newHouse);
+        Set(tutorial, "shopBuilding", shop);
         Set(tutorial, "openZoneBuilding", zone);
         built.AddRange(new Component[] { helpers, tutorial,
             new GameObject("Pig").AddComponent<PigController>(),
@@ -387,6 +390,16 @@ public static class Scenes
         }
         Child(prop, "Part").AddComponent<PropElementPart>();
         return element;
+    }
+
+    // A building of the config's house prices, priced as the config holds.
+    private static BuildingView House(string name, int index, Vector3 position)
+    {
+        var price = Balance.additiveHouses[index];
+        var house = Place<BuildingView>(name, price.type, position);
+        house.price = price.resourcePrice;
+        house.goldPrice = price.coinPrice;
+        return house;
     }
 
     private static T Place<T>(string name, Building type, Vector3 position) where T : BuildingView

@@ -31,7 +31,7 @@ public class BuildingsEnemiesHelpersTests
         var done = 0;
         zone.onComplete.AddListener(() => done++);
         Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
-        Assert.Equal("10/0", Play.Field<TextMeshProUGUI>(house, "priceText").text);
+        Assert.Equal("5/4", Play.Field<TextMeshProUGUI>(house, "priceText").text);
 
         Play.Click(Build(zone));
         Assert.Equal((40, 4, 0), (data.Money, Play.Held("Stone"), done));
@@ -66,8 +66,9 @@ public class BuildingsEnemiesHelpersTests
         var buildings = data.GetCurrentData().buildings;
         Assert.Equal(BuildingState.Open, buildings[Building.ZoneStone]);
         Assert.Equal(BuildingState.Open, buildings[Building.MainTear1]);
-        Assert.Equal(3, data.GetCurrentData().energy);
-        Assert.Equal(35, Scenes.Balance.additiveHouses[0].coinPrice);
+        Assert.Equal(BuildingState.Open, buildings[Building.Shop]);
+        Assert.Equal(5, data.GetCurrentData().energy);
+        Assert.All(Scenes.Balance.additiveHouses, h => Assert.Equal(35, h.coinPrice));
 
         saved = new PlayerDataController.Data { buildings = { [Building.MainTear1] = BuildingState.Open } };
         boot = Play.Boot(1, saved);

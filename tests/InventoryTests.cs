@@ -61,16 +61,13 @@ public class InventoryTests
         inventory.OnArmorEquip.Subscribe(_ => bought.Add("armour"));
         var axe = Scenes.Inventory.tools.First(t => t.name == "Axe");
         var gloves = Scenes.Inventory.armors.First(a => a.name == "Gloves");
-        inventory.AddItem(Scenes.Resource("Wood"));
-        inventory.AddItem(Scenes.Resource("Wood"));
-        for (int i = 0; i < 3; i++) inventory.AddItem(Scenes.Resource("Stone"));
+        for (int i = 0; i < 6; i++) inventory.AddItem(Scenes.Resource("Stone"));
 
         Assert.True(((InventoryController)inventory).CanBuy(axe));
         Assert.True(inventory.TryToBuy(axe));
         Assert.True(inventory.TryToBuy(gloves));
 
         Assert.Equal(new[] { "Axe", "armour" }, bought);
-        Assert.Equal(0, Play.Held("Wood"));
         Assert.Equal(0, Play.Held("Stone"));
         var sameName = ScriptableObject.CreateInstance<Tool>();
         sameName.name = "Axe";

@@ -1,12 +1,15 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Game.Infrastructure;
 using Game.Scripts;
+using Game.Scripts.Character;
 using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
 using Game.UI;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using WordsCompilerGame.Infrastructure;
 using Xunit;
@@ -14,67 +17,90 @@ using Xunit;
 // J21: the tutorial in the example's level: its saved step, hints, hand and arrow, the events that advance it, its end.
 public class TutorialTests
 {
+    // A new player plays every step: mines the stone, pays the zone and fights, crafts at the workbench, builds
+    // the three buildings and walks through the portal; a new boot resumes the saved step.
     [Fact]
-    public void TutorialRunsFromItsStartThroughItsStepsAndRemovesItself()
+    public void ANewPlayerPlaysTheTutorialThroughEveryStepToItsEnd()
     {
-        var boot = Play.Boot(12);
-        var inventory = boot.Resolve<IInventoryController>();
-        var events = boot.Resolve<LevelEvents>();
+        var prefs = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Path.GetRandomFileName() + ".json");
+        var boot = Play.Run(prefs);
+        var hud = Scenes.Find<UIHUD>();
         var workbench = boot.Resolve<UIToolCraftScreen>();
         var hint = GameObject.Find("Tutorial").transform.Find("Text").GetComponent<TextMeshProUGUI>();
         var hand = Hand();
-        var house = Scenes.Find<BuildingView>();
 
         // The hint fades in over 0.6 s, holds 3 s, fades out over 0.8 s and hides; hand and arrow on the stone.
         Assert.Equal(("MineCobblestone", "Mine the stone: collect 10 stones", "Rock"), Step());
         Assert.InRange(hint.color.a, 0.1f, 0.9f);
         Play.Frames(100);
         Assert.Equal(1f, hint.color.a);
-        Assert.True(hint.gameObject.activeSelf);
         Play.Frames(120);
         Assert.False(hint.gameObject.activeSelf);
         Assert.Equal(GameObject.Find("Rock").transform.position, hand.transform.position);
-
-        Play.Give("Stone", 10);
+        var rock = Play.Named<ResourcePropsElement>("Rock");
+        Play.Walk(rock.transform.position + new Vector3(0, 0, -1.2f));
+        Play.Frames(150);
         Assert.Equal(("Part2", "Enemies are coming! Defeat one", "Rock"), Step());
-        events.OnNPCDestroy.Execute();
+        Play.Frames(400);
+        Assert.True(rock.isPartsHide);
+
+        Play.Click(Build(Play.Named<BuildingZone>("Zone")));
+        Play.Frames(160);
+        Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "Part2");
+        Play.Walk(Vector3.zero);
         Assert.Equal(("CraftPick", "Open the workbench and craft a pickaxe", "inventoryBtn"), Step());
-        Play.Click(workbench.craftBtn);
-        Assert.Equal("CraftPick", Step().Item1);
-        Play.Give("Wood", 5);
+        Play.Click(hud.inventoryBtn);
+        var stone = workbench.resourceCells.Single(c => c.resName == "Stone");
+        Play.Drag(stone, workbench.GetComponentInChildren<CraftPointTracker>(), over: true);
         Play.Click(workbench.craftBtn);
         Assert.Equal(("CraftSword", "Craft a sword", "inventoryBtn"), Step());
-        Play.Give("Iron", 2);
-        Scenes.Find<BuildingZone>().SpawnEnemies();
-        Play.Frames(160);
+        Play.Click(hud.inventoryBtn);
         Play.Click(workbench.craftBtn);
         Assert.Equal(("KillZombie", "Kill the zombie", "Enemy(Clone)"), Step());
-        events.OnNPCDestroy.Execute();
+        Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "KillZombie");
         Assert.Equal(("CraftAxe", "Craft an axe", "inventoryBtn"), Step());
-        Play.Give("Wood", 3);
+        Play.Click(hud.inventoryBtn);
         Play.Click(workbench.craftBtn);
-        Assert.Equal(("BuildShop", "Build the shop", "House"), Step());
-        house.onComplete.Invoke();
-        Assert.Equal(("UpgradeHouse", "Upgrade your house", "House"), Step());
-        house.onComplete.Invoke();
-        Assert.Equal(("BuildHouse", "Build a new house", "House"), Step());
-        house.onComplete.Invoke();
-        Assert.Equal(("OpenNewLocation", "Go through the portal to a new location", "Portal"), Step());
+        Assert.Equal(new[] { "Basic pick", "Pick", "Sword", "Axe" }, boot.Resolve<IInventoryController>().AvailableTools.Select(t => t.name));
 
-        // The portal (another job) saves the next level; the tutorial listens to that save.
-        boot.Resolve<IPlayerDataController>().UpdateData(d => d.level++);
-        Play.Frames(3);
+        Assert.Equal(("BuildShop", "Build the shop", "Shop"), Step());
+        Play.Click(Build(Play.Named<BuildingView>("Shop")));
+        Assert.Equal(("UpgradeHouse", "Upgrade your house", "House"), Step());
+        Play.Click(Build(Play.Named<BuildingView>("House")));
+        Assert.Equal(("BuildHouse", "Build a new house", "House2"), Step());
+        Play.Click(Build(Play.Named<BuildingView>("House2")));
+        Assert.Equal(("OpenNewLocation", "Go through the portal to a new location", "Portal"), Step());
+        Assert.Empty(Play.Errors);
+
+        Play.Run(prefs);
+        Assert.Equal(("OpenNewLocation", "Go through the portal to a new location", "Portal"), Step());
+        Play.Walk(Scenes.Find<BuildingPortal>().transform.position);
+        Play.Frames(150);
         Assert.Equal("End", PlayerPrefs.GetString(PlayerDataKeys.TutorialState));
+        Assert.Equal("Level2", SceneManager.GetActiveScene().name);
         Assert.Null(Scenes.Find<TutorialController>());
         Assert.Null(Hand());
+        Assert.Null(GameObject.Find("Tutorial"));
         Assert.Empty(Play.Errors);
+    }
+
+    private static Button Build(BuildingView building) => building.GetComponentInChildren<Button>();
+
+    // Walks the player after the nearest enemy, swinging at it, until done.
+    private static void Chase(System.Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done() && Play.Player; i++)
+        {
+            var here = Play.Player.transform.position;
+            Play.Walk(Object.FindObjectsOfType<EnemyController>().OrderBy(e => Vector3.Distance(e.transform.position, here)).First().transform.position, 10);
+        }
     }
 
     [Fact]
     public void TutorialResumesTheSavedStepAndStaysGoneOnceEnded()
     {
         Restart(TutorialState.BuildShop);
-        Assert.Equal(("BuildShop", "Build the shop", "House"), Step());
+        Assert.Equal(("BuildShop", "Build the shop", "Shop"), Step());
 
         Restart(TutorialState.End);
         Assert.Null(Scenes.Find<TutorialController>());

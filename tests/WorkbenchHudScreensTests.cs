@@ -51,11 +51,11 @@ public class WorkbenchHudScreensTests
         Drag(tools["Axe"], over: true);
         Assert.Equal("Axe", bench.toolCell.item.name);
         Assert.True(tools["Axe"].empty);
-        Assert.Equal(new[] { "Stone", "Iron" }, resources.Keys.Where(n => Play.Field<GameObject>(resources[n], "background").activeSelf));
+        Assert.Equal(new[] { "Wood", "Iron" }, resources.Keys.Where(n => Play.Field<GameObject>(resources[n], "background").activeSelf));
 
-        Drag(resources["Iron"], over: true);
-        Assert.Equal("Iron", bench.resourceCell.item.name);
-        Assert.Equal(new[] { "Axe", "Pick", "Basic pick" }, bench.toolCells.Where(t => t.lockObj.activeSelf).Select(t => t.tool.name));
+        Drag(resources["Stone"], over: true);
+        Assert.Equal("Stone", bench.resourceCell.item.name);
+        Assert.Equal(new[] { "Pick", "Basic pick" }, bench.toolCells.Where(t => t.lockObj.activeSelf).Select(t => t.tool.name));
 
         Play.Click(bench.craftBtn);
         Assert.False(bench.resourceCell.item.gameObject.activeSelf);
