@@ -10,10 +10,7 @@ namespace UnityEngine
     {
         internal GameObject gameObjectField;
 
-        public GameObject gameObject => destroyed
-            ? throw new MissingReferenceException($"The object of type '{GetType().Name}' has been destroyed but you are still trying to access it.\n"
-                + "Your script should either check if it is null or you should not destroy the object.")
-            : gameObjectField;
+        public GameObject gameObject => destroyed ? throw new MissingReferenceException(GetType().Name + " is destroyed") : gameObjectField;
 
         public Transform transform => gameObject.transform;
 
