@@ -67,7 +67,7 @@ namespace Game.UI
         {
             toolCell.OnArmorAdded.Subscribe(x => { targetArmor = x; isArmorSet = true; UpdateInventory(); }).AddTo(this);
             resourceCell.OnResourcesAdded.Subscribe(x => { resName = x; UpdateInventory(); }).AddTo(this);
-            _inventoryController.OnItemsChange.Subscribe(_ => { FillCells(); UpdateInventory(); }).AddTo(this);
+            _inventoryController.OnItemsChange.Subscribe(items => { DraggableCell.Fill(resourceCells, items); UpdateInventory(); }).AddTo(this);
             craftBtn.OnClickAsObservable().Subscribe(_ =>
             {
                 // The piece of the slot's armour type made of the slot's resource; TryToBuy pays for it or refuses.
@@ -79,27 +79,8 @@ namespace Game.UI
                 UpdateInventory();
             }).AddTo(this);
             closeBtn.onClick.AddListener(CloseScreen);
-            FillCells();
+            DraggableCell.Fill(resourceCells, _inventoryController.Items);
             UpdateInventory();
-        }
-
-        /// <summary>
-        /// Puts the inventory's resources into the resource cells in order; the cells left over are cleared.
-        /// </summary>
-        private void FillCells()
-        {
-            var items = _inventoryController.Items.ToList();
-            for (int i = 0; i < resourceCells.Length; i++)
-            {
-                if (i >= items.Count)
-                {
-                    resourceCells[i].Clear();
-                    continue;
-                }
-
-                resourceCells[i].gameObject.SetActive(true);
-                resourceCells[i].Fill(items[i].Key, items[i].Value);
-            }
         }
 
         private Armor GetNeededTool(string name)

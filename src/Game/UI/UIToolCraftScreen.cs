@@ -62,18 +62,7 @@ namespace Game.UI
                     t.cell.Fill(t.tool);
             }
 
-            var items = new List<KeyValuePair<CraftResource, int>>(_inventoryController.Items);
-            for (int i = 0; i < resourceCells.Length; i++)
-            {
-                if (i >= items.Count)
-                {
-                    resourceCells[i].Clear();
-                    continue;
-                }
-
-                resourceCells[i].gameObject.SetActive(true);
-                resourceCells[i].Fill(items[i].Key, items[i].Value);
-            }
+            DraggableCell.Fill(resourceCells, _inventoryController.Items);
         }
 
         private void OnResourceAdded(string res)

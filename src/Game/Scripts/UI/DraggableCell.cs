@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -199,6 +200,25 @@ namespace Game.Scripts.UI
         public void DisableBackground(bool state)
         {
             background.SetActive(!state);
+        }
+
+        /// <summary>
+        /// Puts the resources into the cells in order; the cells left over are cleared.
+        /// </summary>
+        public static void Fill(DraggableCell[] cells, Dictionary<CraftResource, int> items)
+        {
+            var list = items.ToList();
+            for (int i = 0; i < cells.Length; i++)
+            {
+                if (i >= list.Count)
+                {
+                    cells[i].Clear();
+                    continue;
+                }
+
+                cells[i].gameObject.SetActive(true);
+                cells[i].Fill(list[i].Key, list[i].Value);
+            }
         }
 
         /// <summary>
