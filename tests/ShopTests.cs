@@ -3,6 +3,7 @@ using System.Reflection;
 using Game.Infrastructure;
 using Game.Scripts;
 using Game.Scripts.Character;
+using Game.Scripts.Craft;
 using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
 using Game.UI;
@@ -20,12 +21,18 @@ public class ShopTests
     // Boots on a save holding this money and these resources (indices into the config: 0 wood, 1 stone, 2 iron).
     private static DiContainer Boot(int money, params int[] items)
     {
+        var saved = new PlayerDataController.Data { money = money };
+        saved.inventoryData.items.AddRange(items);
+        return Boot(JsonUtility.ToJson(saved));
+    }
+
+    // Boots a new run on this save, as PlayerPrefs keeps it.
+    private static DiContainer Boot(string save)
+    {
         Host.Reset();
         Play.Errors.Clear();
         Scenes.Register();
-        var saved = new PlayerDataController.Data { money = money };
-        saved.inventoryData.items.AddRange(items);
-        PlayerPrefs.SetString("PlayerData", JsonUtility.ToJson(saved));
+        PlayerPrefs.SetString("PlayerData", save);
         SceneManager.LoadScene("Boot");
         Play.Frames(10);
         return Play.Container("Boot");
@@ -34,51 +41,65 @@ public class ShopTests
     private static float Alpha(UIScreen screen) => screen.GetComponent<CanvasGroup>().alpha;
 
     [Fact]
-    public void MarketShowsWhileThePlayerIsInAndSellsTheWholeStock()
+    public void MarketShowsWhileThePlayerIsInAndSellsWhatThePlayerHoldsWhenWalkingIn()
     {
-        var boot = Boot(0, 0, 0, 0, 0, 0, 1);
+        // One stone and no wood, holding the axe.
+        var boot = Boot(JsonUtility.ToJson(new PlayerDataController.Data { inventoryData = { items = { 1 }, tools = { 1 }, currentTool = 1 } }));
         var market = Scenes.Find<UIMarketScreen>();
+        var wood = Play.Field<BuyButton[]>(market, "btns")[0].btn;
         var data = boot.Resolve<IPlayerDataController>();
-        var inventory = boot.Resolve<IInventoryController>();
-
         var opened = 0;
         market.OnScreenOpen.Subscribe(_ => opened++);
-        Play.WalkTo(new Vector3(0, 0, -10));
+        Play.Walk(new Vector3(0, 0, -10));
         Assert.True(market.isPlayerHere);
         Assert.Equal(1, opened);
+        Play.Click(wood);
+        Assert.Equal(0, data.Money);
 
-        Play.Click(Play.Field<BuyButton[]>(market, "btns")[0].btn);
+        Play.Walk(Play.Named<ResourcePropsElement>("Tree").transform.position + new Vector3(0, 0, -1.2f));
+        Play.Frames(60);
+        var held = Play.Held("Wood");
+        Assert.True(held > 0);
+        Play.Walk(new Vector3(0, 0, -10));
+        Play.Click(wood);
 
-        Assert.Equal(5 * 2, data.Money);
+        Assert.Equal(held * 2, data.Money);
         Assert.Equal(0, Play.Held("Wood"));
         Assert.Equal(1, Play.Held("Stone"));
-        Play.WalkTo(Outside);
+        Play.Walk(Outside);
         Assert.False(market.isPlayerHere);
         Assert.Equal(0, Alpha(market));
         Assert.Empty(Play.Errors);
     }
 
     [Fact]
-    public void PotionShopSellsAPotionIntoTheGameplayCountsAndItsEffectRuns()
+    public void PotionsBoughtShowTheirSavedCountAfterANewBootAndTheMiningPotionDropsMoreStone()
     {
-        var boot = Boot(100);
-        var shop = Scenes.Find<UISpecialShopScreen>();
-        var game = Scenes.Find<UIGamePlayScreen>();
+        var boot = Boot(90);
         var data = boot.Resolve<IPlayerDataController>();
-        var mining = Play.Player.GetComponent<MiningController>();
-        Play.WalkTo(new Vector3(10, 0, -10));
-        Assert.True(shop.isPlayerHere);
+        var buttons = Play.Field<SellButton[]>(Scenes.Find<UISpecialShopScreen>(), "btns");
+        var rock = Play.Named<ResourcePropsElement>("Rock").transform.position + new Vector3(0, 0, -1.2f);
+        Play.Player.GetComponent<ToolController>().SetTool(Scenes.Inventory.tools.Single(t => t.name == "Pick")); // until the starting tool lands
+        Play.Walk(rock);
+        Play.Frames(60);
+        Assert.Equal(1 + 5, Play.Held("Stone"));
 
-        Play.Click(Play.Field<SellButton[]>(shop, "btns")[1].btn);
+        Play.Walk(new Vector3(10, 0, -10));
+        Play.Click(buttons[1].btn);
+        // Three speed potions; the fourth is refused, the money being spent.
+        for (int i = 0; i < 4; i++)
+            Play.Click(buttons[0].btn);
+        Assert.Equal(0, data.Money);
+        Assert.Equal(3, data.GetCurrentData().potions.Single(p => p.potionType == PotionType.Speed).number);
+        Assert.Equal("3", Scenes.Find<UIGamePlayScreen>().puotionsCount[(int)PotionType.Speed].text.text);
+        var stone = Play.Held("Stone");
+        Play.Walk(rock);
+        Play.Frames(60);
+        Assert.Equal(stone + 6, Play.Held("Stone"));
+        Assert.Empty(Play.Errors);
 
-        Assert.Equal(100 - 30, data.Money);
-        Assert.Equal(1, data.GetCurrentData().potions.Single(p => p.potionType == PotionType.Mining).number);
-        Assert.Equal(1, game.puotionsCount[(int)PotionType.Mining].count);
-        Assert.Equal("1", game.puotionsCount[(int)PotionType.Mining].text.text);
-        Assert.Equal(1f, mining.MiningBonus);
-        game.PotionUsed(PotionType.Mining);
-        Play.Frames(1);
-        Assert.Equal("0", game.puotionsCount[(int)PotionType.Mining].text.text);
+        Boot(PlayerPrefs.GetString("PlayerData"));
+        Assert.Equal("3", Scenes.Find<UIGamePlayScreen>().puotionsCount[(int)PotionType.Speed].text.text);
         Assert.Empty(Play.Errors);
     }
 
@@ -137,7 +158,6 @@ public class ShopTests
         var data = boot.Resolve<IPlayerDataController>();
         var inventory = boot.Resolve<IInventoryController>();
 
-        Play.Click(Play.Field<SellButton[]>(Scenes.Find<UISpecialShopScreen>(), "btns")[2].btn);
         Play.Click(Play.Field<BuyButton[]>(Scenes.Find<UIGoldFactoryScreen>(), "btns")[0].btn);
         var forge = Scenes.Find<UIArmorCraftScreen>();
         forge.toolCell.SetItem(Scenes.Inventory.armors.Single(a => a.name == "Boots"));
@@ -145,7 +165,6 @@ public class ShopTests
         Play.Click(Play.Field<UnityEngine.UI.Button>(forge, "craftBtn"));
 
         Assert.Equal(20, data.Money);
-        Assert.Equal(0, data.GetCurrentData().potions.Single(p => p.potionType == PotionType.Attack).number);
         Assert.Equal(4, Play.Held("Iron"));
         Assert.Equal(3, Play.Held("Stone"));
         Assert.Empty(inventory.Armor);

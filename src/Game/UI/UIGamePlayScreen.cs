@@ -124,13 +124,11 @@ namespace Game.UI
         }
 
         /// <summary>
-        /// Takes one potion of the type from its count, if any, and shows the new count.
+        /// Shows the count of the potion type.
         /// </summary>
         public IEnumerator potions(PotionType potion)
         {
             var pot = puotionsCount[(int)potion];
-            if (pot.count > 0)
-                pot.count--;
             pot.text.text = pot.count > 99 ? "99+" : pot.count.ToString();
             yield break;
         }

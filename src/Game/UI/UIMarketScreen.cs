@@ -26,6 +26,7 @@ namespace Game.UI
         {
             foreach (var btn in btns)
                 FillButton(btn);
+            OnScreenOpen.Subscribe(_ => { foreach (var btn in btns) FillButton(btn); }).AddTo(this);
 
             closeBtn.onClick.AddListener(CloseScreen);
         }
@@ -35,6 +36,7 @@ namespace Game.UI
             // FirstOrDefault gives the type's default when no price entry matches the button's
             // resource type.
             var target = _config.shopPrices.FirstOrDefault(x => x.resourceType == btn.Resource);
+            btn.btn.onClick.RemoveAllListeners();
 
 
             // A resource that is missing or has a count of zero shows as empty with "0", and no

@@ -57,6 +57,8 @@ namespace Game.UI
             else
                 btn.ChangeState(SellButtonState.Available);
             btn.SetValueText(_dataController.GetCurrentData().potions.Find(x => x.potionType == btn.potionType).number.ToString());
+            _gamePlayScreen.puotionsCount[(int)btn.potionType].count = _dataController.GetCurrentData().potions.Find(x => x.potionType == btn.potionType).number;
+            StartCoroutine(_gamePlayScreen.potions(btn.potionType));
             
             btn.btn.OnClickAsObservable().Subscribe(_ => TryToBuy(btn, target.price)).AddTo(this);
             

@@ -45,6 +45,7 @@ namespace Game.Scripts.Character
             {
                 currentDmgObj = _damageDetector.CurrentDmgObj;
                 _animationController.SetAnimatorSpeed(_toolController.CurrentTool.Value.MiningSpeed);
+                _damageDetector.damage = _toolController.CurrentTool.Value.damage + (currentDmgObj is ResourcePropsElement ? MiningBonus : 0);
                 // Exit is cleared before Attack is set, so a pending Exit cannot cut off the swing
                 // that is starting.
                 _animationController.ResetTrigger("Exit");
@@ -80,7 +81,8 @@ namespace Game.Scripts.Character
         }
 
         /// <summary>
-        /// Stores the mining bonus from a potion; only a mining potion sets it.
+        /// Stores the mining damage bonus from a potion, added to the damage of hits on resource
+        /// props; only a mining potion sets it.
         /// </summary>
         public void Potion(PotionType potionType, float count)
         {
