@@ -109,11 +109,4 @@ public static class Play
             cell.OnEndDrag(pointer);
         }
     }
-
-    // Walks the player onto a spot (triggers fire on the next physics steps).
-    public static void WalkTo(Vector3 position, int frames = 3)
-    {
-        Player.transform.position = position;
-        Frames(frames);
-    }
 }
