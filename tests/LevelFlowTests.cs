@@ -44,15 +44,9 @@ public class LevelFlowTests
         Assert.Equal(new[] { "Level2", "Level2", "Level1" }, ready);
         Assert.Empty(Play.Errors);
 
-        var saved = PlayerPrefs.GetString("PlayerData");
-        Host.Reset();
-        Play.Errors.Clear();
-        PlayerPrefs.SetString("PlayerData", saved);
-        Scenes.Register();
-        SceneManager.LoadScene("Boot");
-        Play.Frames(10);
+        boot = Play.Boot(saved: Newtonsoft.Json.JsonConvert.DeserializeObject<PlayerDataController.Data>(PlayerPrefs.GetString("PlayerData")));
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-        Assert.Equal(5, Play.Container("Boot").Resolve<IPlayerDataController>().RealLevelNumber);
+        Assert.Equal(5, boot.Resolve<IPlayerDataController>().RealLevelNumber);
         Assert.Empty(Play.Errors);
     }
 }
