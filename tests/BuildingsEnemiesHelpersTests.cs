@@ -33,19 +33,19 @@ public class BuildingsEnemiesHelpersTests
         Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
         Assert.Equal("5/4", Play.Field<TextMeshProUGUI>(house, "priceText").text);
 
-        Play.Click(Build(zone));
+        Play.Click(Play.Build(zone));
         Assert.Equal((40, 4, 0), (data.Money, Play.Held("Stone"), done));
         Play.Give("Stone", 1);
-        Play.Click(Build(zone));
-        Play.Click(Build(zone));
+        Play.Click(Play.Build(zone));
+        Play.Click(Play.Build(zone));
         Assert.Equal((40, 0, 1), (data.Money, Play.Held("Stone"), done));
-        Assert.False(Build(zone).gameObject.activeInHierarchy);
+        Assert.False(Play.Build(zone).gameObject.activeInHierarchy);
         Assert.Equal(BuildingState.Open, data.GetCurrentData().buildings[Building.ZoneStone]);
 
-        Play.Click(Build(house));
+        Play.Click(Play.Build(house));
         Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
         data.IncrementMoney(60);
-        Play.Click(Build(house));
+        Play.Click(Play.Build(house));
         Assert.Equal(0, data.Money);
         Assert.Equal(BuildingState.Open, data.GetCurrentData().buildings[Building.MainTear1]);
         Assert.Empty(Play.Errors);
@@ -61,7 +61,7 @@ public class BuildingsEnemiesHelpersTests
         var boot = Play.Boot(saved: saved);
         var data = boot.Resolve<IPlayerDataController>();
 
-        Play.Click(Build(Play.Named<BuildingZone>("Zone")));
+        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
 
         var buildings = data.GetCurrentData().buildings;
         Assert.Equal(BuildingState.Open, buildings[Building.ZoneStone]);
@@ -76,7 +76,7 @@ public class BuildingsEnemiesHelpersTests
         boot.Resolve<LevelEvents>().OnBuildingComplete.Subscribe(completed.Add);
         Play.Frames(10);
         Assert.Equal(new[] { Building.MainTear1 }, completed);
-        Assert.False(Build(Play.Named<BuildingView>("House")).gameObject.activeInHierarchy);
+        Assert.False(Play.Build(Play.Named<BuildingView>("House")).gameObject.activeInHierarchy);
         Assert.Empty(Play.Errors);
     }
 
@@ -89,7 +89,7 @@ public class BuildingsEnemiesHelpersTests
         var destroyed = 0;
         boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => destroyed++);
 
-        Play.Click(Build(Play.Named<BuildingZone>("Zone")));
+        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
         Play.Frames(140);
         Assert.Empty(Enemies());
         Play.Frames(20);
@@ -118,7 +118,7 @@ public class BuildingsEnemiesHelpersTests
     {
         var boot = Play.Boot();
         Play.Give("Stone", 5);
-        Play.Click(Build(Play.Named<BuildingZone>("Zone")));
+        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
         Play.Frames(160);
         var enemy = Enemies()[0];
         var spotted = false;
@@ -198,8 +198,6 @@ public class BuildingsEnemiesHelpersTests
         Assert.Equal((0, 0f), (opened, shop.GetComponent<CanvasGroup>().alpha));
         Assert.Empty(Play.Errors);
     }
-
-    private static Button Build(BuildingView building) => building.GetComponentInChildren<Button>(true);
 
     private static CharacterController[] Enemies() =>
         Object.FindObjectsOfType<EnemyController>().Select(e => e.GetComponent<CharacterController>()).ToArray();

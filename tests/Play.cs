@@ -4,6 +4,7 @@ using System.Reflection;
 using Game.Infrastructure;
 using Game.Scripts;
 using Game.Scripts.Character;
+using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -95,6 +96,19 @@ public static class Play
         joystick.OnPointerUp(new PointerEventData(null));
         Frames(1);
     }
+
+    // Walks the player after the nearest enemy, swinging at it, until done.
+    public static void Chase(System.Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done() && Player; i++)
+        {
+            var here = Player.transform.position;
+            Walk(Object.FindObjectsOfType<EnemyController>().OrderBy(e => Vector3.Distance(e.transform.position, here)).First().transform.position, 10);
+        }
+    }
+
+    // The build button on a building's canvas.
+    public static Button Build(BuildingView building) => building.GetComponentInChildren<Button>(true);
 
     // A drag from a cell as the EventSystem sends it: the finger ends over the drop area or outside it.
     public static void Drag(DraggableCell cell, CraftPointTracker area, bool over)

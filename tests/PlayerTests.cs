@@ -146,7 +146,7 @@ public class PlayerTests
         int deaths = 0;
         Character.OnCharacterDeath.Subscribe(_ => deaths++);
 
-        ChaseEnemies(() => Character.characterData.CurrentHp < 100);
+        Play.Chase(() => Character.characterData.CurrentHp < 100);
         Assert.Equal((Character.characterData.CurrentHp, 100f), (bar.hp.value, bar.hp.maxValue));
         Assert.True(Shown(bar.hp) && Shown(bar.armor));
         Assert.Contains(enemyBars, b => Shown(b.hp));
@@ -160,7 +160,7 @@ public class PlayerTests
         Play.Walk(Vector3.zero);
         Assert.True(Shown(bar.hp));
 
-        ChaseEnemies(() => !Play.Player);
+        Play.Chase(() => !Play.Player);
         Play.Frames(2);
         Assert.Equal(1, deaths);
         Assert.False(Play.Player);
@@ -170,23 +170,13 @@ public class PlayerTests
 
     private static bool Shown(Slider slider) => slider.transform.parent.gameObject.activeSelf;
 
-    // Walks the player after the nearest enemy until done.
-    private static void ChaseEnemies(System.Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            var here = Play.Player.transform.position;
-            Play.Walk(Object.FindObjectsOfType<EnemyController>().OrderBy(e => Vector3.Distance(e.transform.position, here)).First().transform.position, 10);
-        }
-    }
-
     [Fact]
     public void KillingAnEnemyPaysCoinsThatJumpToThePlayerAndASilverDropGivesOne()
     {
         var saved = new PlayerDataController.Data { inventoryData = { tools = { 0 }, currentTool = 0, items = { 1, 1, 1, 1, 1 } } };
         var boot = Play.Boot(saved: saved);
         var data = boot.Resolve<IPlayerDataController>();
-        Play.Click(Play.Named<BuildingZone>("Zone").GetComponentInChildren<Button>());
+        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
         Play.Frames(160);
         var enemy = Object.FindObjectsOfType<CharacterController>().First(c => c.name.StartsWith("Enemy"));
         Assert.Equal(3, Object.FindObjectsOfType<CharacterInfoBar>().Length);

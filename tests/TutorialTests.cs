@@ -44,9 +44,9 @@ public class TutorialTests
         Play.Frames(400);
         Assert.True(rock.isPartsHide);
 
-        Play.Click(Build(Play.Named<BuildingZone>("Zone")));
+        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
         Play.Frames(160);
-        Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "Part2");
+        Play.Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "Part2");
         Play.Walk(Vector3.zero);
         Assert.Equal(("CraftPick", "Open the workbench and craft a pickaxe", "inventoryBtn"), Step());
         Play.Click(hud.inventoryBtn);
@@ -57,18 +57,18 @@ public class TutorialTests
         Play.Click(hud.inventoryBtn);
         Play.Click(workbench.craftBtn);
         Assert.Equal(("KillZombie", "Kill the zombie", "Enemy(Clone)"), Step());
-        Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "KillZombie");
+        Play.Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "KillZombie");
         Assert.Equal(("CraftAxe", "Craft an axe", "inventoryBtn"), Step());
         Play.Click(hud.inventoryBtn);
         Play.Click(workbench.craftBtn);
         Assert.Equal(new[] { "Basic pick", "Pick", "Sword", "Axe" }, boot.Resolve<IInventoryController>().AvailableTools.Select(t => t.name));
 
         Assert.Equal(("BuildShop", "Build the shop", "Shop"), Step());
-        Play.Click(Build(Play.Named<BuildingView>("Shop")));
+        Play.Click(Play.Build(Play.Named<BuildingView>("Shop")));
         Assert.Equal(("UpgradeHouse", "Upgrade your house", "House"), Step());
-        Play.Click(Build(Play.Named<BuildingView>("House")));
+        Play.Click(Play.Build(Play.Named<BuildingView>("House")));
         Assert.Equal(("BuildHouse", "Build a new house", "House2"), Step());
-        Play.Click(Build(Play.Named<BuildingView>("House2")));
+        Play.Click(Play.Build(Play.Named<BuildingView>("House2")));
         Assert.Equal(("OpenNewLocation", "Go through the portal to a new location", "Portal"), Step());
         Assert.Empty(Play.Errors);
 
@@ -82,18 +82,6 @@ public class TutorialTests
         Assert.Null(Hand());
         Assert.Null(GameObject.Find("Tutorial"));
         Assert.Empty(Play.Errors);
-    }
-
-    private static Button Build(BuildingView building) => building.GetComponentInChildren<Button>();
-
-    // Walks the player after the nearest enemy, swinging at it, until done.
-    private static void Chase(System.Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done() && Play.Player; i++)
-        {
-            var here = Play.Player.transform.position;
-            Play.Walk(Object.FindObjectsOfType<EnemyController>().OrderBy(e => Vector3.Distance(e.transform.position, here)).First().transform.position, 10);
-        }
     }
 
     [Fact]
