@@ -59,7 +59,7 @@ public static class Scenes
         {
             MakeTool("Sword", ToolType.Sword, stone, 5, 10),
             MakeTool("Axe", ToolType.Axe, stone, 3, 5),
-            MakeTool("Pick", ToolType.Pick, stone, 5, 5),
+            MakeTool("Pick", ToolType.Pick, stone, 3, 5),
             MakeTool("Basic pick", ToolType.Pick, wood, 1, 4),
         };
         Inventory.armors = new[]
@@ -82,11 +82,14 @@ public static class Scenes
             new HelperPrice { resource = wood, coins = new[] { 50, 100 } },
             new HelperPrice { resource = stone, coins = new[] { 80 } },
         };
+        // A price for each building the level places. The tutorial's buildings cost wood, which its axe mines
+        // once its pick craft has taken the stone props: 13 mined stones pay the pick (3), the sword (5) and the axe (3).
         Balance.additiveHouses = new[]
         {
-            new HousePrice { type = Building.MainTear1, resourcePrice = new ToolTuple { resource = stone, number = 5 }, coinPrice = 100 },
-            new HousePrice { type = Building.MainTear2, resourcePrice = new ToolTuple { resource = stone, number = 5 }, coinPrice = 100 },
-            new HousePrice { type = Building.Shop, resourcePrice = new ToolTuple { resource = stone, number = 5 }, coinPrice = 100 },
+            new HousePrice { type = Building.MainTear1, resourcePrice = new ToolTuple { resource = wood, number = 10 }, coinPrice = 100 },
+            new HousePrice { type = Building.MainTear2, resourcePrice = new ToolTuple { resource = wood, number = 10 }, coinPrice = 100 },
+            new HousePrice { type = Building.Shop, resourcePrice = new ToolTuple { resource = wood, number = 10 }, coinPrice = 100 },
+            new HousePrice { type = Building.ZoneStone, resourcePrice = new ToolTuple { resource = stone, number = 5 }, coinPrice = 50 },
         };
         Balance.GoldFactoryPrice = new ShopResourcePrice { resourceType = iron, numberOfResource = 5, numberOfCoins = 40 };
         Balance.PotionPrices = new[]
@@ -266,12 +269,10 @@ public static class Scenes
         built.Add(Prop("Rock", Resource("Stone"), ToolType.Pick, new Vector3(-5, 0, 5)));
         built.Add(Prop("Ore", Resource("Iron"), ToolType.Sword, new Vector3(0, 0, 8)));
         // The tutorial's three buildings: the house it upgrades, a new house and the shop.
-        var house = House("House", 0, new Vector3(10, 0, 0));
-        var newHouse = House("House2", 1, new Vector3(-10, 0, 10));
-        var shop = House("Shop", 2, new Vector3(10, 0, 10));
-        var zone = Place<BuildingZone>("Zone", Building.ZoneStone, new Vector3(-10, 0, 0));
-        zone.price = new ToolTuple { resource = Resource("Stone"), number = 5 };
-        zone.goldPrice = 50;
+        var house = House<BuildingView>("House", 0, new Vector3(10, 0, 0));
+        var newHouse = House<BuildingView>("House2", 1, new Vector3(-10, 0, 10));
+        var shop = House<BuildingView>("Shop", 2, new Vector3(10, 0, 10));
+        var zone = House<BuildingZone>("Zone", 3, new Vector3(-10, 0, 0));
         Set(zone, "number", 2);
         Set(zone, "data", new CharacterData { StartHp = 20, speed = 2 });
         Set(zone, "bounds", zone.GetComponent<Collider>());
@@ -393,10 +394,10 @@ public static class Scenes
     }
 
     // A building of the config's house prices, priced as the config holds.
-    private static BuildingView House(string name, int index, Vector3 position)
+    private static T House<T>(string name, int index, Vector3 position) where T : BuildingView
     {
         var price = Balance.additiveHouses[index];
-        var house = Place<BuildingView>(name, price.type, position);
+        var house = Place<T>(name, price.type, position);
         house.price = price.resourcePrice;
         house.goldPrice = price.coinPrice;
         return house;

@@ -73,7 +73,6 @@ public class ToolPanel : MonoBehaviour
         img.sprite = BestTool(tool).icon;
         img.preserveAspect = true;
         btn.onClick.AddListener(() => _inventoryController.CurrentTool = BestTool(tool));
-        btn.onClick.AddListener(UpdateToolButtons);
 
         var bestTool = BestTool(tool);
         bool isCurrentTool = _inventoryController.CurrentTool == bestTool;

@@ -1,78 +1,81 @@
 using System.Linq;
 using Game.Infrastructure;
+using Game.Configs;
 using Game.Scripts;
 using Game.Scripts.Character;
 using Game.Scripts.Craft;
 using Game.Scripts.InteractiveObjects;
+using Game.Scripts.UI;
 using Game.UI;
 using TMPro;
 using UniRx;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WordsCompilerGame.Infrastructure;
 using Xunit;
 using Zenject;
 using CharacterController = Game.Scripts.Character.CharacterController;
 
-// J11–J13: buildings, the enemies a zone spawns, and hired helpers, run in the example's level.
+// J10–J13: buildings, the enemies a zone spawns and their coins, and hired helpers, run in the example's level;
+// only the player opens the buildings made for it (J2, J13, J17).
 public class BuildingsEnemiesHelpersTests
 {
-    // J11: the house registers and shows its price against what is held; its build button refuses too little,
-    // pays with resources or money, completes once and is gone.
+    // J11: the house registers and shows its price against what is held; the zone's build button refuses too
+    // little, pays with the stone the player mines, completes once and is gone; a house is paid with money.
     [Fact]
     public void BuildButtonPaysWithResourcesOrMoneyCompletesOnceAndIsGone()
     {
-        var saved = new PlayerDataController.Data { money = 40 };
-        saved.inventoryData.items.AddRange(new[] { 1, 1, 1, 1 });
-        var boot = Play.Boot(saved: saved);
+        var boot = Play.Boot(saved: new PlayerDataController.Data { money = 40, inventoryData = { tools = { 3 }, currentTool = 3, items = { 1, 1, 1, 1 } } });
         var data = boot.Resolve<IPlayerDataController>();
         var house = Play.Named<BuildingView>("House");
         var zone = Play.Named<BuildingZone>("Zone");
         var done = 0;
         zone.onComplete.AddListener(() => done++);
         Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
-        Assert.Equal("5/4", Play.Field<TextMeshProUGUI>(house, "priceText").text);
+        Assert.Equal("10/0", Play.Field<TextMeshProUGUI>(house, "priceText").text);
 
         Play.Click(Play.Build(zone));
         Assert.Equal((40, 4, 0), (data.Money, Play.Held("Stone"), done));
-        Play.Give("Stone", 1);
+        Play.Mine("Rock", 5);
         Play.Click(Play.Build(zone));
         Play.Click(Play.Build(zone));
-        Assert.Equal((40, 0, 1), (data.Money, Play.Held("Stone"), done));
+        Assert.Equal((40, 8 - 5, 1), (data.Money, Play.Held("Stone"), done));
         Assert.False(Play.Build(zone).gameObject.activeInHierarchy);
         Assert.Equal(BuildingState.Open, data.GetCurrentData().buildings[Building.ZoneStone]);
-
         Play.Click(Play.Build(house));
         Assert.Equal(BuildingState.Close, data.GetCurrentData().buildings[Building.MainTear1]);
-        data.IncrementMoney(60);
-        Play.Click(Play.Build(house));
+        Assert.Empty(Play.Errors);
+
+        data = Play.Boot(saved: new PlayerDataController.Data { money = 100 }).Resolve<IPlayerDataController>();
+        Play.Click(Play.Build(Play.Named<BuildingView>("House")));
         Assert.Equal(0, data.Money);
         Assert.Equal(BuildingState.Open, data.GetCurrentData().buildings[Building.MainTear1]);
         Assert.Empty(Play.Errors);
     }
 
-    // J11: with energy above 1 in the save, paying the zone opens the closed house, earns energy and
-    // cuts the house price to 35%; a building saved as open completes when the level starts.
+    // J11: with energy above 1 in the save, paying the house while the zone is still closed opens every closed
+    // building, the zone too, earns energy and cuts their prices to 35%, and every listener hears of it; a building
+    // saved as open completes when the level starts.
     [Fact]
     public void PayingOpensAClosedBuildingWhenThereIsEnergyAndASavedOpenOneCompletesAtStart()
     {
-        var saved = new PlayerDataController.Data { energy = 2 };
-        saved.inventoryData.items.AddRange(new[] { 1, 1, 1, 1, 1 });
-        var boot = Play.Boot(saved: saved);
+        var boot = Play.Boot(saved: new PlayerDataController.Data { energy = 2, money = 100 });
         var data = boot.Resolve<IPlayerDataController>();
-
-        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
-
-        var buildings = data.GetCurrentData().buildings;
-        Assert.Equal(BuildingState.Open, buildings[Building.ZoneStone]);
-        Assert.Equal(BuildingState.Open, buildings[Building.MainTear1]);
-        Assert.Equal(BuildingState.Open, buildings[Building.Shop]);
-        Assert.Equal(5, data.GetCurrentData().energy);
-        Assert.All(Scenes.Balance.additiveHouses, h => Assert.Equal(35, h.coinPrice));
-
-        saved = new PlayerDataController.Data { buildings = { [Building.MainTear1] = BuildingState.Open } };
-        boot = Play.Boot(1, saved);
         var completed = new System.Collections.Generic.List<Building>();
+        boot.Resolve<LevelEvents>().OnBuildingComplete.Subscribe(completed.Add);
+
+        Play.Click(Play.Build(Play.Named<BuildingView>("House")));
+
+        Assert.All(data.GetCurrentData().buildings.Values, s => Assert.Equal(BuildingState.Open, s));
+        Assert.Equal(5, data.GetCurrentData().energy);
+        Assert.Equal(new[] { 100, 35, 35, 17 }, Scenes.Balance.additiveHouses.Select(h => h.coinPrice));
+        Assert.Equal(new[] { Building.MainTear1 }, completed);
+        Assert.Empty(Play.Errors);
+
+        var saved = new PlayerDataController.Data { buildings = { [Building.MainTear1] = BuildingState.Open } };
+        boot = Play.Boot(1, saved);
+        completed.Clear();
         boot.Resolve<LevelEvents>().OnBuildingComplete.Subscribe(completed.Add);
         Play.Frames(10);
         Assert.Equal(new[] { Building.MainTear1 }, completed);
@@ -80,14 +83,21 @@ public class BuildingsEnemiesHelpersTests
         Assert.Empty(Play.Errors);
     }
 
-    // J12: the zone's build button pays it and its enemies spawn after the delay, inside its bounds, each armed;
-    // the player's sword swing makes a hit flash, a death reports the NPC, and 10 s later nothing fails.
+    // J12 and J10: the zone's build button pays it and its enemies spawn after the delay, inside its bounds, each
+    // armed; the player's sword swing makes a hit flash; a death reports the NPC, pays the coins, which jump to the
+    // player, and removes the body and its bar; 10 s later nothing fails. A silver drop gives one coin.
     [Fact]
-    public void ZoneSpawnsEnemiesThatFlashAndAreRemovedOnDeath()
+    public void ZoneSpawnsEnemiesThatFlashAndAreRemovedOnDeathPayingCoins()
     {
         var boot = Play.Boot(saved: new PlayerDataController.Data { inventoryData = { tools = { 0 }, currentTool = 0, items = { 1, 1, 1, 1, 1 } } });
+        var data = boot.Resolve<IPlayerDataController>();
         var destroyed = 0;
-        boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => destroyed++);
+        var player = Vector3.zero;
+        boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ =>
+        {
+            destroyed++;
+            player = Play.Player.transform.localPosition + new Vector3(0, 0.5f, 0);
+        });
 
         Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
         Play.Frames(140);
@@ -98,6 +108,8 @@ public class BuildingsEnemiesHelpersTests
         Assert.Equal(2, enemies.Length);
         Assert.All(enemies, e => Assert.InRange(e.transform.position.x, -12f, -8f));
         Assert.All(enemies, e => Assert.NotEqual(ToolType.None, e.GetComponent<ToolController>().ToolType));
+        Assert.Equal(3, Object.FindObjectsOfType<CharacterInfoBar>().Length);
+        Assert.Equal(0, Coins);
 
         var enemy = enemies[0];
         for (int i = 0; i < 200 && enemy.characterData.CurrentHp == 20; i++) Play.Walk(enemy.transform.position, 1);
@@ -106,18 +118,30 @@ public class BuildingsEnemiesHelpersTests
         Assert.Equal(10, enemy.characterData.CurrentHp);
 
         for (int i = 0; i < 200 && enemy; i++) Play.Walk(enemy.transform.position, 1);
+        Play.Frames(30);
         Assert.Equal(1, destroyed);
         Assert.Single(Enemies());
+        Assert.Equal(5, data.Money);
+        Assert.InRange(Coins, 3, 7);
+        Assert.All(Object.FindObjectsOfType<ResourceElement>().Where(r => r.name.StartsWith("Coin")),
+            c => Assert.True(Vector3.Distance(player, c.transform.position) < 0.01f));
+        Assert.Equal(2, Object.FindObjectsOfType<CharacterInfoBar>().Length);
+
+        int before = Coins;
+        boot.Resolve<BalanceConfig>().OnCoinDropSilver.Execute();
+        Assert.Equal(before + 1, Coins);
+        Assert.Equal(5, data.Money);
         Play.Frames(510);
         Assert.Empty(Play.Errors);
     }
+
+    private static int Coins => Object.FindObjectsOfType<ResourceElement>().Count(r => r.name.StartsWith("Coin"));
 
     // J12: an enemy that spots the player heads for it.
     [Fact]
     public void EnemyTurnsTowardASpottedPlayer()
     {
-        var boot = Play.Boot();
-        Play.Give("Stone", 5);
+        Play.Boot(saved: new PlayerDataController.Data { inventoryData = { items = { 1, 1, 1, 1, 1 } } });
         Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
         Play.Frames(160);
         var enemy = Enemies()[0];
@@ -138,7 +162,7 @@ public class BuildingsEnemiesHelpersTests
     [Fact]
     public void HelpersShopHiresUntilFull()
     {
-        var boot = Play.Boot();
+        var boot = Play.Boot(saved: new PlayerDataController.Data { money = 120 });
         var data = boot.Resolve<IPlayerDataController>();
         var screen = boot.Resolve<UIHelpersShopScreen>();
         int opened = 0, closed = 0;
@@ -149,22 +173,41 @@ public class BuildingsEnemiesHelpersTests
 
         Play.Walk(new Vector3(-20, 0, 0));
         Assert.Equal(1, opened);
-
-        data.IncrementMoney(120);
         Play.Click(wood.btn);
         Play.Click(wood.btn);
         Assert.Equal(70, data.Money);
         Assert.Equal("1/2", wood.sellItemName.text);
+        Play.Walk(Vector3.zero);
+        Assert.Equal(1, closed);
+        Assert.Empty(Play.Errors);
 
-        data.IncrementMoney(30);
+        boot = Play.Boot(saved: new PlayerDataController.Data { money = 100, helpers = { "Wood" } });
+        data = boot.Resolve<IPlayerDataController>();
+        wood = Play.Field<HelperSellButton[]>(boot.Resolve<UIHelpersShopScreen>(), "btns")[0];
+        Play.Walk(new Vector3(-20, 0, 0));
         Play.Click(wood.btn);
         Assert.Equal(0, data.Money);
         Assert.Equal(new[] { "Wood", "Wood" }, data.GetCurrentData().helpers);
         Assert.Equal("2/2", wood.sellItemName.text);
         Assert.False(wood.btn.interactable);
+        Assert.Empty(Play.Errors);
+    }
 
-        Play.Walk(Vector3.zero);
-        Assert.Equal(1, closed);
+    // J2, J13, J17: for a minute the zone's enemies wander while the player stands far off; none opens the helpers
+    // shop or the forge, nor starts the portal.
+    [Fact]
+    public void OnlyThePlayerOpensTheHelpersShopAndTheForgeAndStartsThePortal()
+    {
+        var boot = Play.Boot(saved: new PlayerDataController.Data { inventoryData = { items = { 1, 1, 1, 1, 1 } } });
+        var opened = 0;
+        boot.Resolve<UIHelpersShopScreen>().OnScreenOpen.Subscribe(_ => opened++);
+        boot.Resolve<UIArmorCraftScreen>().OnScreenOpen.Subscribe(_ => opened++);
+        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
+        Play.Walk(new Vector3(20, 0, -20));
+        Play.Frames(3000);
+        Assert.Equal(2, Enemies().Length);
+        Assert.Equal(0, opened);
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Empty(Play.Errors);
     }
 

@@ -5,7 +5,6 @@ using Game.Scripts.InteractiveObjects;
 using Game.Scripts.UI;
 using UniRx;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // J22: the camera rig looks at targets and observes the building the tutorial selects, a builder's trigger shakes it,
@@ -19,12 +18,7 @@ public class CameraTests
     public void LookAndObservePointTheCamerasAndFireTheirTriggers()
     {
         // A game saved at the tutorial's UpgradeHouse step selects the house: the core scene's rig observes it.
-        Host.Reset();
-        Play.Errors.Clear();
-        Scenes.Register();
-        TutorialExtensions.SetEnum(PlayerDataKeys.TutorialState, TutorialState.UpgradeHouse);
-        SceneManager.LoadScene("Boot");
-        Play.Frames(12);
+        Play.Boot(12, step: TutorialState.UpgradeHouse);
         var rig = Scenes.Find<CameraController>();
         var cam = rig.GetComponentInChildren<CinemachineVirtualCamera>();
         var states = rig.GetComponentInChildren<CinemachineStateDrivenCamera>();
@@ -61,7 +55,7 @@ public class CameraTests
         Play.Boot();
         var arrow = Scenes.Find<Arrow>();
         var needle = arrow.transform; // the example's arrow turns itself
-        var target = Prop("Rock"); // the tutorial's first step points the arrow at the tree
+        var target = Prop("Tree"); // the tutorial's first step points the arrow at the rock
         var drop = new ReactiveCommand();
         var toward = Camera.main.WorldToScreenPoint(target.position) - arrow.transform.position;
 
@@ -70,7 +64,7 @@ public class CameraTests
         Assert.True(Vector3.Angle(needle.up, toward) < 1f, "up " + needle.up + " toward " + toward);
 
         drop.Execute();
-        target.position = new Vector3(5, 0, 5);
+        target.position = new Vector3(-5, 0, -5);
         Play.Frames(30);
         Assert.True(Vector3.Angle(needle.up, toward) < 1f, "up " + needle.up + " toward " + toward);
         Assert.Empty(Play.Errors);

@@ -25,13 +25,14 @@ public static class Play
         };
     }
 
-    // Starts clean (or from a saved game), boots and runs until the first level is up; returns the boot scene's container.
-    public static DiContainer Boot(int frames = 10, PlayerDataController.Data saved = null)
+    // Starts clean (or from a saved game and tutorial step), boots and runs until the first level is up; returns the boot scene's container.
+    public static DiContainer Boot(int frames = 10, PlayerDataController.Data saved = null, TutorialState? step = null)
     {
         Host.Reset();
         Errors.Clear();
         Scenes.Register();
         if (saved != null) PlayerPrefs.SetString("PlayerData", Newtonsoft.Json.JsonConvert.SerializeObject(saved));
+        if (step != null) TutorialExtensions.SetEnum(PlayerDataKeys.TutorialState, step.Value);
         SceneManager.LoadScene("Boot");
         Frames(frames);
         return Container("Boot");
@@ -73,12 +74,6 @@ public static class Play
         }
     }
 
-    public static void Give(string resource, int number)
-    {
-        var inventory = Container("Boot").Resolve<IInventoryController>();
-        for (int i = 0; i < number; i++) inventory.AddItem(Scenes.Resource(resource));
-    }
-
     public static int Held(string resource) =>
         Container("Boot").Resolve<IInventoryController>().Items.Where(x => x.Key.name == resource).Sum(x => x.Value);
 
@@ -105,6 +100,21 @@ public static class Play
             var here = Player.transform.position;
             Walk(Object.FindObjectsOfType<EnemyController>().OrderBy(e => Vector3.Distance(e.transform.position, here)).First().transform.position, 10);
         }
+    }
+
+    // Waits for the enemies to come and chases them until none is left.
+    public static void Defeat()
+    {
+        for (int i = 0; i < 500 && !Object.FindObjectOfType<EnemyController>(); i++) Frames(1);
+        Chase(() => !Object.FindObjectOfType<EnemyController>());
+    }
+
+    // Walks beside a prop and stands there, swinging, until this many of its resource are held.
+    public static void Mine(string prop, int number)
+    {
+        var element = Named<ResourcePropsElement>(prop);
+        Walk(element.transform.position + new Vector3(0, 0, -1.2f));
+        for (int i = 0; i < 1000 && Held(element._resource.name) < number; i++) Frames(1);
     }
 
     // The build button on a building's canvas.

@@ -14,7 +14,7 @@ using WordsCompilerGame.Infrastructure;
 using Xunit;
 using CharacterController = Game.Scripts.Character.CharacterController;
 
-// J6–J10: the player moves, holds a tool and armour, mines, loses and regains health, and gets coins.
+// J6–J9: the player moves, holds a tool and armour, mines, loses and regains health.
 public class PlayerTests
 {
     private static CharacterController Character => Play.Player.GetComponent<CharacterController>();
@@ -24,8 +24,6 @@ public class PlayerTests
     private static ToolController Hand => Play.Player.GetComponent<ToolController>();
 
     private static Tool Tool(string name) => Scenes.Inventory.tools.First(t => t.name == name);
-
-    private static int Coins => Object.FindObjectsOfType<ResourceElement>().Count(r => r.name.StartsWith("Coin"));
 
     [Fact]
     public void JoystickDragMovesThePlayerInItsViewFrameAndItFallsAndIsKnockedBack()
@@ -57,33 +55,32 @@ public class PlayerTests
         Assert.Empty(Play.Errors);
     }
 
+    // J7: a new player holds the weakest pick; a player without a tool can't mine; a save owning several tools
+    // and armour shows the pieces worn, and a click on the tool panel puts the sword in the hand for this run and
+    // the next.
     [Fact]
-    public void ANewPlayerHoldsTheStartingPickAndMinesWithItABoughtToolIsHeldAndBoughtArmourIsWorn()
+    public void TheToolPanelPutsTheChosenToolInTheHandAndSavedArmourIsWorn()
     {
-        var boot = Play.Boot();
-        var mining = Play.Player.GetComponent<MiningController>();
-        var armour = Play.Player.GetComponent<ArmorController>();
+        Play.Boot();
         Assert.Equal(("Basic pick", ToolType.Pick, 4f), (Hand.CurrentTool.Value.name, Detector.ToolType, Detector.damage));
-        Assert.Single(Play.Player.GetComponentsInChildren<ToolView>());
-        Assert.True(mining.enabled && Detector.enabled);
-        Play.Walk(Play.Named<ResourcePropsElement>("Rock").transform.position + new Vector3(0, 0, -1.2f));
-        Play.Frames(30);
-        Assert.Equal(5, Play.Held("Stone"));
+        Play.Boot(saved: new PlayerDataController.Data());
+        Assert.False(Play.Player.GetComponent<MiningController>().enabled || Detector.enabled);
 
-        var inventory = boot.Resolve<IInventoryController>();
-        Play.Give("Wood", 3);
-        Assert.True(inventory.TryToBuy(Tool("Axe")));
-        Assert.Equal(("Axe", ToolType.Axe, 5f), (Hand.CurrentTool.Value.name, Detector.ToolType, Detector.damage));
-        Play.Frames(1);
-        Assert.Single(Play.Player.GetComponentsInChildren<ToolView>());
-
-        for (int i = 0; i < 3; i++) inventory.AddItem(Scenes.Resource("Iron"));
-        Assert.True(inventory.TryToBuy(Scenes.Inventory.armors.First(a => a.armorType == ArmorType.Head)));
+        var saved = new PlayerDataController.Data { inventoryData = { tools = { 3, 0, 1 }, currentTool = 3, armor = { 0, 1 } } };
+        Play.Boot(saved: saved);
+        var armour = Play.Player.GetComponent<ArmorController>();
         Assert.Equal(new[] { true, true, false, false, false, false }, armour.hatObject.Select(v => v.activeSelf));
-        Assert.Equal(1, armour.armorHatEquipped);
-
+        Assert.Equal(new[] { true, true, false, false, false, false }, armour.bodyObject.Select(v => v.activeSelf));
+        Assert.Equal(new[] { true, false, false, false, false, false }, armour.bootsObject.Select(v => v.activeSelf));
         var helmets = new[] { Piece(ArmorType.Head, 3), Piece(ArmorType.Head, 5), Piece(ArmorType.Leg, 2) };
         Assert.Equal(7f, armour.EquipAll(helmets.ToList()));
+
+        Play.Click(Scenes.Find<ToolPanel>().GetComponentsInChildren<Button>().Single(b => b.name == "Tool_Sword"));
+        Play.Frames(1);
+        Assert.Equal(("Sword", ToolType.Sword, 10f), (Hand.CurrentTool.Value.name, Detector.ToolType, Detector.damage));
+        Assert.Equal("Sword view(Clone)", Play.Player.GetComponentsInChildren<ToolView>().Single().name);
+        Play.Boot(saved: Newtonsoft.Json.JsonConvert.DeserializeObject<PlayerDataController.Data>(PlayerPrefs.GetString("PlayerData")));
+        Assert.Equal(("Sword", ToolType.Sword, 10f), (Hand.CurrentTool.Value.name, Detector.ToolType, Detector.damage));
         Assert.Empty(Play.Errors);
     }
 
@@ -169,37 +166,4 @@ public class PlayerTests
     }
 
     private static bool Shown(Slider slider) => slider.transform.parent.gameObject.activeSelf;
-
-    [Fact]
-    public void KillingAnEnemyPaysCoinsThatJumpToThePlayerAndASilverDropGivesOne()
-    {
-        var saved = new PlayerDataController.Data { inventoryData = { tools = { 0 }, currentTool = 0, items = { 1, 1, 1, 1, 1 } } };
-        var boot = Play.Boot(saved: saved);
-        var data = boot.Resolve<IPlayerDataController>();
-        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
-        Play.Frames(160);
-        var enemy = Object.FindObjectsOfType<CharacterController>().First(c => c.name.StartsWith("Enemy"));
-        Assert.Equal(3, Object.FindObjectsOfType<CharacterInfoBar>().Length);
-        Assert.Equal(0, Coins);
-        var player = Vector3.zero;
-        boot.Resolve<LevelEvents>().OnNPCDestroy.Subscribe(_ => player = Play.Player.transform.localPosition + new Vector3(0, 0.5f, 0));
-        for (int i = 0; i < 50 && enemy; i++)
-        {
-            Play.Walk(enemy.transform.position - new Vector3(0, enemy.transform.position.y, 0.5f), 10);
-        }
-        Play.Frames(30);
-
-        Assert.False(enemy);
-        Assert.Equal(5, data.Money);
-        Assert.InRange(Coins, 3, 7);
-        Assert.All(Object.FindObjectsOfType<ResourceElement>().Where(r => r.name.StartsWith("Coin")),
-            c => Assert.True(Vector3.Distance(player, c.transform.position) < 0.01f));
-        Assert.Equal(2, Object.FindObjectsOfType<CharacterInfoBar>().Length);
-
-        int before = Coins;
-        boot.Resolve<BalanceConfig>().OnCoinDropSilver.Execute();
-        Assert.Equal(before + 1, Coins);
-        Assert.Equal(5, data.Money);
-        Assert.Empty(Play.Errors);
-    }
 }

@@ -28,6 +28,8 @@ public class ShopTests
 
     private static float Alpha(UIScreen screen) => screen.GetComponent<CanvasGroup>().alpha;
 
+    private static string Count(DraggableCell cell) => Play.Field<TMPro.TextMeshProUGUI>(Play.Field<DragItem>(cell, "dragItem"), "numberOfRes").text;
+
     [Fact]
     public void MarketShowsWhileThePlayerIsInAndSellsWhatThePlayerHoldsWhenWalkingIn()
     {
@@ -95,7 +97,8 @@ public class ShopTests
     [Fact]
     public void GoldFactoryTradesItsResourceForCoinsAtTheBalancePriceAndRefusesTooFew()
     {
-        var boot = Boot(0, 2, 2, 2, 2);
+        // Four iron and the sword, which mines more at the ore.
+        var boot = Play.Boot(saved: new PlayerDataController.Data { inventoryData = { items = { 2, 2, 2, 2 }, tools = { 0 }, currentTool = 0 } });
         var factory = Scenes.Find<UIGoldFactoryScreen>();
         var trade = Play.Field<BuyButton[]>(factory, "btns")[0].btn;
         var data = boot.Resolve<IPlayerDataController>();
@@ -107,11 +110,13 @@ public class ShopTests
 
         Play.Click(trade);
         Assert.Equal((0, 4), (data.Money, Play.Held("Iron")));
-        Play.Give("Iron", 2);
+        Play.Mine("Ore", 5);
+        var held = Play.Held("Iron");
+        Play.Walk(new Vector3(-10, 0, -10));
         Play.Click(trade);
 
         Assert.Equal(40, data.Money);
-        Assert.Equal(6 - 5, Play.Held("Iron"));
+        Assert.Equal(held - 5, Play.Held("Iron"));
         Assert.Empty(Play.Errors);
     }
 
@@ -135,20 +140,27 @@ public class ShopTests
         Assert.True(Greyed("Helmet"));
         Assert.False(Greyed("Gloves"));
 
-        // Stone alone makes nothing; the gloves and stone dragged into the slots make the gloves;
-        // the boots then cost more stone than is left.
+        // Stone alone makes nothing; the gloves and stone dragged into the slots make the gloves, which the
+        // player wears; the boots then cost more stone than is left. After each craft the next drop shows in its
+        // slot, and the stone cell, its last unit dragged into the slot, shows the held count again.
         Play.Drag(stone, area, over: true);
         Play.Click(craft);
         Assert.Equal(5, Play.Held("Stone"));
         Play.Drag(Cell("Gloves"), area, over: true);
+        Assert.Equal(("Gloves", true), (forge.toolCell.item.name, forge.toolCell.item.gameObject.activeSelf));
         Play.Drag(stone, area, over: true);
         Play.Click(craft);
+        Assert.Equal(new[] { "Gloves" }, inventory.Armor.Select(a => a.name));
+        Assert.True(Play.Player.GetComponent<ArmorController>().leftHandObject[1].activeSelf);
         Play.Drag(Cell("Boots"), area, over: true);
+        Assert.Equal(("Boots", true), (forge.toolCell.item.name, forge.toolCell.item.gameObject.activeSelf));
         Play.Drag(stone, area, over: true);
+        Assert.True(stone.empty);
         Play.Click(craft);
 
         Assert.Equal(new[] { "Gloves" }, inventory.Armor.Select(a => a.name));
         Assert.Equal(5 - 4, Play.Held("Stone"));
+        Assert.Equal(("1", false), (Count(stone), stone.empty));
         Assert.True(Greyed("Gloves"));
         Play.Walk(Outside);
         Assert.Equal(0, Alpha(forge));

@@ -17,10 +17,11 @@ using Xunit;
 // J21: the tutorial in the example's level: its saved step, hints, hand and arrow, the events that advance it, its end.
 public class TutorialTests
 {
-    // A new player plays every step: mines the stone, pays the zone and fights, crafts at the workbench, builds
-    // the three buildings and walks through the portal; a new boot resumes the saved step.
+    // A new player does what each step asks and no more: mines the stone until the step moves on, defeats the
+    // enemies that come, crafts at the workbench, mines the wood each building costs and builds it, and, after a
+    // new boot that resumes the saved step, walks through the portal.
     [Fact]
-    public void ANewPlayerPlaysTheTutorialThroughEveryStepToItsEnd()
+    public void ANewPlayerWhoDoesWhatEachStepAsksReachesTheEnd()
     {
         var prefs = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Path.GetRandomFileName() + ".json");
         var boot = Play.Run(prefs);
@@ -37,38 +38,32 @@ public class TutorialTests
         Play.Frames(120);
         Assert.False(hint.gameObject.activeSelf);
         Assert.Equal(GameObject.Find("Rock").transform.position, hand.transform.position);
-        var rock = Play.Named<ResourcePropsElement>("Rock");
-        Play.Walk(rock.transform.position + new Vector3(0, 0, -1.2f));
-        Play.Frames(150);
+        Play.Mine("Rock", 10);
         Assert.Equal(("Part2", "Enemies are coming! Defeat one", "Rock"), Step());
-        Play.Frames(400);
-        Assert.True(rock.isPartsHide);
-
-        Play.Click(Play.Build(Play.Named<BuildingZone>("Zone")));
-        Play.Frames(160);
-        Play.Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "Part2");
+        Assert.Equal(13, Play.Held("Stone"));
         Play.Walk(Vector3.zero);
+
+        // The zone, still unpaid, sends two enemies; the player's swings may take both at once.
+        Play.Defeat();
         Assert.Equal(("CraftPick", "Open the workbench and craft a pickaxe", "inventoryBtn"), Step());
         Play.Click(hud.inventoryBtn);
-        var stone = workbench.resourceCells.Single(c => c.resName == "Stone");
-        Play.Drag(stone, workbench.GetComponentInChildren<CraftPointTracker>(), over: true);
         Play.Click(workbench.craftBtn);
         Assert.Equal(("CraftSword", "Craft a sword", "inventoryBtn"), Step());
         Play.Click(hud.inventoryBtn);
         Play.Click(workbench.craftBtn);
-        Assert.Equal(("KillZombie", "Kill the zombie", "Enemy(Clone)"), Step());
-        Play.Chase(() => PlayerPrefs.GetString(PlayerDataKeys.TutorialState) != "KillZombie");
+        Assert.Equal(("KillZombie", "Kill the zombie", "Zone"), Step());
+        Play.Defeat();
         Assert.Equal(("CraftAxe", "Craft an axe", "inventoryBtn"), Step());
         Play.Click(hud.inventoryBtn);
         Play.Click(workbench.craftBtn);
         Assert.Equal(new[] { "Basic pick", "Pick", "Sword", "Axe" }, boot.Resolve<IInventoryController>().AvailableTools.Select(t => t.name));
 
-        Assert.Equal(("BuildShop", "Build the shop", "Shop"), Step());
-        Play.Click(Play.Build(Play.Named<BuildingView>("Shop")));
-        Assert.Equal(("UpgradeHouse", "Upgrade your house", "House"), Step());
-        Play.Click(Play.Build(Play.Named<BuildingView>("House")));
-        Assert.Equal(("BuildHouse", "Build a new house", "House2"), Step());
-        Play.Click(Play.Build(Play.Named<BuildingView>("House2")));
+        foreach (var (step, text, building) in new[] { ("BuildShop", "Build the shop", "Shop"), ("UpgradeHouse", "Upgrade your house", "House"), ("BuildHouse", "Build a new house", "House2") })
+        {
+            Assert.Equal((step, text, building), Step());
+            Play.Mine("Tree", 10);
+            Play.Click(Play.Build(Play.Named<BuildingView>(building)));
+        }
         Assert.Equal(("OpenNewLocation", "Go through the portal to a new location", "Portal"), Step());
         Assert.Empty(Play.Errors);
 
@@ -84,27 +79,32 @@ public class TutorialTests
         Assert.Empty(Play.Errors);
     }
 
+    // A save at KillZombie with the zone paid: the zone, completed at load, spawns nothing itself, and the step
+    // sends the enemy to defeat. A save at CraftPick: the pick crafted right after a hit on the rock takes the
+    // stone props while the hit's tweens still run. A save at End: the tutorial stays gone.
     [Fact]
     public void TutorialResumesTheSavedStepAndStaysGoneOnceEnded()
     {
-        Restart(TutorialState.BuildShop);
-        Assert.Equal(("BuildShop", "Build the shop", "Shop"), Step());
+        var sword = new PlayerDataController.Data { buildings = { [Building.ZoneStone] = BuildingState.Open }, inventoryData = { tools = { 0 }, currentTool = 0 } };
+        Play.Boot(12, sword, TutorialState.KillZombie);
+        Assert.Equal(("KillZombie", "Kill the zombie", "Zone"), Step());
+        Play.Defeat();
+        Assert.Equal(("CraftAxe", "Craft an axe", "inventoryBtn"), Step());
+        Assert.Empty(Play.Errors);
 
-        Restart(TutorialState.End);
+        var boot = Play.Boot(12, new PlayerDataController.Data { inventoryData = { items = { 1, 1, 1 } } }, TutorialState.CraftPick);
+        Play.Mine("Rock", 4);
+        Play.Click(Scenes.Find<UIHUD>().inventoryBtn);
+        Play.Click(boot.Resolve<UIToolCraftScreen>().craftBtn);
+        Play.Frames(60);
+        Assert.Equal(("CraftSword", "Pickaxe crafted! Now gather wood", "Tree"), Step());
+        Assert.Null(GameObject.Find("Rock"));
+        Assert.Empty(Play.Errors);
+
+        Play.Boot(12, step: TutorialState.End);
         Assert.Null(Scenes.Find<TutorialController>());
         Assert.Null(Hand());
         Assert.Empty(Play.Errors);
-    }
-
-    // Boots the game with a step saved by an earlier run.
-    private static void Restart(TutorialState saved)
-    {
-        Host.Reset();
-        Play.Errors.Clear();
-        Scenes.Register();
-        TutorialExtensions.SetEnum(PlayerDataKeys.TutorialState, saved);
-        SceneManager.LoadScene("Boot");
-        Play.Frames(12);
     }
 
     private static CanvasGroup Hand() => Object.FindObjectsOfType<CanvasGroup>().FirstOrDefault(c => c.name == "Hand");

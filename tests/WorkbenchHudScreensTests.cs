@@ -57,10 +57,15 @@ public class WorkbenchHudScreensTests
         Assert.Equal("Stone", bench.resourceCell.item.name);
         Assert.Equal(new[] { "Pick", "Basic pick" }, bench.toolCells.Where(t => t.lockObj.activeSelf).Select(t => t.tool.name));
 
+        Assert.True(resources["Stone"].empty);
         Play.Click(bench.craftBtn);
         Assert.False(bench.resourceCell.item.gameObject.activeSelf);
         Assert.DoesNotContain(bench.toolCells, t => t.lockObj.activeSelf);
         Assert.DoesNotContain(resources.Values, c => Play.Field<GameObject>(c, "background").activeSelf);
+        // The stone cell, its last unit dragged into the slot, shows the held count again; the next tool dropped shows.
+        Assert.Equal(("1", false), (Count(Play.Field<DragItem>(resources["Stone"], "dragItem")), resources["Stone"].empty));
+        Drag(tools["Sword"], over: true);
+        Assert.Equal(("Sword", true), (bench.toolCell.item.name, bench.toolCell.item.gameObject.activeSelf));
         var closed = 0;
         bench.OnScreenClose.Subscribe(_ => closed++);
         Play.Frames(5);
@@ -73,10 +78,10 @@ public class WorkbenchHudScreensTests
     }
 
     [Fact]
-    public void HudCountsMoneyAndResourcesAndToolPanelPutsTheChosenToolInTheHandForTheNextRun()
+    public void HudCountsMoneyAndResourcesAndToolPanelMakesTheClickedTypeCurrent()
     {
-        var prefs = Path.Combine(Path.GetTempPath(), "hud-tests-" + Path.GetRandomFileName() + ".json");
-        var inventory = Play.Run(prefs).Resolve<IInventoryController>();
+        // Wood, stone and iron, the basic pick, the pick and the axe, holding the axe.
+        Play.Boot(saved: new PlayerDataController.Data { inventoryData = { items = { 0, 1, 2 }, tools = { 3, 2, 1 }, currentTool = 1 } });
         var hud = Scenes.Find<UIHUD>();
         var counts = Play.Field<InventoryCell[]>(hud, "cells");
         Assert.Equal(new[] { "1", "1", "1" }, counts.Select(Count));
@@ -87,23 +92,24 @@ public class WorkbenchHudScreensTests
         Assert.Equal("2", Play.Field<TextMeshProUGUI>(hud, "cointText").text);
         Assert.Equal(new[] { "0", "1", "1" }, counts.Select(Count));
 
-        Own(inventory, "Axe");
-        Play.Frames(1);
-        Assert.Equal(new[] { "0", "1", "1" }, counts.Select(Count));
         var panel = Scenes.Find<ToolPanel>();
         Assert.Equal(new[] { "Tool_Axe", "Tool_Pick" }, Buttons(panel).Select(b => b.name));
-        var axe = Buttons(panel).Single(b => b.name == "Tool_Axe");
-        var pick = Buttons(panel).Single(b => b.name == "Tool_Pick");
-        Assert.False(axe.interactable);
-        Assert.Equal(Color.white, axe.colors.normalColor);
-        Assert.True(pick.interactable);
-        Assert.Equal(new Color(1, 0.8f, 0.415f, 1), pick.colors.normalColor);
+        Assert.Equal((false, Color.white), Look(panel, "Tool_Axe"));
+        Assert.Equal((true, new Color(1, 0.8f, 0.415f, 1)), Look(panel, "Tool_Pick"));
+        Assert.Equal("Pick", Buttons(panel).Single(b => b.name == "Tool_Pick").GetComponent<Image>().sprite.name);
 
-        Play.Click(pick);
-        Assert.Equal("Basic pick", Hand().CurrentTool.Value.name);
-        Play.Run(prefs);
-        Assert.Equal("Basic pick", Hand().CurrentTool.Value.name);
+        Play.Click(Buttons(panel).Single(b => b.name == "Tool_Pick"));
+        Play.Frames(1);
+        Assert.Equal("Pick", Hand().CurrentTool.Value.name);
+        Assert.Equal((false, Color.white), Look(panel, "Tool_Pick"));
+        Assert.Equal((true, new Color(1, 0.8f, 0.415f, 1)), Look(panel, "Tool_Axe"));
         Assert.Empty(Play.Errors);
+    }
+
+    private static (bool, Color) Look(ToolPanel panel, string name)
+    {
+        var button = Buttons(panel).Single(b => b.name == name);
+        return (button.interactable, button.colors.normalColor);
     }
 
     [Fact]
@@ -135,29 +141,20 @@ public class WorkbenchHudScreensTests
         Assert.Equal(0f, CanvasAlpha(menu));
         Assert.Equal(new[] { "closing", "closed" }, signals);
 
+        // Walking into the market opens it; walking out and back in before its close ends cancels the close.
+        var market = Scenes.Find<UIMarketScreen>();
+        market.closeDuration = 0.5f;
         signals.Clear();
-        menu.OpenScreen();
-        Play.Frames(2);
-        menu.CloseScreen();
-        Play.Frames(3);
-        menu.OpenScreen();
-        Play.Frames(20);
-        Assert.Equal(1f, CanvasAlpha(menu));
+        market.OnScreenCloseStart.Subscribe(_ => signals.Add("closing"));
+        market.OnScreenClose.Subscribe(_ => signals.Add("closed"));
+        market.OnScreenOpen.Subscribe(_ => signals.Add("opened"));
+        Play.Walk(new Vector3(0, 0, -10));
+        Play.Walk(new Vector3(0, 0, -7.2f));
+        Play.Walk(new Vector3(0, 0, -10));
+        Play.Frames(30);
+        Assert.Equal(1f, CanvasAlpha(market));
         Assert.Equal(new[] { "opened", "closing", "opened" }, signals);
         Assert.Empty(Play.Errors);
-    }
-
-    // Gives the player the resources for each tool and buys it.
-    private static void Own(IInventoryController inventory, params string[] tools)
-    {
-        foreach (var tool in Scenes.Inventory.tools.Where(t => tools.Contains(t.name)))
-        {
-            for (int i = 0; i < tool.price.number; i++)
-            {
-                inventory.AddItem(tool.price.resource);
-            }
-            Assert.True(inventory.TryToBuy(tool));
-        }
     }
 
     private static void Drag(DraggableCell cell, bool over) =>
@@ -168,6 +165,8 @@ public class WorkbenchHudScreensTests
     private static PointerEventData Pointer() => new PointerEventData(null) { position = new Vector2(100, 100) };
 
     private static string Count(InventoryCell cell) => Play.Field<TextMeshProUGUI>(cell, "resNum").text;
+
+    private static string Count(DragItem item) => Play.Field<TextMeshProUGUI>(item, "numberOfRes").text;
 
     private static float CanvasAlpha(Component screen) => screen.GetComponent<CanvasGroup>().alpha;
 

@@ -90,6 +90,11 @@ namespace DG.Tweening
                 {
                     tween.Step(tween.unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
                 }
+                catch (MissingReferenceException)
+                {
+                    // Safe mode, DOTween's default: a tween that reaches a destroyed object is killed quietly.
+                    tween.Kill();
+                }
                 catch (Exception e)
                 {
                     tween.Kill();

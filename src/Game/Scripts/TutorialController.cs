@@ -48,8 +48,8 @@ namespace Game.Scripts
         private Coroutine handMovement;
 
         /// <summary>
-        /// Reading this property with nothing saved gives FirstJoin. Each setter call writes
-        /// PlayerPrefs at once.
+        /// Reading this property with nothing saved gives FirstJoin. The setter writes PlayerPrefs
+        /// only for a step after the saved one (SaveState).
         /// </summary>
         private TutorialState tutorialState
         {
@@ -103,6 +103,7 @@ namespace Game.Scripts
                     break;
                 case TutorialState.Part2:
                     Text(TutorialTexts.Part2);
+                    openZoneBuilding.SpawnEnemies();
                     break;
                 case TutorialState.CraftPick:
                     Text(TutorialTexts.Part3);
@@ -121,6 +122,7 @@ namespace Game.Scripts
                     break;
                 case TutorialState.KillZombie:
                     Text(TutorialTexts.Part5);
+                    openZoneBuilding.SpawnEnemies();
                     KillZombieTutorial();
                     break;
                 case TutorialState.CraftAxe:
@@ -194,12 +196,11 @@ namespace Game.Scripts
         }
 
         /// <summary>
-        /// With no Enemy in the scene, FindObjectOfType returns null and PointHand has no
-        /// target.
+        /// With no Enemy in the scene yet, the hand points at the zone that sends them.
         /// </summary>
         private void KillZombieTutorial()
         {
-            PointHand(FindObjectOfType<Character.EnemyController>()?.transform);
+            PointHand(FindObjectOfType<Character.EnemyController>()?.transform ?? openZoneBuilding.transform);
         }
 
         private void CraftSwordTutorial()
@@ -644,8 +645,8 @@ namespace Game.Scripts
                     text.DOKill();
                     text.DOFade(1, 0.6f).OnComplete(() => text.DOFade(0, 0.8f).SetDelay(PartPointDelay)
                         .OnComplete(() => text.gameObject.SetActive(false)));
-                    // This handler saves Part3 on any enemy death, in any location, and it is
-                    // never removed.
+                    // This handler saves CraftPick on any enemy death, in any location, and it is
+                    // disposed with this object.
                     _levelEvents.OnNPCDestroy.Subscribe(_ =>
                     {
                         tutorialState = TutorialState.CraftPick;

@@ -76,6 +76,7 @@ namespace Game.UI
                 if (armor != null && isArmorSet)
                     _inventoryController.TryToBuy(armor);
                 ClearFields();
+                DraggableCell.Fill(resourceCells, _inventoryController.Items);
                 UpdateInventory();
             }).AddTo(this);
             closeBtn.onClick.AddListener(CloseScreen);

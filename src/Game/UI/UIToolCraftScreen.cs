@@ -45,7 +45,6 @@ namespace Game.UI
             _inventoryController.OnItemsChange.Subscribe(OnToolCountChanged);
             craftBtn.OnClickAsObservable().Subscribe(OnCraftClick);
             closeBtn.onClick.AddListener(CloseScreen);
-            _inventoryController.OnWeaponChange.Subscribe(_ => OnToolCountChanged(_inventoryController.Items));
             FillCells();
             UpdateInventory();
         }
@@ -86,6 +85,7 @@ namespace Game.UI
         private void OnCraftClick(Unit unit)
         {
             ClearFields();
+            FillCells();
         }
 
         private Tool GetNeededTool(string b)

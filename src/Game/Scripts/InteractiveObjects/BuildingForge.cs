@@ -15,9 +15,8 @@ namespace Game.Scripts.InteractiveObjects
         [Inject] private UIArmorCraftScreen _armorCraftScreen;
         private void OnTriggerEnter(Collider other)
         {
-            // Only objects with a CharacterController, meaning the player, open or close the
-            // screen.
-            if (other.TryGetComponent(out CharacterController _))
+            // Only the player opens or closes the screen.
+            if (IsPlayer(other))
             {
                 _armorCraftScreen.OpenScreen();
             }
@@ -25,7 +24,7 @@ namespace Game.Scripts.InteractiveObjects
 
         private void OnTriggerExit(Collider other)
         {
-            if (other.TryGetComponent(out CharacterController _))
+            if (IsPlayer(other))
             {
                 _armorCraftScreen.CloseScreen();
             }

@@ -31,7 +31,7 @@ namespace Game.Scripts.InteractiveObjects
         }
 
         /// <summary>
-        /// Loaded lazily: taken from the save if the key exists, otherwise a new empty HelpersData.
+        /// Loaded lazily: taken from the save's helpers if it holds them, otherwise a new empty HelpersData.
         /// </summary>
         HelpersData Data
         {
@@ -55,7 +55,7 @@ namespace Game.Scripts.InteractiveObjects
 
         private void OnTriggerEnter(Collider other)
         {
-            if (other.TryGetComponent(out CharacterController _))
+            if (IsPlayer(other))
             {
                 _screen.OpenScreen();
             }
@@ -63,7 +63,7 @@ namespace Game.Scripts.InteractiveObjects
 
         private void OnTriggerExit(Collider other)
         {
-            if (other.TryGetComponent(out CharacterController _))
+            if (IsPlayer(other))
             {
                 _screen.CloseScreen();
             }

@@ -17,7 +17,7 @@ namespace Game.Scripts.InteractiveObjects
 
         private void OnTriggerEnter(Collider other)
         {
-            if (other.TryGetComponent(out CharacterController _))
+            if (IsPlayer(other))
             {
                 // Entering restarts the timer, so leaving and coming back starts the two seconds
                 // again.
@@ -28,7 +28,7 @@ namespace Game.Scripts.InteractiveObjects
 
         private void OnTriggerExit(Collider other)
         {
-            if (other.TryGetComponent(out CharacterController _))
+            if (IsPlayer(other))
             {
                 isTeleporting = false;
             }

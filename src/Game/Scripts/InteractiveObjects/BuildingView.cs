@@ -13,7 +13,7 @@ using Zenject;
 namespace Game.Scripts.InteractiveObjects
 {
 	/// <summary>
-	/// Start looks up this component three times via GetComponent, so the building cannot exist
+	/// Start looks up this component via GetComponent, so the building cannot exist
 	/// without it.
 	/// </summary>
 	[RequireComponent(typeof(BuildingStateDataController))]

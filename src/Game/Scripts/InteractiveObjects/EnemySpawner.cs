@@ -15,8 +15,8 @@ using Object = UnityEngine.Object;
 namespace Game.Scripts.InteractiveObjects
 {
     /// <summary>
-    /// Creates enemies at random points inside a collider's bounds and wires damage flash, death
-    /// camera framing and delayed destruction.
+    /// Creates enemies at random points inside a collider's bounds and wires damage flash, the
+    /// death report and delayed destruction.
     /// </summary>
     public class EnemySpawner : IEnemySpawner
     {

@@ -84,9 +84,12 @@ namespace Game.Scripts.UI
                 {
                     cell.ReturnToStart();
                 }
-            // A drop over this area puts the dragged item into its slot.
+            // A drop over this area puts the dragged item into its slot and shows it, as a craft hides it.
             else
+            {
                 toolCell.SetItem(currentTool);
+                toolCell.item.gameObject.SetActive(true);
+            }
         }
 
         private void WhenArmorDragEnd(Unit b)
@@ -97,7 +100,10 @@ namespace Game.Scripts.UI
                     cell.ReturnToStart();
                 }
             else
+            {
                 armorCell.SetItem(currentArmor);
+                armorCell.item.gameObject.SetActive(true);
+            }
         }
 
         private void WhenResDragEnd(Unit b)
