@@ -267,6 +267,8 @@ public static class Scenes
         var built = new List<Component> { installer };
         built.Add(Prop("Tree", Resource("Wood"), ToolType.Axe, new Vector3(5, 0, 5)));
         built.Add(Prop("Rock", Resource("Stone"), ToolType.Pick, new Vector3(-5, 0, 5)));
+        // The rock stands in a group of its own, as a level's props do.
+        built.Last().transform.parent = new GameObject("Rocks") { transform = { position = new Vector3(-5, 0, 0) } }.transform;
         built.Add(Prop("Ore", Resource("Iron"), ToolType.Sword, new Vector3(0, 0, 8)));
         // The tutorial's three buildings: the house it upgrades, a new house and the shop.
         var house = House<BuildingView>("House", 0, new Vector3(10, 0, 0));
@@ -326,8 +328,9 @@ public static class Scenes
         Set(ai, "customs", Enumerable.Range(0, 2).Select(i => new EnemyCustomization
         {
             Material = new Material(Shader.Find("Standard")),
-            mesh = Host.Prefab(() => new GameObject("Skin" + i).AddComponent<SkinnedMeshRenderer>())
+            mesh = Host.Prefab(() => Skinned(new GameObject("Skin" + i), null))
         }).ToList());
+        Set(ai, "mesh", Skinned(Child(enemy, "Body"), enemy));
         var detector = Child(enemy, "Detector").AddComponent<SphereCollider>();
         detector.isTrigger = true;
         detector.radius = 5;
@@ -335,6 +338,14 @@ public static class Scenes
         var weapons = enemy.AddComponent<EnemyWeaponCustomizer>();
         weapons._tools = new List<WeaponsArray> { new WeaponsArray { _tools = Inventory.tools.ToList() } };
         return Filled(enemy).GetComponent<CharacterController>();
+    }
+
+    // A skinned mesh bound to a one-bone rig under the given root, or under its own object.
+    private static SkinnedMeshRenderer Skinned(GameObject mesh, GameObject rig)
+    {
+        var skin = mesh.AddComponent<SkinnedMeshRenderer>();
+        skin.bones = new[] { Child(rig ?? mesh, "Hips").transform };
+        return skin;
     }
 
     private static HelperController Helper()

@@ -108,6 +108,12 @@ public class BuildingsEnemiesHelpersTests
         Assert.Equal(2, enemies.Length);
         Assert.All(enemies, e => Assert.InRange(e.transform.position.x, -12f, -8f));
         Assert.All(enemies, e => Assert.NotEqual(ToolType.None, e.GetComponent<ToolController>().ToolType));
+        // Each wears its random skin, kept and bound to the enemy's own rig.
+        Assert.All(enemies, e =>
+        {
+            var skin = Play.Field<SkinnedMeshRenderer>(e.GetComponent<EnemyController>(), "mesh");
+            Assert.True(skin && skin.bones.Single() == e.transform.Find("Hips"));
+        });
         Assert.Equal(3, Object.FindObjectsOfType<CharacterInfoBar>().Length);
         Assert.Equal(0, Coins);
 

@@ -107,19 +107,28 @@ public class PlayerTests
         Play.Frames(100);
         Assert.Equal(1, Play.Held("Wood"));
 
-        Play.Walk(rock.transform.position + new Vector3(0, 0, -1.2f));
+        var start = rock.transform.position;
+        Play.Walk(start + new Vector3(0, 0, -1.2f));
         Play.Frames(20);
         Assert.Equal(2f, animator.speed);
         Assert.Equal(5, Play.Held("Stone"));
-        Play.Frames(100);
+        // The first hit's four drops fly from the rock into the player's hands.
+        var drops = Object.FindObjectsOfType<ResourceElement>().Where(d => d.name.StartsWith("Rock drop")).ToArray();
+        Assert.Equal(4, drops.Length);
+        Assert.All(drops, d =>
+            Assert.True(Vector3.Distance(d.transform.position, Play.Player.transform.position) < 1.2f, d.transform.position.ToString()));
+        Play.Mine("Rock", 21);
         Assert.Equal(21, Play.Held("Stone"));
         Assert.Equal(1, parts.Count(p => p.sharedMaterials[1].color.a == 1f));
-        Play.Frames(150);
+        Play.Mine("Rock", 41);
+        Play.Frames(100);
 
         Assert.Equal(41, Play.Held("Stone"));
         Assert.Equal(1, destroyed);
         Assert.Equal(2, parts.Count(p => p.sharedMaterials[1].color.a == 1f));
         Assert.Equal(0, Detector.NumOfContacts());
+        // Each hit shakes the rock and pops its scale; both settle back where they started.
+        Assert.Equal((start, Vector3.one), (rock.transform.position, rock.transform.localScale));
         rock.Heal(-10, HealType.HP);
         Play.Frames(3);
         Assert.Equal(1, Detector.NumOfContacts());

@@ -60,22 +60,22 @@ namespace Game.Scripts.Character
         }
         
         /// <summary>
-        /// Binds the new renderer to the existing skeleton by matching bone names in the old mesh's
+        /// Binds the new renderer to the existing skeleton by matching bone names in the new mesh's
         /// order, copies its local transform, applies one material to every slot, then destroys the
         /// old mesh and keeps the new one.
         /// </summary>
         public void UpdateMeshRenderer(SkinnedMeshRenderer newMeshRenderer, Material mat)
         {
             var boneOrder = 0;
-            newMeshRenderer.bones = mesh.bones.Select(c =>
+            newMeshRenderer.bones = newMeshRenderer.bones.Select(c =>
                 {
                     boneOrder++;
                     // A bone with no name match becomes null in the array.
-                    return System.Array.Find(newMeshRenderer.bones, b => b.name == c.name);
+                    return System.Array.Find(mesh.bones, b => b.name == c.name);
                 })
                 .ToArray();
             newMeshRenderer.rootBone = mesh.rootBone;
-            newMeshRenderer.transform.parent = mesh.transform;
+            newMeshRenderer.transform.parent = mesh.transform.parent;
             newMeshRenderer.transform.localRotation = mesh.transform.localRotation;
             newMeshRenderer.transform.localPosition = mesh.transform.localPosition;
             newMeshRenderer.transform.localScale = mesh.transform.localScale;

@@ -61,8 +61,8 @@ namespace Game.Scripts.Character
             _comingState = new HomeComingState(this, _animationController);
 
             // Searching moves to mining once the agent's remaining path is within 0.5. The
-            // remaining distance can read 0 while a path is still being computed.
-            stateMachine.AddTransition(_searchingState, _miningState, () => DistanceToTarget() <= 0.5f);
+            // remaining distance reads 0 while a path is still being computed, so that waits.
+            stateMachine.AddTransition(_searchingState, _miningState, () => !_navMeshAgent.pathPending && DistanceToTarget() <= 0.5f);
             // Mining ends once the mining state has run for timeOfMining seconds.
             stateMachine.AddTransition(_miningState, _comingState, () => _miningState.outTimer >= timeOfMining);
 

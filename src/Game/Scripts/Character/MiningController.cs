@@ -41,6 +41,7 @@ namespace Game.Scripts.Character
 
         void Update()
         {
+            _miningFSM.OnUpdate();
             if(_damageDetector.CurrentDmgObj != null)
             {
                 currentDmgObj = _damageDetector.CurrentDmgObj;

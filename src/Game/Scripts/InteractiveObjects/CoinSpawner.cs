@@ -26,8 +26,8 @@ namespace Game.Scripts.InteractiveObjects
 
         private void Start()
         {
-            _levelEvents.OnNPCDestroy.AsObservable().Subscribe(SpawnCoins);
-            _config.OnCoinDropSilver.AsObservable().Subscribe(SpawnSilverCoins);
+            _levelEvents.OnNPCDestroy.AsObservable().Subscribe(SpawnCoins).AddTo(this);
+            _config.OnCoinDropSilver.AsObservable().Subscribe(SpawnSilverCoins).AddTo(this);
         }
 
         private void SpawnSilverCoins(Unit b)

@@ -77,6 +77,7 @@ namespace Game.Scripts.InteractiveObjects
                     {
                         _levelEvents.OnNPCDestroy.Execute();
                     }
+                    _onEnemyDead.Execute();
 
                     // Listeners are cleared before the timer so a unit reports death only once.
                     listeners.Dispose();

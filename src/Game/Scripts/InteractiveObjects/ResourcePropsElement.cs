@@ -56,7 +56,7 @@ namespace Game.Scripts.InteractiveObjects
 
         private void Start()
         {
-            defaultPos = transform.position;
+            defaultPos = transform.localPosition;
             startHp = HP;
             // Damage per dropped resource is a tenth of starting HP; with HP 50 each 5 damage
             // yields one resource.
@@ -96,16 +96,16 @@ namespace Game.Scripts.InteractiveObjects
             {
                 this.AnimateGlow(x);
             }, 1f, 0.25f);
-            // Both scale tweens start from zero, so the prop pops from nothing to 1.1 and then
-            // jumps from zero again to 0.8 after 0.2s.
-            DG.Tweening.DOTween.To(() => UnityEngine.Vector3.zero, delegate(UnityEngine.Vector3 x)
+            // Both scale tweens start from the current scale, so the prop pops to 1.1 and then
+            // settles back to 1 after 0.2s.
+            DG.Tweening.DOTween.To(() => this.transform.localScale, delegate(UnityEngine.Vector3 x)
             {
                 this.transform.localScale = x;
             }, new UnityEngine.Vector3(1.1f, 1.1f, 1.1f), 0.2f);
-            DG.Tweening.DOTween.To(() => UnityEngine.Vector3.zero, delegate(UnityEngine.Vector3 x)
+            DG.Tweening.DOTween.To(() => this.transform.localScale, delegate(UnityEngine.Vector3 x)
             {
                 this.transform.localScale = x;
-            }, new UnityEngine.Vector3(0.8f, 0.8f, 0.8f), 0.2f).SetDelay(0.2f);
+            }, UnityEngine.Vector3.one, 0.2f).SetDelay(0.2f);
         }
 
         /// <summary>
@@ -126,6 +126,11 @@ namespace Game.Scripts.InteractiveObjects
 
         public IDamageable DetectionTarget => this;
 
+        private void OnDestroy()
+        {
+            isDead = true;
+        }
+
         private void Reset()
         {
             Debug.Log("Reset");
@@ -139,12 +144,13 @@ namespace Game.Scripts.InteractiveObjects
             int num = (int)Mathf.Ceil(dmg / part);
             for (int i = 0; i < num; i++)
             {
-                ResourceElement resourceElement = UnityEngine.Object.Instantiate<ResourceElement>(this.prefab);
+                ResourceElement resourceElement = UnityEngine.Object.Instantiate<ResourceElement>(this.prefab, source.transform);
                 resourceElement._resource = this._resource;
                 _inventoryController.AddItem(this._resource);
-                // Only x and y of the offset are kept and the setter writes them as (y, 0, x), so
-                // the drop path mixes world axes.
-                Vector2 vector = source.transform.position - resourceElement.transform.position;
+                // The prop's offset from the source is kept as (z, x), which the setter writes back
+                // as (x, 0, z), so the drop starts at the prop.
+                Vector3 offset = source.transform.InverseTransformPoint(transform.position);
+                Vector2 vector = new Vector2(offset.z, offset.x);
                 DOTween.To(() => vector, delegate(Vector2 b)
                 {
                     // The tween ends at (0, -0.2), putting the element at local (-0.2, 0.8, 0)
@@ -178,11 +184,11 @@ namespace Game.Scripts.InteractiveObjects
             {
                 if (this.isDownAnimation)
                 {
-                    this.transform.localPosition = this.defaultPos - new Vector3(0f, -0.75f, 0f);
+                    this.transform.localPosition = this.defaultPos - new Vector3(0f, -0.75f, 0.75f) * (1f - x);
                     return;
                 }
-                this.transform.localPosition = this.defaultPos + new Vector3(0f, -0.75f, 0f);
-            }, 1f, 1f);
+                this.transform.localPosition = this.defaultPos + new Vector3(0f, -0.75f, 0.75f) * (1f - x);
+            }, 1f, 1f).SetDelay(0.25f);
         }
 
         /// <summary>
@@ -226,7 +232,7 @@ namespace Game.Scripts.InteractiveObjects
             DOTween.To(() => x2 / (float)array.Length, delegate(float x)
             {
                 Shader.SetGlobalFloat("_Height", x);
-            }, x2 / (float)array.Length * 100f, 0.5f);
+            }, x2 / (float)array.Length, 0.5f);
             if (dmg < 0f)
             {
                 DOTween.To(() => 1f, delegate(float x)
@@ -343,7 +349,7 @@ namespace Game.Scripts.InteractiveObjects
             DOTween.To(() => x2 / (float)array.Length, delegate(float x)
             {
                 Shader.SetGlobalFloat("_Height", x);
-            }, x2 / (float)array.Length * 100f, 0.5f);
+            }, x2 / (float)array.Length, 0.5f);
             if (dmg < 0f)
             {
                 DOTween.To(() => 1f, delegate(float x)

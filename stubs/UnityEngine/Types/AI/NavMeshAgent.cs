@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.AI's NavMeshAgent: walks its transform straight toward the destination at speed each frame (no navmesh).
+// Stand-in for UnityEngine.AI's NavMeshAgent: finds its path on the agent update after SetDestination, as the
+// engine does, then walks its transform straight toward the destination at speed each frame (no navmesh).
 using UnityEngine;
 
 namespace UnityEngine.AI
@@ -15,19 +16,22 @@ namespace UnityEngine.AI
 
         public Vector3 destination { get; private set; }
         public bool hasPath { get; private set; }
+        public bool pathPending { get; private set; }
 
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0f;
 
         public bool SetDestination(Vector3 target)
         {
             destination = target;
-            hasPath = true;
+            hasPath = false;
+            pathPending = true;
             return true;
         }
 
         public void ResetPath()
         {
             hasPath = false;
+            pathPending = false;
         }
 
         private void Step()
@@ -37,7 +41,13 @@ namespace UnityEngine.AI
                 Host.Updated -= Step;
                 return;
             }
-            if (!hasPath || !enabled || !gameObject.activeInHierarchy)
+            if (!enabled || !gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            hasPath |= pathPending;
+            pathPending = false;
+            if (!hasPath)
             {
                 return;
             }
