@@ -43,6 +43,8 @@ public class WorkbenchHudScreensTests
         Assert.Equal(new[] { "Wood", "Stone", "Iron" }, resources.Keys);
         var tools = bench.toolCells.ToDictionary(t => t.tool.name, t => t.cell);
         Assert.True(tools["Pick"].empty);
+        // With no tool chosen, no owned tool is locked.
+        Assert.DoesNotContain(bench.toolCells, t => !t.cell.empty && t.lockObj.activeSelf);
 
         Drag(tools["Sword"], over: false);
         Assert.False(tools["Sword"].empty);

@@ -266,8 +266,8 @@ namespace Game.Scripts
                     resources.Remove(item);
                 }
                 Text(text);
-                // Each call adds a new OnItemsChanged handler and never removes it, so repeated
-                // crafts stack handlers.
+                // The handler goes with the step's other subscriptions when the next hint replaces
+                // them, so repeated crafts don't stack handlers.
                 _inventory.OnItemsChange.Subscribe(items =>
                 {
                     if (!items.ContainsKey(resourcename)) return;
@@ -283,7 +283,7 @@ namespace Game.Scripts
                         ToolType.Axe when resources.Any(x => x._resource == _config.Stone) => TutorialState.CraftAxe,
                         _ => tutorialState
                     };
-                }).AddTo(this);
+                }).AddTo(_disposable);
                 // For the pickaxe (index 2), the hand moves on to the wood. For the other tools,
                 // the workbench closes.
                 if (toolIndex == 2)

@@ -87,8 +87,9 @@ namespace Game.UI
         private void IncrementMoneyView()
         {
             // This kills tweens on the indicator's RectTransform, but the money tween is not bound
-            // to that target, so an earlier coin tween can still be running.
+            // to that target, so the earlier coin tween is killed on its own.
             indicatorValue.rectTransform.DOKill();
+            coinViewTween?.Kill();
             var endValue = _data.Money;
 
             // The coin text counts from the last shown value up to the current money over 0.1 s,

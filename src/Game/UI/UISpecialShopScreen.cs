@@ -72,6 +72,7 @@ namespace Game.UI
                 // update.
                 _dataController.UpdateData(x => 
                     x.potions[x.potions.FindIndex(p => p.potionType == resource.potionType)].number += 1);
+                resource.SetValueText(_dataController.GetCurrentData().potions.Find(x => x.potionType == resource.potionType).number.ToString());
                 
                 // The potion's effect is applied at purchase time, right after the count is
                 // increased.

@@ -107,13 +107,13 @@ namespace Game.UI
             // The slot shows a name like "...Cell" while it still holds its placeholder, so a name
             // with "Cell" in it means no tool is chosen yet.
             string s = toolCell.item?.name ?? toolCell?.item?.sprite?.name;
-            bool isToolSelected = toolCell?.item != null || (s != null && !s.Contains("Cell"));
+            bool isToolSelected = s != null && !s.Contains("Cell");
             if (isToolSelected)
             {
                 string r = resourceCell.item?.name ?? resourceCell?.item?.sprite?.name;
                 // A name containing "Tool" counts as no resource being set, and then every filled
                 // tool cell is unlocked.
-                bool isResourceNull = s == null || s.Contains("Tool");
+                bool isResourceNull = r == null || r.Contains("Tool");
                 foreach (var t in toolCells)
                 {
                     if (t.empty)
@@ -170,7 +170,7 @@ namespace Game.UI
             if (s != null && !s.Contains("Cell"))
             {
                 string r = resourceCell?.item?.name ?? resourceCell?.item?.sprite?.name;
-                bool isResourceNull = s == null || s.Contains("Tool");
+                bool isResourceNull = r == null || r.Contains("Tool");
                 foreach (var t in resourceCells)
                 {
                     // Empty cells only get their background set from being empty.

@@ -27,6 +27,7 @@ namespace Game.Scripts.UI
         [SerializeField] private GameObject isDone;
 
         private bool lastState;
+        private readonly CompositeDisposable _fillSubscriptions = new CompositeDisposable();
 
         public CraftResource Resource;
 
@@ -41,6 +42,7 @@ namespace Game.Scripts.UI
             icon.gameObject.SetActive(false);
             gameObject.SetActive(false);
             btn.onClick.RemoveAllListeners();
+            _fillSubscriptions.Clear();
             // Null check so cells built without the marker can still be cleared.
             if (newElements != null)
             {
@@ -84,8 +86,8 @@ namespace Game.Scripts.UI
 
         /// <summary>
         /// Clear runs first so listeners from an earlier fill are removed; each fill still adds new
-        /// subscriptions to onScreenClose and the inventory update stream, which are never disposed
-        /// here.
+        /// subscriptions to onScreenClose and the inventory update stream, which the next Clear
+        /// disposes.
         /// </summary>
         public void Fill(Tool tool, ReactiveCommand onScreenClose)
         {
@@ -107,8 +109,8 @@ namespace Game.Scripts.UI
 
             // Any screen close or inventory update empties and hides the cell, so the owner has to
             // fill it again afterwards.
-            onScreenClose.Subscribe(OnScreenClosed);
-            _inventoryController.OnItemsChange.Subscribe(_ => ClearOnInventoryUpdated());
+            onScreenClose.Subscribe(OnScreenClosed).AddTo(_fillSubscriptions);
+            _inventoryController.OnItemsChange.Subscribe(_ => ClearOnInventoryUpdated()).AddTo(_fillSubscriptions);
         }
 
         /// <summary>
@@ -129,8 +131,8 @@ namespace Game.Scripts.UI
                     return;
                 _toolCraftScreen.OpenScreen();
             });
-            onScreenClose.Subscribe(OnScreenClosed);
-            _inventoryController.OnItemsChange.Subscribe(_ => ClearOnInventoryUpdated());
+            onScreenClose.Subscribe(OnScreenClosed).AddTo(_fillSubscriptions);
+            _inventoryController.OnItemsChange.Subscribe(_ => ClearOnInventoryUpdated()).AddTo(_fillSubscriptions);
         }
 
         /// <summary>
