@@ -1,7 +1,7 @@
 using System;
 using Il2CppDummyDll;
 
-namespace DalroNix;
+namespace YMMJSONUtils;
 
 [Token(Token = "0x20000F3")]
 public enum JObjectKind
