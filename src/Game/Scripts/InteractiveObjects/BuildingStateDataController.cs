@@ -91,11 +91,11 @@ namespace Game.Scripts.InteractiveObjects
 		{
 			// Throws if no house price names this building.
 			int n = System.Array.FindIndex(balanceConfig.additiveHouses, x => x.type == typeOfBuilding);
-			var hh = balanceConfig.additiveHouses;
+			var houses = balanceConfig.additiveHouses;
 			// Cuts the price to 35 percent and truncates, for example 1000 becomes 350; this
 			// changes the config asset itself.
-			int cc = (int)((float)hh[n].coinPrice * .35f);
-			hh[n].coinPrice = cc;
+			int price = (int)(houses[n].coinPrice * .35f);
+			houses[n].coinPrice = price;
 		}
 	}
 }

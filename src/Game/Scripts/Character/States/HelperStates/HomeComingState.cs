@@ -7,7 +7,7 @@ namespace Game.Scripts.Character.States.HelperStates
 {
     public class HomeComingState : State
     {
-        private readonly ReactiveCommand mp = new ReactiveCommand();
+        private readonly ReactiveCommand _onEndPath = new ReactiveCommand();
 
         private Vector3 home;
         private NavMeshAgent _navMeshAgent;
@@ -25,7 +25,7 @@ namespace Game.Scripts.Character.States.HelperStates
             this.animationController = animationController;
         }
 
-        private ReactiveCommand OnEndPath => mp;
+        private ReactiveCommand OnEndPath => _onEndPath;
 
         protected override void OnEnable()
         {
@@ -47,7 +47,7 @@ namespace Game.Scripts.Character.States.HelperStates
             if (_navMeshAgent.hasPath && _navMeshAgent.remainingDistance <= 0.5f)
             {
                 _navMeshAgent.ResetPath();
-                mp.Execute();
+                _onEndPath.Execute();
             }
             return true;
         }
