@@ -275,7 +275,7 @@ namespace Game.Scripts
                     // The Wood count minus one is cast to ToolType. For example, a count of 1 maps
                     // to the enum value 0. A count of 0 or missing wood returns early, before the
                     // cast.
-                    var type = (ToolType) (int) (items[resourcename] - 1);
+                    var type = (ToolType) (items[resourcename] - 1);
                     tutorialState = type switch
                     {
                         ToolType.Pick when resources.Any(x => !x.isPartsHide) => TutorialState.CraftPick,

@@ -100,7 +100,7 @@ namespace Game.UI
                 {
                     // The tween writes _moneyValue on each step, so the next count starts where
                     // this one stopped.
-                    _moneyValue = (int) _v;
+                    _moneyValue = _v;
                     cointText.text = _moneyValue.ToString();
                 },
                 endValue, 0.1f);

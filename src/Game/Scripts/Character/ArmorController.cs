@@ -74,7 +74,6 @@ namespace Game.Scripts.Character
         public void EquipArmor(Armor armor)
         {
             _armors[armor.armorType] = armor;
-            var material = armor.material;
             switch (armor.armorType)
             {
                 case ArmorType.Body:

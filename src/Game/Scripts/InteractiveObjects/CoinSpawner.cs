@@ -48,7 +48,7 @@ namespace Game.Scripts.InteractiveObjects
         private void SpawnCoins(Unit b)
         {
             // The int range gives 3 to 7, so the clamp to 3..8 never changes the count.
-            int num = Mathf.Clamp(Mathf.RoundToInt((float)UnityEngine.Random.Range(3, 8)), 3, 8);
+            int num = Mathf.Clamp(Mathf.RoundToInt(UnityEngine.Random.Range(3, 8)), 3, 8);
             data.IncrementMoney(_config.NumberOfCoinsFromEnemy);
             for (int i = 0; i < num; i++)
             {

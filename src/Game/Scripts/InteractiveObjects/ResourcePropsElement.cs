@@ -204,10 +204,10 @@ namespace Game.Scripts.InteractiveObjects
                                    select x).ToArray<MeshRenderer>();
             HP--;
             MarkHiddenParts(array);
-            float x2 = (float)(from x in array
+            float x2 = (from x in array
                               where x.sharedMaterials[1].color.a == 1f
                               select x).Count<MeshRenderer>();
-            float num = x2 / (float)array.Length * 100f;
+            float num = x2 / array.Length * 100f;
 
             // The collider turns off only when every counted part has alpha 1, i.e. at 100
             // percent.
@@ -217,8 +217,7 @@ namespace Game.Scripts.InteractiveObjects
                 OnPartsHidden(default(Unit));
             }
             
-            float num2 = (float)HP / part;
-            num2 = x2 / (float)array.Length;
+            float num2 = x2 / array.Length;
             float num3 = 0.2f;
             float num4 = Mathf.Max((HP) / startHp, 0f) * 100f;
             // Power grows as HP falls: at full HP (130 - 100) / 100 = 0.3, at zero HP 1.3, clamped
@@ -229,10 +228,10 @@ namespace Game.Scripts.InteractiveObjects
             Shader.SetGlobalFloat("_Height", num2);
             Shader.SetGlobalFloat("_Power", num3);
             Shader.SetGlobalFloat("_Weight", 0.5f);
-            DOTween.To(() => x2 / (float)array.Length, delegate(float x)
+            DOTween.To(() => x2 / array.Length, delegate(float x)
             {
                 Shader.SetGlobalFloat("_Height", x);
-            }, x2 / (float)array.Length, 0.5f);
+            }, x2 / array.Length, 0.5f);
             if (dmg < 0f)
             {
                 DOTween.To(() => 1f, delegate(float x)
@@ -282,7 +281,6 @@ namespace Game.Scripts.InteractiveObjects
                 bool flag = meshRenderer.sharedMaterials.Length == 2;
                 if (flag)
                 {
-                    float @float = meshRenderer.sharedMaterials[1].GetFloat("_IsGlow");
                     // At b = 0 and b = 1 the glow is zero; in between it oscillates with amplitude
                     // shrinking as 1 - b.
                     float value = Mathf.Sin(b * 8.1415f) * (1f - b);
@@ -326,10 +324,10 @@ namespace Game.Scripts.InteractiveObjects
                                    select x).ToArray<MeshRenderer>();
             HP -= dmg;
             MarkHiddenParts(array);
-            float x2 = (float)(from x in array
+            float x2 = (from x in array
                               where x.sharedMaterials[1].color.a == 1f
                               select x).Count<MeshRenderer>();
-            float num = x2 / (float)array.Length * 100f;
+            float num = x2 / array.Length * 100f;
 
             // Collider returns only when no counted part has alpha 1.
             if ((long) num == 0)
@@ -338,18 +336,17 @@ namespace Game.Scripts.InteractiveObjects
                 OnPartsRestored(default(Unit));
             }
             
-            float num2 = HP / part;
-            num2 = x2 / (float)array.Length;
+            float num2 = x2 / array.Length;
             float num3 = 0.2f;
             float num4 = Mathf.Max((HP) / startHp, 0f) * 100f;
             num3 = Mathf.Clamp((130f - num4) / 100f, 0.3f, 3f);
             Shader.SetGlobalFloat("_Height", num2);
             Shader.SetGlobalFloat("_Power", num3);
             Shader.SetGlobalFloat("_Weight", 0.5f);
-            DOTween.To(() => x2 / (float)array.Length, delegate(float x)
+            DOTween.To(() => x2 / array.Length, delegate(float x)
             {
                 Shader.SetGlobalFloat("_Height", x);
-            }, x2 / (float)array.Length, 0.5f);
+            }, x2 / array.Length, 0.5f);
             if (dmg < 0f)
             {
                 DOTween.To(() => 1f, delegate(float x)
